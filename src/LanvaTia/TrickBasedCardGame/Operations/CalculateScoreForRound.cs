@@ -1,0 +1,28 @@
+using UnityEngine;
+
+namespace LanvaTia.TrickBasedCardGame.Operations
+{
+    /// <summary>
+    /// Scores the finished round through the injected score manager, then completes at once.
+    /// </summary>
+    public class CalculateScoreForRound : CardGameOperation
+    {
+        private AbstractScoreManager m_ScoreHandler;
+
+        public CalculateScoreForRound(AbstractScoreManager scoreHandler)
+        {
+            m_ScoreHandler = scoreHandler;
+        }
+
+        public override void Handle(CardGameManager manager)
+        {
+            m_ScoreHandler.CalculateScoreForRound(manager);
+            Complete();
+        }
+
+        public override string ToString()
+        {
+            return string.Format("[CalculateScoreForRound]");
+        }
+    }
+}
