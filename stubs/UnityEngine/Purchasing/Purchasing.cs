@@ -1,0 +1,289 @@
+// Stand-in for Unity IAP (namespace UnityEngine.Purchasing): a store whose products are never paid for, so every
+// purchase fails with PaymentDeclined and a restore restores nothing. Only a test's own call
+// (StoreStandIn.MarkBought) makes a product bought: its purchase then succeeds.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.Purchasing
+{
+    public enum ProductType
+    {
+        Consumable,
+        NonConsumable,
+        Subscription
+    }
+
+    public enum InitializationFailureReason
+    {
+        PurchasingUnavailable,
+        NoProductsAvailable,
+        AppNotKnown
+    }
+
+    public enum PurchaseProcessingResult
+    {
+        Complete,
+        Pending
+    }
+
+    public enum PurchaseFailureReason
+    {
+        PurchasingUnavailable,
+        ExistingPurchasePending,
+        ProductUnavailable,
+        SignatureInvalid,
+        UserCancelled,
+        PaymentDeclined,
+        DuplicateTransaction,
+        Unknown
+    }
+
+    public partial class ProductDefinition
+    {
+        public ProductDefinition(string id, ProductType type)
+        {
+            this.id = id;
+            storeSpecificId = id;
+            this.type = type;
+        }
+
+        public string id { get; private set; }
+        public string storeSpecificId { get; private set; }
+        public ProductType type { get; private set; }
+    }
+
+    /// <summary>The store's description of a product. The stand-in store knows no prices: the price is 0 and the
+    /// strings are empty, except the title, which is the product id.</summary>
+    public partial class ProductMetadata
+    {
+        public ProductMetadata(string localizedTitle)
+        {
+            this.localizedTitle = localizedTitle;
+        }
+
+        public string localizedPriceString { get; private set; } = string.Empty;
+        public string localizedTitle { get; private set; }
+        public string localizedDescription { get; private set; } = string.Empty;
+        public string isoCurrencyCode { get; private set; } = string.Empty;
+        public decimal localizedPrice { get; private set; }
+    }
+
+    public partial class Product
+    {
+        internal Product(ProductDefinition definition)
+        {
+            this.definition = definition;
+            metadata = new ProductMetadata(definition.id);
+        }
+
+        public ProductDefinition definition { get; private set; }
+        public ProductMetadata metadata { get; private set; }
+        public bool availableToPurchase { get { return true; } }
+
+        /// <summary>True once a test marked the product bought (StoreStandIn.MarkBought).</summary>
+        public bool hasReceipt { get { return StoreStandIn.IsBought(definition.id); } }
+
+        public string receipt { get { return hasReceipt ? "{\"Store\":\"StandIn\",\"Product\":\"" + definition.id + "\"}" : null; } }
+        public string transactionID { get { return hasReceipt ? "standin-" + definition.id : null; } }
+    }
+
+    public partial class ProductCollection
+    {
+        private readonly List<Product> m_Products;
+
+        internal ProductCollection(List<Product> products)
+        {
+            m_Products = products;
+        }
+
+        public Product[] all { get { return m_Products.ToArray(); } }
+
+        public Product WithID(string id)
+        {
+            return m_Products.FirstOrDefault(p => p.definition.id == id);
+        }
+
+        public Product WithStoreSpecificID(string id)
+        {
+            return m_Products.FirstOrDefault(p => p.definition.storeSpecificId == id);
+        }
+    }
+
+    public partial class PurchaseEventArgs
+    {
+        internal PurchaseEventArgs(Product purchasedProduct)
+        {
+            this.purchasedProduct = purchasedProduct;
+        }
+
+        public Product purchasedProduct { get; private set; }
+    }
+
+    public partial interface IStoreListener
+    {
+        void OnInitialized(IStoreController controller, IExtensionProvider extensions);
+        void OnInitializeFailed(InitializationFailureReason error);
+        PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
+        void OnPurchaseFailed(Product product, PurchaseFailureReason reason);
+    }
+
+    public partial interface IStoreController
+    {
+        ProductCollection products { get; }
+        void InitiatePurchase(Product product);
+        void InitiatePurchase(string productId);
+        void ConfirmPendingPurchase(Product product);
+    }
+
+    public partial interface IStoreExtension
+    {
+    }
+
+    public partial interface IExtensionProvider
+    {
+        T GetExtension<T>() where T : IStoreExtension;
+    }
+
+    public partial interface IAppleExtensions : IStoreExtension
+    {
+        void RestoreTransactions(Action<bool> callback);
+    }
+
+    public partial interface IGooglePlayStoreExtensions : IStoreExtension
+    {
+        void RestoreTransactions(Action<bool> callback);
+    }
+
+    public partial interface IPurchasingModule
+    {
+    }
+
+    public partial class StandardPurchasingModule : IPurchasingModule
+    {
+        private static readonly StandardPurchasingModule s_Instance = new StandardPurchasingModule();
+
+        public static StandardPurchasingModule Instance()
+        {
+            return s_Instance;
+        }
+    }
+
+    public partial class ConfigurationBuilder
+    {
+        private readonly List<ProductDefinition> m_Products = new List<ProductDefinition>();
+
+        private ConfigurationBuilder()
+        {
+        }
+
+        public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest)
+        {
+            return new ConfigurationBuilder();
+        }
+
+        public HashSet<ProductDefinition> products { get { return new HashSet<ProductDefinition>(m_Products); } }
+
+        public ConfigurationBuilder AddProduct(string id, ProductType type)
+        {
+            if (m_Products.All(p => p.id != id)) m_Products.Add(new ProductDefinition(id, type));
+            return this;
+        }
+
+        internal List<ProductDefinition> Definitions { get { return m_Products; } }
+    }
+
+    public static partial class UnityPurchasing
+    {
+        /// <summary>The stand-in store initializes at once and tells the listener OnInitialized.</summary>
+        public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
+        {
+            StoreStandIn store = new StoreStandIn(listener, builder.Definitions);
+            Debug.Log("[Store] initialized with " + builder.Definitions.Count + " product(s): "
+                + string.Join(", ", builder.Definitions.Select(d => d.id)));
+            listener.OnInitialized(store, store);
+        }
+    }
+
+    /// <summary>
+    /// The stand-in store (controller and extensions). Every purchase fails as unpaid (PaymentDeclined) unless a test
+    /// called MarkBought for the product; a restore calls back with true and restores nothing.
+    /// </summary>
+    public sealed partial class StoreStandIn : IStoreController, IExtensionProvider, IAppleExtensions, IGooglePlayStoreExtensions
+    {
+        private static readonly HashSet<string> s_Bought = new HashSet<string>();
+
+        private readonly IStoreListener m_Listener;
+        private readonly ProductCollection m_Products;
+
+        internal StoreStandIn(IStoreListener listener, List<ProductDefinition> definitions)
+        {
+            m_Listener = listener;
+            m_Products = new ProductCollection(definitions.Select(d => new Product(d)).ToList());
+        }
+
+        /// <summary>Test-only: the product counts as paid for; its next purchases succeed (ProcessPurchase).</summary>
+        public static void MarkBought(string productId)
+        {
+            s_Bought.Add(productId);
+        }
+
+        /// <summary>Test-only: forgets every MarkBought.</summary>
+        public static void ClearBought()
+        {
+            s_Bought.Clear();
+        }
+
+        public static bool IsBought(string productId)
+        {
+            return s_Bought.Contains(productId);
+        }
+
+        public ProductCollection products { get { return m_Products; } }
+
+        public void InitiatePurchase(string productId)
+        {
+            Product product = m_Products.WithID(productId);
+            if (product == null)
+            {
+                Debug.Log("[Store] purchase of unknown product " + productId + ": ProductUnavailable");
+                m_Listener.OnPurchaseFailed(null, PurchaseFailureReason.ProductUnavailable);
+                return;
+            }
+            InitiatePurchase(product);
+        }
+
+        public void InitiatePurchase(Product product)
+        {
+            if (product == null)
+            {
+                m_Listener.OnPurchaseFailed(null, PurchaseFailureReason.ProductUnavailable);
+                return;
+            }
+            if (IsBought(product.definition.id))
+            {
+                Debug.Log("[Store] purchase of " + product.definition.id + ": paid (marked bought by the test)");
+                m_Listener.ProcessPurchase(new PurchaseEventArgs(product));
+                return;
+            }
+            Debug.Log("[Store] purchase of " + product.definition.id + ": not paid (PaymentDeclined)");
+            m_Listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
+        }
+
+        public void ConfirmPendingPurchase(Product product)
+        {
+            Debug.Log("[Store] confirm pending purchase of " + (product != null ? product.definition.id : "(none)"));
+        }
+
+        public T GetExtension<T>() where T : IStoreExtension
+        {
+            return this is T extension ? extension : default(T);
+        }
+
+        public void RestoreTransactions(Action<bool> callback)
+        {
+            Debug.Log("[Store] restore: nothing to restore");
+            if (callback != null) callback(true);
+        }
+    }
+}
