@@ -1,0 +1,291 @@
+// Stand-in for UnityEngine.GameObject: a named node holding components, a Transform and an active flag.
+using System;
+using System.Collections.Generic;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    public sealed partial class GameObject : Object
+    {
+        internal readonly List<Component> m_Components = new List<Component>();
+        internal Transform m_Transform;
+        internal bool m_ActiveSelf = true;
+        internal SceneData m_Scene;
+        private string m_Name;
+        private string m_Tag = "Untagged";
+
+        public GameObject() : this("New Game Object") { }
+
+        public GameObject(string name)
+        {
+            m_Name = name ?? string.Empty;
+            m_Transform = new Transform();
+            Lifecycle.AttachComponent(this, m_Transform);
+            Lifecycle.RegisterGameObject(this);
+        }
+
+        public GameObject(string name, params Type[] components) : this(name)
+        {
+            if (components == null) return;
+            foreach (Type t in components) AddComponent(t);
+        }
+
+        internal override string GetNameInternal() { return m_Name; }
+        internal override void SetNameInternal(string value) { m_Name = value ?? string.Empty; }
+
+        public GameObject gameObject { get { return this; } }
+        public Transform transform { get { return m_Transform; } }
+        public Scene scene { get { return new Scene(m_Scene); } }
+
+        public string tag
+        {
+            get { return m_Tag; }
+            set { m_Tag = string.IsNullOrEmpty(value) ? "Untagged" : value; }
+        }
+
+        public int layer { get; set; }
+        public bool isStatic { get; set; }
+
+        public bool activeSelf { get { return m_ActiveSelf; } }
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                if (m_Destroyed) return false;
+                for (Transform t = m_Transform; t != null; t = t.m_Parent)
+                {
+                    if (!t.gameObject.m_ActiveSelf) return false;
+                }
+                return true;
+            }
+        }
+
+        [Obsolete("use activeSelf or activeInHierarchy")]
+        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+
+        public void SetActive(bool value)
+        {
+            if (m_Destroyed || m_ActiveSelf == value) return;
+            m_ActiveSelf = value;
+            Lifecycle.RefreshActive(this);
+        }
+
+        public bool CompareTag(string tag) { return m_Tag == tag; }
+
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+        public Component AddComponent(Type componentType) { return Lifecycle.AddComponent(this, componentType); }
+
+        public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+
+        public Component GetComponent(Type type)
+        {
+            foreach (Component c in m_Components)
+            {
+                if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
+            }
+            return null;
+        }
+
+        public Component GetComponent(string type)
+        {
+            foreach (Component c in m_Components)
+            {
+                if (!c.m_Destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
+            }
+            return null;
+        }
+
+        public bool TryGetComponent<T>(out T component)
+        {
+            component = GetComponent<T>();
+            return component != null && (!(component is Object o) || o);
+        }
+
+        public T[] GetComponents<T>()
+        {
+            List<T> result = new List<T>();
+            GetComponents(result);
+            return result.ToArray();
+        }
+
+        public void GetComponents<T>(List<T> results)
+        {
+            results.Clear();
+            foreach (Component c in m_Components)
+            {
+                if (!c.m_Destroyed && c is T t) results.Add(t);
+            }
+        }
+
+        public Component[] GetComponents(Type type)
+        {
+            List<Component> result = new List<Component>();
+            foreach (Component c in m_Components)
+            {
+                if (!c.m_Destroyed && type.IsInstanceOfType(c)) result.Add(c);
+            }
+            return result.ToArray();
+        }
+
+        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
+        }
+
+        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
+
+        public Component GetComponentInChildren(Type type, bool includeInactive)
+        {
+            foreach (Component c in Lifecycle.ComponentsInChildren(this, type, includeInactive)) return c;
+            return null;
+        }
+
+        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            List<T> result = new List<T>();
+            GetComponentsInChildren(includeInactive, result);
+            return result.ToArray();
+        }
+
+        public void GetComponentsInChildren<T>(List<T> results) { GetComponentsInChildren(false, results); }
+
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
+        {
+            results.Clear();
+            foreach (Component c in Lifecycle.ComponentsInChildren(this, typeof(T), includeInactive)) results.Add((T)(object)c);
+        }
+
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+        {
+            return new List<Component>(Lifecycle.ComponentsInChildren(this, type, includeInactive)).ToArray();
+        }
+
+        public T GetComponentInParent<T>() { return GetComponentInParent<T>(false); }
+
+        public T GetComponentInParent<T>(bool includeInactive)
+        {
+            return (T)(object)GetComponentInParent(typeof(T), includeInactive);
+        }
+
+        public Component GetComponentInParent(Type type) { return GetComponentInParent(type, false); }
+
+        public Component GetComponentInParent(Type type, bool includeInactive)
+        {
+            foreach (Component c in Lifecycle.ComponentsInParent(this, type, includeInactive)) return c;
+            return null;
+        }
+
+        public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
+
+        public T[] GetComponentsInParent<T>(bool includeInactive)
+        {
+            List<T> result = new List<T>();
+            foreach (Component c in Lifecycle.ComponentsInParent(this, typeof(T), includeInactive)) result.Add((T)(object)c);
+            return result.ToArray();
+        }
+
+        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            bool received = Lifecycle.SendMessageTo(this, methodName, value);
+            if (!received && options == SendMessageOptions.RequireReceiver)
+            {
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            }
+        }
+
+        public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
+
+        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
+        {
+            bool received = false;
+            for (Transform t = m_Transform; t != null; t = t.m_Parent)
+            {
+                received |= Lifecycle.SendMessageTo(t.gameObject, methodName, value);
+            }
+            if (!received && options == SendMessageOptions.RequireReceiver)
+            {
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            }
+        }
+
+        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
+        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
+
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+        {
+            bool received = Lifecycle.BroadcastTo(this, methodName, parameter);
+            if (!received && options == SendMessageOptions.RequireReceiver)
+            {
+                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+            }
+        }
+
+        // Finds an active object by name, or by path ("Parent/Child"; a leading '/' means a root object).
+        public static GameObject Find(string name)
+        {
+            if (string.IsNullOrEmpty(name)) return null;
+            bool rooted = name.StartsWith("/");
+            string path = rooted ? name.Substring(1) : name;
+            int slash = path.IndexOf('/');
+            string first = slash < 0 ? path : path.Substring(0, slash);
+            foreach (GameObject go in Lifecycle.AllGameObjects())
+            {
+                if (!go.activeInHierarchy || go.name != first) continue;
+                if (rooted && go.transform.parent != null) continue;
+                if (slash < 0) return go;
+                Transform found = go.transform.Find(path.Substring(slash + 1));
+                if (found != null && found.gameObject.activeInHierarchy) return found.gameObject;
+            }
+            return null;
+        }
+
+        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            foreach (GameObject go in Lifecycle.AllGameObjects())
+            {
+                if (go.activeInHierarchy && go.m_Tag == tag) return go;
+            }
+            return null;
+        }
+
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            List<GameObject> result = new List<GameObject>();
+            foreach (GameObject go in Lifecycle.AllGameObjects())
+            {
+                if (go.activeInHierarchy && go.m_Tag == tag) result.Add(go);
+            }
+            return result.ToArray();
+        }
+
+        public static GameObject CreatePrimitive(PrimitiveType type)
+        {
+            return new GameObject(type.ToString());
+        }
+    }
+
+    public enum PrimitiveType
+    {
+        Sphere = 0,
+        Capsule = 1,
+        Cylinder = 2,
+        Cube = 3,
+        Plane = 4,
+        Quad = 5
+    }
+}

@@ -1,0 +1,113 @@
+// Stand-in only (no Unity counterpart under this name): the frame driver that a host program calls in place of
+// the Unity player. One Frame() = scene loads, Starts, FixedUpdate, Update, Invokes, coroutines, FrameUpdate
+// (tweens), LateUpdate, end-of-frame coroutines, destruction; then simulated time moves on by FrameStep.
+using System;
+
+namespace UnityEngine
+{
+    public static partial class PlayerLoop
+    {
+        private static bool s_InFrame;
+
+        // Simulated seconds per frame (unscaled).
+        public static float FrameStep { get; set; } = 1f / 30f;
+
+        public static bool InFrame { get { return s_InFrame; } }
+
+        // Raised once per frame after the coroutines and before LateUpdate; stand-ins such as DOTween advance here.
+        public static event Action FrameUpdate;
+
+        // Raised by Reset() after every object is gone, so other stand-ins can drop their state.
+        public static event Action AfterReset;
+
+        public static void Frame()
+        {
+            if (s_InFrame) throw new InvalidOperationException("PlayerLoop.Frame() called from inside a frame");
+            s_InFrame = true;
+            try
+            {
+                SceneManagement.SceneManager.ProcessPendingLoads();
+                Lifecycle.FlushDestroys();
+                Lifecycle.RunStarts();
+                Time.s_InFixedTimeStep = true;
+                Lifecycle.RunMessage("FixedUpdate");
+                Lifecycle.StepCoroutines(Coroutine.Phase.Fixed);
+                Time.s_InFixedTimeStep = false;
+                Lifecycle.RunMessage("Update");
+                Lifecycle.RunInvokes();
+                Lifecycle.StepCoroutines(Coroutine.Phase.Update);
+                RaiseFrameUpdate();
+                Lifecycle.RunMessage("LateUpdate");
+                Lifecycle.StepCoroutines(Coroutine.Phase.EndOfFrame);
+                Lifecycle.FlushDestroys();
+            }
+            finally
+            {
+                Time.s_InFixedTimeStep = false;
+                s_InFrame = false;
+                Time.Advance(FrameStep);
+            }
+        }
+
+        private static void RaiseFrameUpdate()
+        {
+            Action handlers = FrameUpdate;
+            if (handlers == null) return;
+            foreach (Action a in handlers.GetInvocationList())
+            {
+                try { ((Action)a)(); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
+        }
+
+        public static void RunFrames(int n)
+        {
+            for (int i = 0; i < n; i++) Frame();
+        }
+
+        // Runs frames for the given simulated seconds.
+        public static void RunSeconds(float seconds)
+        {
+            int n = (int)Math.Ceiling(seconds / FrameStep - 1e-6);
+            RunFrames(Math.Max(n, 0));
+        }
+
+        // Runs frames until cond() holds (checked before each frame) or maxFrames frames have run; returns cond().
+        public static bool RunUntil(Func<bool> cond, int maxFrames)
+        {
+            for (int i = 0; i < maxFrames; i++)
+            {
+                if (cond()) return true;
+                Frame();
+            }
+            return cond();
+        }
+
+        // Builds objects with their Awake/OnEnable held back until build returns, then wakes them in
+        // [DefaultExecutionOrder] order, as a scene load does.
+        public static void Build(Action build) { Lifecycle.Build(build); }
+
+        // Carries out pending Destroy() calls now (they otherwise happen at the end of the frame).
+        public static void FlushDestroyed() { Lifecycle.FlushDestroys(); }
+
+        // Destroys every object, forgets scenes, coroutines and pending work, and sets time back to zero (for tests).
+        public static void Reset()
+        {
+            s_InFrame = false;
+            Lifecycle.ResetAll();
+            SceneManagement.SceneManager.ResetState();
+            Time.ResetState();
+            PlayerPrefs.ResetCache();
+            Application.ResetState();
+            Action handlers = AfterReset;
+            if (handlers != null)
+            {
+                foreach (Action a in handlers.GetInvocationList())
+                {
+                    try { ((Action)a)(); }
+                    catch (Exception e) { Debug.LogException(e); }
+                }
+            }
+        }
+    }
+}

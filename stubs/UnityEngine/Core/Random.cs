@@ -1,0 +1,79 @@
+// Stand-in for UnityEngine.Random: a seedable pseudo-random source (InitState).
+using System;
+
+namespace UnityEngine
+{
+    public static partial class Random
+    {
+        private static readonly object s_Lock = new object();
+        private static System.Random s_Random = new System.Random();
+
+        public static void InitState(int seed)
+        {
+            lock (s_Lock) s_Random = new System.Random(seed);
+        }
+
+        [Obsolete("Deprecated. Use InitState() function or Random.state property instead.")]
+        public static int seed
+        {
+            get { return 0; }
+            set { InitState(value); }
+        }
+
+        public static float value
+        {
+            get { lock (s_Lock) return (float)s_Random.NextDouble(); }
+        }
+
+        // Inclusive of both ends.
+        public static float Range(float minInclusive, float maxInclusive)
+        {
+            float t;
+            lock (s_Lock) t = (float)s_Random.NextDouble();
+            return minInclusive + (maxInclusive - minInclusive) * t;
+        }
+
+        // Upper end excluded; returns min when max <= min.
+        public static int Range(int minInclusive, int maxExclusive)
+        {
+            if (maxExclusive <= minInclusive) return minInclusive;
+            lock (s_Lock) return s_Random.Next(minInclusive, maxExclusive);
+        }
+
+        public static Vector2 insideUnitCircle
+        {
+            get
+            {
+                float angle = Range(0f, Mathf.PI * 2f);
+                float r = Mathf.Sqrt(value);
+                return new Vector2(Mathf.Cos(angle) * r, Mathf.Sin(angle) * r);
+            }
+        }
+
+        public static Vector3 insideUnitSphere
+        {
+            get { return onUnitSphere * Mathf.Pow(value, 1f / 3f); }
+        }
+
+        public static Vector3 onUnitSphere
+        {
+            get
+            {
+                float z = Range(-1f, 1f);
+                float angle = Range(0f, Mathf.PI * 2f);
+                float r = Mathf.Sqrt(1f - z * z);
+                return new Vector3(r * Mathf.Cos(angle), r * Mathf.Sin(angle), z);
+            }
+        }
+
+        public static Quaternion rotation
+        {
+            get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); }
+        }
+
+        public static Color ColorHSV()
+        {
+            return new Color(value, value, value, 1f);
+        }
+    }
+}
