@@ -11,6 +11,7 @@ namespace UnityEngine
         internal Transform m_Transform;
         internal bool m_ActiveSelf = true;
         internal SceneData m_Scene;
+        internal bool m_IsAsset;
         private string m_Name;
         private string m_Tag = "Untagged";
 
@@ -55,7 +56,8 @@ namespace UnityEngine
                 if (m_Destroyed) return false;
                 for (Transform t = m_Transform; t != null; t = t.m_Parent)
                 {
-                    if (!t.gameObject.m_ActiveSelf) return false;
+                    GameObject g = t.gameObject;
+                    if (!g.m_ActiveSelf || g.m_IsAsset) return false;
                 }
                 return true;
             }
@@ -72,6 +74,21 @@ namespace UnityEngine
         }
 
         public bool CompareTag(string tag) { return m_Tag == tag; }
+
+        // Stand-in only: turns this root object into an asset, such as a prefab: it leaves its scene, its
+        // components are never awake and it is never active in the hierarchy, GameObject.Find and
+        // FindObjectOfType do not see it, and scene loads leave it alone. Instantiate makes live copies of it.
+        public GameObject MarkAsAsset()
+        {
+            if (m_Transform.m_Parent != null) m_Transform.SetParent(null, false);
+            m_IsAsset = true;
+            Lifecycle.SetSceneRecursive(this, SceneManager.AssetScene());
+            Lifecycle.RefreshActive(this);
+            return this;
+        }
+
+        // Stand-in only: whether this object belongs to an asset (see MarkAsAsset).
+        public bool isAsset { get { return m_Transform.root.gameObject.m_IsAsset; } }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 

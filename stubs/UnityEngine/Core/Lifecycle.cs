@@ -44,7 +44,7 @@ namespace UnityEngine
 
         internal static GameObject[] AllGameObjects()
         {
-            return s_GameObjects.Where(g => !g.m_Destroyed).ToArray();
+            return s_GameObjects.Where(g => !g.m_Destroyed && !g.m_Scene.IsAsset).ToArray();
         }
 
         internal static int RootIndex(Transform t)

@@ -87,6 +87,7 @@ namespace UnityEngine
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (go == null) return;
             Transform root = go.transform.root;
+            if (root.gameObject.m_IsAsset) return;
             SceneManagement.SceneManager.MoveToDontDestroyOnLoad(root.gameObject);
         }
 

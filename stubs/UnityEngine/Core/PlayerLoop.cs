@@ -29,10 +29,7 @@ namespace UnityEngine
                 SceneManagement.SceneManager.ProcessPendingLoads();
                 Lifecycle.FlushDestroys();
                 Lifecycle.RunStarts();
-                Time.s_InFixedTimeStep = true;
-                Lifecycle.RunMessage("FixedUpdate");
-                Lifecycle.StepCoroutines(Coroutine.Phase.Fixed);
-                Time.s_InFixedTimeStep = false;
+                RunFixedSteps();
                 Lifecycle.RunMessage("Update");
                 Lifecycle.RunInvokes();
                 Lifecycle.StepCoroutines(Coroutine.Phase.Update);
@@ -46,6 +43,26 @@ namespace UnityEngine
                 Time.s_InFixedTimeStep = false;
                 s_InFrame = false;
                 Time.Advance(FrameStep);
+            }
+        }
+
+        // Fixed steps catch up with simulated time, as many per frame as fixedDeltaTime asks for.
+        private static void RunFixedSteps()
+        {
+            double step = Math.Max(Time.fixedDeltaTime, 1e-4f);
+            Time.s_InFixedTimeStep = true;
+            try
+            {
+                for (int i = 0; i < 100 && Time.s_FixedTime <= Time.s_Time + 1e-9; i++)
+                {
+                    Lifecycle.RunMessage("FixedUpdate");
+                    Lifecycle.StepCoroutines(Coroutine.Phase.Fixed);
+                    Time.s_FixedTime += step;
+                }
+            }
+            finally
+            {
+                Time.s_InFixedTimeStep = false;
             }
         }
 
@@ -99,6 +116,8 @@ namespace UnityEngine
             Time.ResetState();
             PlayerPrefs.ResetCache();
             Application.ResetState();
+            AssetBundle.ResetState();
+            Resources.ResetState();
             Action handlers = AfterReset;
             if (handlers != null)
             {

@@ -7,6 +7,7 @@ namespace UnityEngine
         internal static double s_UnscaledTime;
         internal static double s_Realtime;
         internal static double s_LevelLoadTime;
+        internal static double s_FixedTime;
         internal static bool s_InFixedTimeStep;
         private static float s_TimeScale = 1f;
         private static int s_FrameCount;
@@ -18,7 +19,7 @@ namespace UnityEngine
         public static float realtimeSinceStartup { get { return (float)s_Realtime; } }
         public static double realtimeSinceStartupAsDouble { get { return s_Realtime; } }
         public static float timeSinceLevelLoad { get { return (float)(s_Time - s_LevelLoadTime); } }
-        public static float fixedTime { get { return (float)s_Time; } }
+        public static float fixedTime { get { return (float)s_FixedTime; } }
         public static float fixedUnscaledTime { get { return (float)s_UnscaledTime; } }
 
         public static float deltaTime { get { return s_InFixedTimeStep ? fixedDeltaTime : PlayerLoop.FrameStep * s_TimeScale; } }
@@ -56,6 +57,7 @@ namespace UnityEngine
             s_UnscaledTime = 0;
             s_Realtime = 0;
             s_LevelLoadTime = 0;
+            s_FixedTime = 0;
             s_TimeScale = 1f;
             s_FrameCount = 0;
             s_InFixedTimeStep = false;

@@ -12,6 +12,7 @@ namespace UnityEngine.SceneManagement
         public readonly string Name;
         public readonly int BuildIndex;
         public bool IsLoaded;
+        public bool IsAsset;
 
         public SceneData(string name, int buildIndex)
         {

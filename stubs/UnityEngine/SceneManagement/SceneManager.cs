@@ -21,6 +21,7 @@ namespace UnityEngine.SceneManagement
         private static SceneData s_Active;
         private static SceneData s_Building;
         private static SceneData s_DontDestroyOnLoad;
+        private static SceneData s_Assets;
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
         public static event Action<Scene> sceneUnloaded;
@@ -191,6 +192,13 @@ namespace UnityEngine.SceneManagement
 
         internal static SceneData SceneForNewObjects() { return s_Building ?? ActiveScene(); }
 
+        // Where assets (prefabs, bundle placeholders) live: outside every scene.
+        internal static SceneData AssetScene()
+        {
+            if (s_Assets == null) s_Assets = new SceneData("(assets)", -1) { IsAsset = true };
+            return s_Assets;
+        }
+
         internal static void MoveToDontDestroyOnLoad(GameObject root)
         {
             if (s_DontDestroyOnLoad == null) s_DontDestroyOnLoad = new SceneData("DontDestroyOnLoad", -1) { IsLoaded = true };
@@ -279,6 +287,7 @@ namespace UnityEngine.SceneManagement
             s_Active = null;
             s_Building = null;
             s_DontDestroyOnLoad = null;
+            s_Assets = null;
         }
     }
 }

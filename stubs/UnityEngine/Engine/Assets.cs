@@ -1,0 +1,151 @@
+// Stand-in for UnityEngine asset types (Sprite, Texture, Texture2D, Material, Shader, TextAsset, Font, Mesh,
+// RuntimeAnimatorController, AnimationClip): blank placeholders that carry a name and plain values.
+using System;
+using System.Text;
+
+namespace UnityEngine
+{
+    public partial class Texture : Object
+    {
+        public virtual int width { get; set; } = 1;
+        public virtual int height { get; set; } = 1;
+        public FilterMode filterMode { get; set; }
+        public TextureWrapMode wrapMode { get; set; }
+    }
+
+    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
+    public enum TextureWrapMode { Repeat = 0, Clamp = 1, Mirror = 2, MirrorOnce = 3 }
+    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+
+    public partial class Texture2D : Texture
+    {
+        public Texture2D() : this(1, 1) { }
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
+
+        public void Apply() { }
+        public void Apply(bool updateMipmaps) { }
+        public bool LoadImage(byte[] data) { return data != null; }
+        public bool LoadImage(byte[] data, bool markNonReadable) { return data != null; }
+        public void SetPixel(int x, int y, Color color) { }
+        public Color GetPixel(int x, int y) { return Color.clear; }
+        public byte[] EncodeToPNG() { return new byte[0]; }
+
+        public static Texture2D whiteTexture { get { return new Texture2D(4, 4) { name = "whiteTexture" }; } }
+        public static Texture2D blackTexture { get { return new Texture2D(4, 4) { name = "blackTexture" }; } }
+    }
+
+    public sealed partial class Sprite : Object
+    {
+        public Texture2D texture { get; set; }
+        public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
+        public Vector2 pivot { get; set; }
+        public float pixelsPerUnit { get; set; } = 100f;
+        public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f)); } }
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+        {
+            return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture != null ? texture.name : string.Empty };
+        }
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+        {
+            Sprite s = Create(texture, rect, pivot);
+            s.pixelsPerUnit = pixelsPerUnit;
+            return s;
+        }
+    }
+
+    public partial class Shader : Object
+    {
+        public static Shader Find(string name) { return new Shader { name = name }; }
+    }
+
+    public partial class Material : Object
+    {
+        internal Material() { }
+
+        public Material(Shader shader) { this.shader = shader; }
+
+        public Material(Material source)
+        {
+            if (source == null) return;
+            shader = source.shader;
+            color = source.color;
+            mainTexture = source.mainTexture;
+            name = source.name;
+        }
+
+        public Shader shader { get; set; }
+        public Color color { get; set; } = Color.white;
+        public Texture mainTexture { get; set; }
+        public int renderQueue { get; set; }
+
+        public void SetFloat(string name, float value) { }
+        public void SetInt(string name, int value) { }
+        public void SetColor(string name, Color value) { }
+        public void SetTexture(string name, Texture value) { }
+        public float GetFloat(string name) { return 0f; }
+        public bool HasProperty(string name) { return false; }
+        public void EnableKeyword(string keyword) { }
+        public void DisableKeyword(string keyword) { }
+    }
+
+    // A text file's contents; text assets from bundles are blank.
+    public partial class TextAsset : Object
+    {
+        private readonly string m_Text;
+        private readonly byte[] m_Bytes;
+
+        public TextAsset() : this(string.Empty) { }
+
+        public TextAsset(string text)
+        {
+            m_Text = text ?? string.Empty;
+            m_Bytes = Encoding.UTF8.GetBytes(m_Text);
+        }
+
+        // Stand-in only: a text asset holding raw bytes (for bundles read from files).
+        public TextAsset(byte[] bytes)
+        {
+            m_Bytes = bytes ?? new byte[0];
+            m_Text = Encoding.UTF8.GetString(m_Bytes);
+        }
+
+        public string text { get { return m_Text; } }
+        public byte[] bytes { get { return m_Bytes; } }
+        public long dataSize { get { return m_Bytes.Length; } }
+        public override string ToString() { return text; }
+    }
+
+    public partial class Font : Object
+    {
+        public Font() { }
+        public Font(string name) { this.name = name; }
+        public Material material { get; set; }
+        public int fontSize { get { return 14; } }
+    }
+
+    public sealed partial class Mesh : Object
+    {
+    }
+
+    public partial class Motion : Object
+    {
+    }
+
+    public sealed partial class AnimationClip : Motion
+    {
+        public float length { get; set; } = 1f;
+        public float frameRate { get; set; } = 60f;
+        public bool legacy { get; set; }
+        public WrapMode wrapMode { get; set; }
+    }
+
+    public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
+
+    public partial class RuntimeAnimatorController : Object
+    {
+        public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
+    }
+}

@@ -1,0 +1,122 @@
+// Stand-in for UnityEngine.WWW (and WWWForm): fetches file:// URLs and plain paths from disk and http(s) on this
+// machine only; other hosts fail with an error.
+using System;
+using System.Collections.Generic;
+using System.Text;
+
+namespace UnityEngine
+{
+    public partial class WWW : CustomYieldInstruction, IDisposable
+    {
+        private readonly WebFetch m_Fetch;
+
+        public WWW(string url) : this(url, null, null) { }
+
+        public WWW(string url, WWWForm form) : this(url, form != null ? form.data : null, form != null ? form.headers : null) { }
+
+        public WWW(string url, byte[] postData) : this(url, postData, null) { }
+
+        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+        {
+            this.url = url;
+            m_Fetch = new WebFetch(url, postData != null ? "POST" : "GET", postData, headers);
+        }
+
+        public string url { get; private set; }
+        public bool isDone { get { return m_Fetch.IsDone; } }
+        public float progress { get { return isDone ? 1f : 0f; } }
+        public float uploadProgress { get { return isDone ? 1f : 0f; } }
+        public int bytesDownloaded { get { return isDone ? m_Fetch.Bytes.Length : 0; } }
+        public override bool keepWaiting { get { return !isDone; } }
+
+        public string error
+        {
+            get { return isDone ? m_Fetch.Error : null; }
+        }
+
+        public byte[] bytes
+        {
+            get { m_Fetch.Wait(); return m_Fetch.Error == null ? m_Fetch.Bytes : new byte[0]; }
+        }
+
+        public string text
+        {
+            get
+            {
+                byte[] b = bytes;
+                return b.Length == 0 ? string.Empty : Encoding.UTF8.GetString(b);
+            }
+        }
+
+        public Dictionary<string, string> responseHeaders
+        {
+            get { return isDone ? new Dictionary<string, string>(m_Fetch.Headers) : new Dictionary<string, string>(); }
+        }
+
+        public Texture2D texture { get { return new Texture2D(); } }
+        public Texture2D textureNonReadable { get { return texture; } }
+        public AudioClip GetAudioClip() { return new AudioClip { name = url }; }
+        public AudioClip GetAudioClip(bool threeD) { return GetAudioClip(); }
+        public AudioClip GetAudioClip(bool threeD, bool stream) { return GetAudioClip(); }
+        public AssetBundle assetBundle { get { return AssetBundle.LoadFromMemory(bytes); } }
+
+        public void Dispose() { }
+
+        public static string EscapeURL(string s) { return EscapeURL(s, Encoding.UTF8); }
+
+        // Form-style escaping: spaces become '+', everything but letters, digits and "-_.*" becomes %XX.
+        public static string EscapeURL(string s, Encoding e)
+        {
+            if (s == null) return null;
+            StringBuilder sb = new StringBuilder();
+            foreach (byte b in e.GetBytes(s))
+            {
+                char c = (char)b;
+                if ((c >= 'a' && c <= 'z') || (c >= 'A' && c <= 'Z') || (c >= '0' && c <= '9') || c == '-' || c == '_' || c == '.' || c == '*') sb.Append(c);
+                else if (c == ' ') sb.Append('+');
+                else sb.Append('%').Append(b.ToString("x2"));
+            }
+            return sb.ToString();
+        }
+
+        public static string UnEscapeURL(string s) { return UnEscapeURL(s, Encoding.UTF8); }
+
+        public static string UnEscapeURL(string s, Encoding e)
+        {
+            if (s == null) return null;
+            return Uri.UnescapeDataString(s.Replace('+', ' '));
+        }
+
+        public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
+        public static WWW LoadFromCacheOrDownload(string url, Hash128 hash) { return new WWW(url); }
+    }
+
+    public partial class WWWForm
+    {
+        private readonly List<KeyValuePair<string, string>> m_Fields = new List<KeyValuePair<string, string>>();
+
+        public Dictionary<string, string> headers
+        {
+            get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
+        }
+
+        public byte[] data
+        {
+            get
+            {
+                StringBuilder sb = new StringBuilder();
+                foreach (KeyValuePair<string, string> kv in m_Fields)
+                {
+                    if (sb.Length > 0) sb.Append('&');
+                    sb.Append(WWW.EscapeURL(kv.Key)).Append('=').Append(WWW.EscapeURL(kv.Value));
+                }
+                return Encoding.UTF8.GetBytes(sb.ToString());
+            }
+        }
+
+        public void AddField(string fieldName, string value) { m_Fields.Add(new KeyValuePair<string, string>(fieldName, value ?? string.Empty)); }
+        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
+        public void AddBinaryData(string fieldName, byte[] contents) { AddField(fieldName, Convert.ToBase64String(contents ?? new byte[0])); }
+        public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType) { AddBinaryData(fieldName, contents); }
+    }
+}
