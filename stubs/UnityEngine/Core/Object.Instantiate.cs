@@ -6,6 +6,8 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 
+#pragma warning disable SYSLIB0050 // IsNotSerialized / IsSerializable mirror the engine's serialization rules
+
 namespace UnityEngine
 {
     public partial class Object

@@ -1,0 +1,166 @@
+// Stand-in for the UnityEngine.EventSystems handler interfaces and event data (BaseEventData, PointerEventData,
+// AxisEventData, RaycastResult): plain data that ExecuteEvents hands to the handlers.
+using System;
+using System.Collections.Generic;
+using System.Text;
+
+namespace UnityEngine.EventSystems
+{
+    public interface IEventSystemHandler { }
+    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IInitializePotentialDragHandler : IEventSystemHandler { void OnInitializePotentialDrag(PointerEventData eventData); }
+    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+    public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
+    public interface IScrollHandler : IEventSystemHandler { void OnScroll(PointerEventData eventData); }
+    public interface IUpdateSelectedHandler : IEventSystemHandler { void OnUpdateSelected(BaseEventData eventData); }
+    public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
+    public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
+    public interface IMoveHandler : IEventSystemHandler { void OnMove(AxisEventData eventData); }
+    public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
+    public interface ICancelHandler : IEventSystemHandler { void OnCancel(BaseEventData eventData); }
+
+    public enum MoveDirection { Left = 0, Up = 1, Right = 2, Down = 3, None = 4 }
+
+    public abstract partial class AbstractEventData
+    {
+        protected bool m_Used;
+        public virtual bool used { get { return m_Used; } }
+        public virtual void Reset() { m_Used = false; }
+        public virtual void Use() { m_Used = true; }
+    }
+
+    public partial class BaseEventData : AbstractEventData
+    {
+        private readonly EventSystem m_EventSystem;
+
+        public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
+
+        public BaseInputModule currentInputModule { get { return m_EventSystem != null ? m_EventSystem.currentInputModule : null; } }
+
+        public GameObject selectedObject
+        {
+            get { return m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null; }
+            set { if (m_EventSystem != null) m_EventSystem.SetSelectedGameObject(value, this); }
+        }
+    }
+
+    public partial class AxisEventData : BaseEventData
+    {
+        public AxisEventData(EventSystem eventSystem) : base(eventSystem) { moveVector = Vector2.zero; moveDir = MoveDirection.None; }
+        public Vector2 moveVector { get; set; }
+        public MoveDirection moveDir { get; set; }
+    }
+
+    public partial struct RaycastResult
+    {
+        private GameObject m_GameObject;
+
+        public GameObject gameObject { get { return m_GameObject; } set { m_GameObject = value; } }
+        public BaseRaycaster module;
+        public float distance;
+        public float index;
+        public int depth;
+        public int sortingLayer;
+        public int sortingOrder;
+        public Vector3 worldPosition;
+        public Vector3 worldNormal;
+        public Vector2 screenPosition;
+        public int displayIndex;
+
+        public bool isValid { get { return module != null && gameObject != null; } }
+
+        public void Clear() { this = default(RaycastResult); }
+
+        public override string ToString()
+        {
+            if (!isValid && gameObject == null) return string.Empty;
+            return "Name: " + gameObject + "\nmodule: " + module + "\ndistance: " + distance + "\nworldPosition: " + worldPosition + "\nscreenPosition: " + screenPosition;
+        }
+    }
+
+    public partial class PointerEventData : BaseEventData
+    {
+        public enum InputButton { Left = 0, Right = 1, Middle = 2 }
+        public enum FramePressState { Pressed = 0, Released = 1, PressedAndReleased = 2, NotChanged = 3 }
+
+        public List<GameObject> hovered = new List<GameObject>();
+
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
+        {
+            eligibleForClick = false;
+            pointerId = -1;
+            position = Vector2.zero;
+            delta = Vector2.zero;
+            pressPosition = Vector2.zero;
+            clickTime = 0f;
+            clickCount = 0;
+            scrollDelta = Vector2.zero;
+            useDragThreshold = true;
+            dragging = false;
+            button = InputButton.Left;
+        }
+
+        public GameObject pointerEnter { get; set; }
+        public GameObject lastPress { get; private set; }
+        public GameObject rawPointerPress { get; set; }
+        public GameObject pointerDrag { get; set; }
+        public GameObject pointerClick { get; set; }
+        public RaycastResult pointerCurrentRaycast { get; set; }
+        public RaycastResult pointerPressRaycast { get; set; }
+        public bool eligibleForClick { get; set; }
+        public int pointerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 delta { get; set; }
+        public Vector2 pressPosition { get; set; }
+        public Vector3 worldPosition { get; set; }
+        public Vector3 worldNormal { get; set; }
+        public float clickTime { get; set; }
+        public int clickCount { get; set; }
+        public Vector2 scrollDelta { get; set; }
+        public bool useDragThreshold { get; set; }
+        public bool dragging { get; set; }
+        public InputButton button { get; set; }
+        public float pressure { get; set; } = 1f;
+
+        private GameObject m_PointerPress;
+
+        public GameObject pointerPress
+        {
+            get { return m_PointerPress; }
+            set
+            {
+                if (m_PointerPress == value) return;
+                lastPress = m_PointerPress;
+                m_PointerPress = value;
+            }
+        }
+
+        public Camera enterEventCamera { get { return pointerCurrentRaycast.module == null ? null : pointerCurrentRaycast.module.eventCamera; } }
+        public Camera pressEventCamera { get { return pointerPressRaycast.module == null ? null : pointerPressRaycast.module.eventCamera; } }
+
+        public bool IsPointerMoving() { return delta.sqrMagnitude > 0f; }
+        public bool IsScrolling() { return scrollDelta.sqrMagnitude > 0f; }
+
+        public override string ToString()
+        {
+            StringBuilder sb = new StringBuilder();
+            sb.AppendLine("<b>Position</b>: " + position);
+            sb.AppendLine("<b>delta</b>: " + delta);
+            sb.AppendLine("<b>eligibleForClick</b>: " + eligibleForClick);
+            sb.AppendLine("<b>pointerEnter</b>: " + pointerEnter);
+            sb.AppendLine("<b>pointerPress</b>: " + pointerPress);
+            sb.AppendLine("<b>pointerDrag</b>: " + pointerDrag);
+            sb.AppendLine("<b>Current Raycast:</b>");
+            sb.AppendLine(pointerCurrentRaycast.ToString());
+            sb.AppendLine("<b>Press Raycast:</b>");
+            sb.AppendLine(pointerPressRaycast.ToString());
+            return sb.ToString();
+        }
+    }
+}
