@@ -114,7 +114,7 @@ namespace TinyJSON
             List<MemberInfo> members = new List<MemberInfo>();
             foreach (FieldInfo f in objectType.GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
-                if (f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                if (f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                 members.Add(f);
             }
             return members;
