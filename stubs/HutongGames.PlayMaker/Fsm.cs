@@ -601,10 +601,22 @@ namespace HutongGames.PlayMaker
                 foreach (FieldInfo f in Fsm.ActionFields(a.GetType()))
                 {
                     object value = f.GetValue(a);
-                    if (value == null || value is string || value.GetType().IsValueType) continue;
-                    savedFields.Add(new SavedActionField(i, f.Name, value));
+                    if (IsSaved(value)) savedFields.Add(new SavedActionField(i, f.Name, value));
                 }
             }
+        }
+
+        // Engine objects, FSM variables, owner defaults and events, alone or in a list or an array: the values whose
+        // copies must follow the copied hierarchy and variables. Other references are shared with the original.
+        private static bool IsSaved(object value)
+        {
+            if (value == null) return false;
+            if (value is UnityEngine.Object || value is NamedVariable || value is FsmOwnerDefault || value is FsmEvent) return true;
+            Type type = value.GetType();
+            Type element = type.IsArray ? type.GetElementType()
+                : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
+            return element != null && (typeof(UnityEngine.Object).IsAssignableFrom(element) || typeof(NamedVariable).IsAssignableFrom(element)
+                || element == typeof(FsmOwnerDefault) || element == typeof(FsmEvent));
         }
 
         internal void CopyActionsFrom(FsmState original, Fsm originalFsm, Fsm copyFsm)

@@ -1,7 +1,9 @@
 // Stand-in for PlayMaker's PlayMakerFSM component: a MonoBehaviour that holds an Fsm, starts it in Start() and runs
-// the active state's OnUpdate from Update().
+// the active state's OnUpdate from Update(). When a Zenject container injects the component (a scene's context, or
+// InjectGameObject), it also injects the FSM's actions.
 using HutongGames.PlayMaker;
 using UnityEngine;
+using Zenject;
 
 [AddComponentMenu("PlayMaker/PlayMakerFSM")]
 public partial class PlayMakerFSM : MonoBehaviour
@@ -55,6 +57,13 @@ public partial class PlayMakerFSM : MonoBehaviour
     public void AddGlobalTransition(string eventName, string toState)
     {
         Fsm.AddGlobalTransition(eventName, toState);
+    }
+
+    // Actions are plain objects that the container does not find by itself; the game's actions take [Inject] fields.
+    [Inject]
+    private void InjectActions(DiContainer container)
+    {
+        foreach (FsmStateAction action in Fsm.Actions) container.Inject(action);
     }
 
     private void Awake()
