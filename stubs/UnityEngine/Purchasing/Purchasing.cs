@@ -222,9 +222,19 @@ namespace UnityEngine.Purchasing
             m_Products = new ProductCollection(definitions.Select(d => new Product(d)).ToList());
         }
 
-        /// <summary>Test-only: the product counts as paid for; its next purchases succeed (ProcessPurchase).</summary>
+        private static bool s_ResetHooked;
+
+        /// <summary>
+        /// Test-only: the product counts as paid for; its next purchases succeed (ProcessPurchase). PlayerLoop.Reset()
+        /// forgets the marks.
+        /// </summary>
         public static void MarkBought(string productId)
         {
+            if (!s_ResetHooked)
+            {
+                s_ResetHooked = true;
+                PlayerLoop.AfterReset += ClearBought;
+            }
             s_Bought.Add(productId);
         }
 
