@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine asset types (Sprite, Texture, Texture2D, Material, Shader, TextAsset, Font, Mesh,
 // RuntimeAnimatorController, AnimationClip): blank placeholders that carry a name and plain values.
 using System;
+using System.Collections.Generic;
 using System.Text;
 
 namespace UnityEngine
@@ -63,6 +64,10 @@ namespace UnityEngine
 
     public partial class Material : Object
     {
+        [NonSerialized] private Dictionary<string, float> m_Floats = new Dictionary<string, float>();
+        [NonSerialized] private Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
+        [NonSerialized] private Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
+
         internal Material() { }
 
         public Material(Shader shader) { this.shader = shader; }
@@ -71,24 +76,37 @@ namespace UnityEngine
         {
             if (source == null) return;
             shader = source.shader;
-            color = source.color;
-            mainTexture = source.mainTexture;
             name = source.name;
+            renderQueue = source.renderQueue;
+            m_Floats = new Dictionary<string, float>(source.m_Floats);
+            m_Colors = new Dictionary<string, Color>(source.m_Colors);
+            m_Textures = new Dictionary<string, Texture>(source.m_Textures);
         }
 
         public Shader shader { get; set; }
-        public Color color { get; set; } = Color.white;
-        public Texture mainTexture { get; set; }
         public int renderQueue { get; set; }
+        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 
-        public void SetFloat(string name, float value) { }
-        public void SetInt(string name, int value) { }
-        public void SetColor(string name, Color value) { }
-        public void SetTexture(string name, Texture value) { }
-        public float GetFloat(string name) { return 0f; }
-        public bool HasProperty(string name) { return false; }
+        public void SetFloat(string name, float value) { m_Floats[name] = value; }
+        public void SetInt(string name, int value) { m_Floats[name] = value; }
+        public void SetColor(string name, Color value) { m_Colors[name] = value; }
+        public void SetTexture(string name, Texture value) { m_Textures[name] = value; }
+        public float GetFloat(string name) { float v; return m_Floats.TryGetValue(name, out v) ? v : 0f; }
+        public int GetInt(string name) { return (int)GetFloat(name); }
+        public Color GetColor(string name) { Color c; return m_Colors.TryGetValue(name, out c) ? c : Color.white; }
+        public Texture GetTexture(string name) { Texture t; return m_Textures.TryGetValue(name, out t) ? t : null; }
+        public bool HasProperty(string name) { return m_Floats.ContainsKey(name) || m_Colors.ContainsKey(name) || m_Textures.ContainsKey(name); }
         public void EnableKeyword(string keyword) { }
         public void DisableKeyword(string keyword) { }
+        public bool IsKeywordEnabled(string keyword) { return false; }
+        public void CopyPropertiesFromMaterial(Material mat)
+        {
+            if (mat == null) return;
+            m_Floats = new Dictionary<string, float>(mat.m_Floats);
+            m_Colors = new Dictionary<string, Color>(mat.m_Colors);
+            m_Textures = new Dictionary<string, Texture>(mat.m_Textures);
+        }
     }
 
     // A text file's contents; text assets from bundles are blank.

@@ -60,7 +60,8 @@ namespace UnityEngine
         public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
         public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
-        public static implicit operator Color32(Color c)
+        // Explicit here (the engine has it implicit) so that "cond ? color32 : color" has a type, as the game's code needs.
+        public static explicit operator Color32(Color c)
         {
             return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
         }
