@@ -47,7 +47,7 @@ public partial class iTween : MonoBehaviour
     [NonSerialized] private object m_From;
     [NonSerialized] private object m_To;
     [NonSerialized] private float m_Elapsed;
-    [NonSerialized] private bool m_Started;
+    [NonSerialized] private bool m_HasBegun;
     [NonSerialized] private bool m_Reverse;
     [NonSerialized] private bool m_IsLocal;
     [NonSerialized] private bool m_RealTime;
@@ -166,9 +166,9 @@ public partial class iTween : MonoBehaviour
         if (!isRunning || isPaused || m_Args == null) return;
         m_Elapsed += m_RealTime ? Time.unscaledDeltaTime : Time.deltaTime;
         if (m_Elapsed < delay) return;
-        if (!m_Started)
+        if (!m_HasBegun)
         {
-            m_Started = true;
+            m_HasBegun = true;
             CaptureStart();
             Callback("onstart", null);
             if (this == null) return;
