@@ -361,7 +361,7 @@ public class IngameTracking : MonoBehaviour, IGameEventHandler
     {
         int roundNumberEndGame = config.maxValue;
         string content = string.Empty;
-        if (config.winCondition == EndOfGameConfig.WinCondition.Points)
+        if (config.winCondition == EndOfGameConfig.WinCondition.Point)
         {
             if (config.maxValue == 0 || config.maxValue == 1)
             {

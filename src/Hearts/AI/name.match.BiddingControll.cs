@@ -4,7 +4,6 @@ using System.Linq;
 using Facebook.Unity;
 using LanvaTia.TrickBasedCardGame;
 using LanvaTia.TrickBasedCardGame.AI;
-using LanvaTia.TrickBasedCardGame.Bid;
 using LanvaTia;
 using LanvaTia.CardEngine;
 using System;

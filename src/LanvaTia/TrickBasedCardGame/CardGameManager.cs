@@ -1181,9 +1181,9 @@ namespace LanvaTia.TrickBasedCardGame
 
                 if (this.BidManager.chosenBid.rankBid == Bid.Rank.NO_TRUMP)
                 {
-                    // A no-trump bid gets a sub-mode, for example "notrump_uptown" when subRank is
-                    // NONE. This string keys GetCurrentCardEvaluator.
-                    gameMode += this.BidManager.subRank == Bid.Rank.NONE ? "_uptown" : "_downtown";
+                    // A no-trump bid gets a sub-mode, for example "notrump_downtown" when subRank
+                    // is DOWN_TOWN. This string keys GetCurrentCardEvaluator.
+                    gameMode += this.BidManager.subRank == Bid.Rank.DOWN_TOWN ? "_downtown" : "_uptown";
                 }
             }
 

@@ -4,7 +4,7 @@ namespace LanvaTia.TrickBasedCardGame
 {
 	/// <summary>
 	/// Decides how many cards are passed and to whom, rotating direction by round when the style is
-	/// DEFAULT.
+	/// ALTERNATING.
 	/// </summary>
 	public class DefaultCardPasser : AbstractCardPasser
 	{
@@ -29,7 +29,7 @@ namespace LanvaTia.TrickBasedCardGame
 	    CardPassingConfig.CardPassingStyle GetCurrentPassingStyle(int trickNumber)
 		{
 			CardPassingConfig.CardPassingStyle t_PassingStyle = m_Config.cardPassingStyle;
-			if (m_Config.passingEnabled == true && t_PassingStyle == CardPassingConfig.CardPassingStyle.DEFAULT)
+			if (m_Config.passingEnabled == true && t_PassingStyle == CardPassingConfig.CardPassingStyle.ALTERNATING)
 			{
 				// Rounds 1, 2, 3, 4 map to LEFT, RIGHT, ACROSS, KEEP and then repeat; e.g. round 6
 				// gives (6 - 1) % 4 = 1, RIGHT.

@@ -32,7 +32,7 @@ namespace LanvaTia.TrickBasedCardGame
         {
             CardPlayingConfig.LeadingPlayerChosen t_LeadingPlayerChosen = m_Config.leadingPlayerChosen;
 
-            if (t_LeadingPlayerChosen == CardPlayingConfig.LeadingPlayerChosen.CARD)
+            if (t_LeadingPlayerChosen == CardPlayingConfig.LeadingPlayerChosen.HOLDING_SPECIFIC_CARD)
             {
                 string t_LeadingPlayerCardUniqueId = m_Config.leadingPlayerHoldsCard;
                 for (int i = 0; i < manager.Players.Count; i++)

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using LanvaTia.CardEngine;
-using LanvaTia.TrickBasedCardGame.ScoreSets;
 
 namespace LanvaTia.TrickBasedCardGame
 {

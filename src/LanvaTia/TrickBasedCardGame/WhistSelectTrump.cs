@@ -31,7 +31,7 @@ namespace LanvaTia.TrickBasedCardGame
         private void OnTrumpSet(TrickPlayer player, LanvaTia.CardEngine.Suit suit)
         {
             player.onTrumpSet -= OnTrumpSet;
-            m_CardGameManager.RoundData.TrumpSuit = suit;
+            m_CardGameManager.RoundData.TrumpSuit = m_CardGameManager.GetSuits().Find(s => s.name == suit.name);
             Complete();
         }
     }

@@ -49,7 +49,7 @@ namespace LanvaTia.TrickBasedCardGame.Operations
         public bool IsEnding(CardGameManager manager)
         {
             bool endOfGame = false;
-            if (m_Config.winCondition == EndOfGameConfig.WinCondition.Score)
+            if (m_Config.winCondition == EndOfGameConfig.WinCondition.Point)
             {
                 foreach (Team team in manager.Teams)
                 {
