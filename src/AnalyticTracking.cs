@@ -1,16 +1,11 @@
 using UnityEngine;
-using TrickCardGameWorld;
 using LanvaTia.App.Core.Event;
 using Zenject;
 using System.Collections.Generic;
 using Jalnodor.Libraries.DarkMatter;
-using Hearts.ResultHistory.Data;
 using LanvaTia.App.Core.Analytic;
 using LanvaTia.App.Core.Data;
 using LanvaTia.TrickBasedCardGame;
-using Hearts.AI.CardGameAI;
-using Stores;
-using Stores.Components;
 
 /// <summary>
 /// Forwards game events to the analytics manager as short menu codes plus an action label. It only
@@ -53,47 +48,47 @@ public class AnalyticTracking : MonoBehaviour, IGameEventHandler
         string menu = string.Empty;
         switch (eventID)
         {
-            case GameEvent.GameMenu.START_GAME:
+            case GameEvent.Game.Start_Game:
                 break;
-            case GameEvent.MainMenu.LAUNCH_GAME:
+            case GameEvent.Button.More_Fun:
                 menu = "morfu";
                 _analyticManager.SendAnalyticsEvent(menu, "launch");
                 break;
-            case GameEvent.MainMenu.EXIT_GAME:
+            case GameEvent.Button.Android_Back:
                 break;
-            case GameEvent.MainMenu.PLAY_GAME:
+            case GameEvent.Button.Play_Hearts:
                 break;
 
 
-            case GameEvent.ResultsMenu.PLAY_AGAIN_BUTTON:
+            case GameEvent.Button.Play_Again:
                 menu = "mrdr";
                 _analyticManager.SendAnalyticsEvent(menu, "play again");
                 break;
-            case GameEvent.ResultsMenu.EXIT_GAME_BUTTON:
+            case GameEvent.Button.Match_Result_Back_Menu:
                 menu = "mrdr";
                 _analyticManager.SendAnalyticsEvent(menu, "back to main menu");
                 break;
 
 
-            case GameEvent.InterstitialAxdDialog.EVENT_ON_WATCH_AD_CLICK:
+            case GameEvent.Button.Incentivised_Watch_Ads:
                 menu = "iadr";
                 _analyticManager.SendAnalyticsEvent(menu, "watch ad");
                 break;
-            case GameEvent.InterstitialAxdDialog.EVENT_ON_SKIP_AD_CLICK:
+            case GameEvent.Button.Incentivised_Not_Now:
                 menu = "iadr";
                 _analyticManager.SendAnalyticsEvent(menu, "not now");
                 break;
 
 
-            case GameEvent.WittsBoard.OPEN_BID_DIALOG:
+            case GameEvent.Button.ToolTipBidding:
                 menu = "witts";
                 _analyticManager.SendAnalyticsEvent(menu, "bidding dialog");
                 break;
-            case GameEvent.WittsBoard.OPEN_PICK_TRUMP_DIALOG:
+            case GameEvent.Button.ToolTipTrumpSelection:
                 menu = "witts";
                 _analyticManager.SendAnalyticsEvent(menu, "trump selection dialog");
                 break;
-            case GameEvent.WittsBoard.OPEN_PASS_CARD_DIALOG:
+            case GameEvent.Button.ToolTipDiscardCard:
                 menu = "witts";
                 _analyticManager.SendAnalyticsEvent(menu, "discard card dialog");
                 break;
@@ -101,7 +96,7 @@ public class AnalyticTracking : MonoBehaviour, IGameEventHandler
 
             // The payload must be a boxed bool. Any other type throws InvalidCastException here,
             // and a null payload throws NullReferenceException.
-            case GameEvent.AdsPopUpDialog.TOGGLE_AD:
+            case GameEvent.Button.Toggle_Ad:
                 menu = "lti";
                 bool interstitialEnabler = (bool)data;
                 string interstitialToggleText = (interstitialEnabler) ? "toggled on" : "toggled off";
@@ -125,13 +120,13 @@ public class AnalyticTracking : MonoBehaviour, IGameEventHandler
         string content = string.Empty;
         switch (eventID)
         {
-            case RateDialogEvents.RATE_LATER:
+            case GameEvent.Button.Rate_Dialog_Later:
                 content = "later";
                 break;
-            case RateDialogEvents.RATE_NO_THANKS:
+            case GameEvent.Button.Rate_Dialog_No_Thank:
                 content = "no thanks";
                 break;
-            case RateDialogEvents.RATE_RATE_GAME:
+            case GameEvent.Button.Rate_Dialog_Rate_Me:
                 content = "rate game";
                 break;
         }
@@ -179,28 +174,28 @@ public class AnalyticTracking : MonoBehaviour, IGameEventHandler
         string ruleContent = "null";
         switch (eventID)
         {
-            case GameEvent.Setting.SPEED_BUTTON_CLICK:
+            case GameEvent.Button.Setting_Game_Difficulty:
                 content = "difficulty_setting";
                 break;
-            case GameEvent.Setting.ENDURANCE_BUTTON_CLICK:
+            case GameEvent.Button.Setting_Game_Speed:
                 content = "game_speed";
                 break;
-            case GameEvent.Setting.EFFECTS_BUTTON_CLICK:
+            case GameEvent.Button.Setting_Game_Type:
                 content = "game_type_setting";
                 break;
-            case GameEvent.Setting.MUSIC_BUTTON_CLICK:
+            case GameEvent.Button.Setting_Music_Toggle:
                 content = "music_toggle";
                 break;
-            case GameEvent.Setting.RESTPRE_BUTTON_CLICK:
+            case GameEvent.Button.Setting_Restore_Purchase:
                 content = "restore_purchases";
                 break;
-            case GameEvent.Setting.SOUND_BUTTON_CLICK:
+            case GameEvent.Button.Setting_Sound_Toggle:
                 content = "sound_toggle";
                 break;
             // Here the payload is a string-to-object map holding EndOfGameConfig values, not the
             // string map used below. That is why this case sends on its own and then clears
             // content.
-            case GameEvent.Setting.ROUNDS_BUTTON_CLICK:
+            case GameEvent.Button.Setting_Win_Condition:
                 ruleContent = GetGameRuleString();
                 content = "win_condition_setting";
                 Dictionary<string, object> winConditionInfo = (Dictionary<string, object>)data;
@@ -211,33 +206,33 @@ public class AnalyticTracking : MonoBehaviour, IGameEventHandler
                 // payload to the wrong dictionary type and throw.
                 content = string.Empty;
                 break;
-            case GameEvent.Setting.BLACKLADY_BUTTON_CLICK:
+            case GameEvent.Button.Setting_Game_Type_Loner:
                 content = "game_rule_setting";
                 break;
-            case GameEvent.Setting.MOONSHOT_BUTTON_CLICK:
+            case GameEvent.Button.Setting_Game_Type_Stick_Dealer:
                 content = "game_rule_setting";
                 break;
-            case GameEvent.Setting.JOKERS_BUTTON_CLICK:
+            case GameEvent.Button.Setting_Game_Type_Benny:
                 content = "game_rule_setting";
                 break;
-            case GameEvent.Setting.TERMS_BUTTON_CLICK:
+            case GameEvent.Button.TermOfService:
                 content = "terms_of_service";
                 break;
-            case GameEvent.Setting.BLIND_BUTTON_CLICK:
+            case GameEvent.Button.CardRankings:
                 content = "card_rankings";
                 break;
-            case GameEvent.Setting.HOW_TO_PLAY_BUTTON_CLICK:
+            case GameEvent.Button.HowToPlay:
                 content = "how_to_play";
                 break;
-            case GameEvent.Setting.PRIVACY_POLICY_BUTTON_CLICK:
+            case GameEvent.Button.PrivacyPolicy:
                 content = "privacy_policy";
                 break;
-            case GameEvent.Setting.SUPPORT_BUTTON_CLICK:
+            case GameEvent.Button.Support:
                 content = "support";
                 break;
             // Sent under the "witts" code with the payload string as the label. Returning early
             // skips the dictionary cast below. A null or non-string payload gives a null label.
-            case GameEvent.Setting.CHANGELOG_BUTTON_CLICK:
+            case GameEvent.Button.Tooltip:
                 si = "witts";
                 content = data as string;
                 _analyticManager.SendAnalyticsEvent(si, content);
@@ -262,7 +257,7 @@ public class AnalyticTracking : MonoBehaviour, IGameEventHandler
     {
         switch (eventID)
         {
-            case GameEvent.Daily.PLAY_GAME:
+            case GameEvent.Session.New_Session:
                 break;
         }
     }
@@ -271,16 +266,16 @@ public class AnalyticTracking : MonoBehaviour, IGameEventHandler
     {
         switch (eventId)
         {
-            case GameEvent.Game.OPEN_REWARD_DIALOG:
+            case GameEvent.Game.Open_Reward_Dialog:
 
                 break;
-            case GameEvent.Game.PLAY_AGAIN:
+            case GameEvent.Button.Play_Again:
 
                 break;
-            case GameEvent.Game.EXIT_GAME:
+            case GameEvent.Game.Quit_Game:
                 break;
 
-            case GameEvent.Misc.PRESSED_CHECKPOINT:
+            case GameEvent.Misc.Pressed_Checkpoint:
                 // data must be non-null here, or ToString throws.
                 _analyticManager.SendAnalyticsEvent("cst", data.ToString());
                 Debug.Log("TrackingOther -- cst");

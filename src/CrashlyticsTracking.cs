@@ -1,10 +1,8 @@
 using UnityEngine;
-using TrickCardGameWorld;
 using LanvaTia.App.Core.Event;
 using Zenject;
 using System.Collections.Generic;
 using Jalnodor.Libraries.DarkMatter;
-using Hearts.ResultHistory.Data;
 using LanvaTia.App.Core.Analytic;
 using LanvaTia.App.Core.Data;
 using LanvaTia.TrickBasedCardGame;
@@ -13,12 +11,10 @@ using System;
 using Fabric;
 using Fabric.Crashlytics;
 using LanvaTia.App.Localization;
-using Hearts.AI.CardGameAI;
+using static Hearts.AI.CardGameAI;
 using LanvaTia.App.InAppPurchaser.Data;
 using Fabric.Answers;
 using LanvaTia.App.InAppPurchaser.Events;
-using Stores;
-using Stores.Components;
 
 /// <summary>
 /// Writes breadcrumb logs and custom keys to Crashlytics for every game event. It also reports
@@ -119,22 +115,22 @@ public class CrashlyticsTracking : MonoBehaviour, IGameEventHandler
     {
         switch (eventId)
         {
-            case GameEvent.Game.START_GAME_BUT_NO_CARD:
+            case GameEvent.Game.Start_Game:
                 LogStartGame(eventId, data);
                 return true;
-            case GameEvent.Game.FINISH_GAME:
+            case GameEvent.Game.End_Game:
                 LogEndGame(eventId, data, "game_finish");
                 return true;
-            case GameEvent.Game.QUIT_GAME:
+            case GameEvent.Game.Quit_Game:
                 LogEndGame(eventId, data, "player_quit");
                 return true;
-            case GameEvent.Game.SHOOT_THE_MOON:
+            case GameEvent.Game.Shoot_The_Moon:
                 LogShootTheMoon(eventId, data);
                 return true;
-            case GameEvent.Game.END_ROUND:
+            case GameEvent.Game.End_Round:
                 LogEndRound(eventId, data);
                 return true;
-            case GameEvent.Game.End_CARD_PLAY:
+            case GameEvent.Game.Card_Played:
                 LogCardPlay(eventId, data);
                 return true;
             default:
@@ -320,12 +316,12 @@ public class CrashlyticsTracking : MonoBehaviour, IGameEventHandler
     {
         switch (eventId)
         {
-            case GameEvent.Misc.PRESSED_CHECKPOINT:
+            case GameEvent.Misc.Pressed_Checkpoint:
                 string location = (string)data;
                 Crashlytics.SetKeyValue("location", location);
                 break;
-            // These keys stay set on later reports until the next START_GAME overwrites them.
-            case GameEvent.Game.START_GAME:
+            // These keys stay set on later reports until the next Start_Game overwrites them.
+            case GameEvent.Game.Start_Game:
                 CardGameManager _data = (CardGameManager)data;
 
                 string gameType = _data.GameTypeId;
@@ -338,12 +334,12 @@ public class CrashlyticsTracking : MonoBehaviour, IGameEventHandler
                 Crashlytics.SetKeyValue("ai_difficult", aiDifficult);
                 Crashlytics.SetKeyValue("game_speed", gameSpeed);
                 break;
-            case GameEvent.Misc.NEW_USER_GUID:
+            case GameEvent.Misc.New_User_Guid:
                 // The identifier comes from DarkMatter.Instance, not from the event payload.
                 string userId = DarkMatter.Instance.userID;
                 Crashlytics.SetUserIdentifier(userId);
                 break;
-            case GameEvent.IAP.PURCHASE_SUCCESSFUL:
+            case GameEvent.IAP.Purchase_Success:
                 {
                     Dictionary<string, object> info = (Dictionary<string, object>)data;
                     string productId = (string)info["productId"];

@@ -1,10 +1,8 @@
 using UnityEngine;
-using TrickCardGameWorld;
 using LanvaTia.App.Core.Event;
 using Zenject;
 using System.Collections.Generic;
 using Jalnodor.Libraries.DarkMatter;
-using Hearts.ResultHistory.Data;
 using LanvaTia.App.Core.Analytic;
 using LanvaTia.App.Core.Data;
 using LanvaTia.TrickBasedCardGame;
@@ -42,24 +40,24 @@ public class IAPTracking : MonoBehaviour, IGameEventHandler
         switch (eventId)
         {
 
-            case GameEvent.IAP.INITIATED_CHECKOUT:
+            case GameEvent.IAP.Begin_Purchase:
                 Dictionary<string, object> initInfo = (Dictionary<string, object>)data;
                 string productIdInit = (string)initInfo["productId"];
                 _analyticManager.SendAnalyticsEvent("Initiated Checkout", string.Empty, string.Empty, string.Empty, productIdInit);
                 break;
 
-            case GameEvent.IAP.CLICKED_IAP_ITEM:
+            case GameEvent.Button.Remove_Ads:
                 
                 break;
 
-            case GameEvent.IAP.CLICKED_IAP_VOUCHER_BUTTON:
+            case GameEvent.IAP.Clicked_Voucher_Button:
                
 
                 break;
 
             // A user cancel sends one extra "Purchase Cancelled" event. It then still falls
             // through to the shared "iapu" send, labelled "purchase_cancelled".
-            case GameEvent.IAP.PURCHASE_FAILED:
+            case GameEvent.IAP.Purchase_Failed:
                 {
                     Dictionary<string, object> info = (Dictionary<string, object>)data;
                     string productIdFailed = (string)info["productId"];
@@ -89,7 +87,7 @@ public class IAPTracking : MonoBehaviour, IGameEventHandler
 
                 break;
 
-            case GameEvent.IAP.PURCHASE_SUCCESSFUL:
+            case GameEvent.IAP.Purchase_Success:
                 {
                     Dictionary<string, object> info = (Dictionary<string, object>)data;
                     string positionContent = "main_menu_view";
@@ -105,7 +103,7 @@ public class IAPTracking : MonoBehaviour, IGameEventHandler
                 }
                 break;
 
-            case GameEvent.IAP.RESTORE_PURCHASE_SUCCESSFUL:
+            case GameEvent.IAP.Restore_Success:
                 {
                     Dictionary<string, object> restoredInfo = (Dictionary<string, object>)data;
 
@@ -119,7 +117,7 @@ public class IAPTracking : MonoBehaviour, IGameEventHandler
                 break;
 
             // No payload is read here, so the event logs with an empty product and an empty price.
-            case GameEvent.IAP.RESTORE_PURCHASE_FAILED:
+            case GameEvent.IAP.Restore_Failed:
                 {
                     string content = "failed";
                     LogPurchase("Restore Purchase", content, string.Empty, string.Empty);

@@ -6,12 +6,12 @@ using LanvaTia.App.Core.Event;
 using LanvaTia.App.Core.Data;
 using LanvaTia.TrickBasedCardGame;
 using LanvaTia.App.Core.Analytic;
-using Hearts.AI.CardGameAI;
+using static Hearts.AI.CardGameAI;
 using LanvaTia.CardEngine;
 
 /// <summary>
 /// Receives game events and forwards each one as an analytics event; event ids with no case here,
-/// and ShowRoundResult, send nothing.
+/// and Show_Round_Result, send nothing.
 /// </summary>
 public class IngameTracking : MonoBehaviour, IGameEventHandler
 {
@@ -37,43 +37,43 @@ public class IngameTracking : MonoBehaviour, IGameEventHandler
     {
         switch (eventId)
         {
-            case EventID.StartGameHandeler:
+            case GameEvent.Game.Start_Game:
                 TrackStartGame(data);
                 break;
-            case EventID.EndGameHandeler:
+            case GameEvent.Game.Quit_Game:
                 // Quit and natural finish share one tracker; the reason string decides how many
                 // rounds are counted.
                 TrackEndGame(data, "player_quit");
                 break;
-            case EventID.GameFinishedHandeler:
+            case GameEvent.Game.End_Game:
                 TrackEndGame(data, "game_finish");
                 break;
-            case EventID.NewRoundHandeler:
+            case GameEvent.Game.End_Round:
                 // A null or non-CardGameManager payload becomes null here and fails inside
                 // TrackEndRound, not at this cast.
                 CardGameManager gameManager2 = data as CardGameManager;
                 TrackEndRound(gameManager2);
                 break;
-            case EventID.ShowRoundResultHandeler:
+            case GameEvent.Game.Show_Round_Result:
                 break;
-            case EventID.DiscardCardsHandeler:
-                // Despite the event name, this payload is a play-timing dictionary, not cards.
+            case GameEvent.Game.Card_Played:
+                // The payload is a play-timing dictionary, not a card.
                 TrackCardPlay(data);
                 break;
-            case EventID.EndOfRoundHandeler:
+            case GameEvent.Game.Trick_Complete:
                 CardGameManager gameManager = data as CardGameManager;
                 TrackEndTrick(gameManager);
                 break;
-            case EventID.BagPenaltyHandeler:
+            case GameEvent.Game.Bag_Penalty_Deducted:
                 TrackBagPenalty(data as CardGameManager);
                 break;
-            case EventID.SuccessBlindNilHandler:
+            case GameEvent.Game.Success_Blind_Nil:
                 TrackSuccessBlindNil(data as CardGameManager);
                 break;
-            case EventID.DiscardCardHandler:
+            case GameEvent.Game.Discard_Card:
                 TrackDiscardCard(data as Card);
                 break;
-            case EventID.BiddingCompleteHandler:
+            case GameEvent.Game.Bidding_Complete:
                 TrackBiddingComplete(data as BiddingCompleteTrackModel);
                 break;
         }

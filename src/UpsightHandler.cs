@@ -5,9 +5,6 @@ using LanvaTia.App.Core.Data;
 using LanvaTia.App.Core.Event;
 using LanvaTia.App.Localization;
 
-/// <summary>
-/// This component does not add itself as a listener in Start.
-/// </summary>
 public class UpsightHandler : MonoBehaviour, IGameEventHandler {
 	[Inject] private LocalizationManager _localization;
 	[Inject] private Hearts.UI.GenericDialog.DialogManager _dialogMgr;
@@ -18,7 +15,9 @@ public class UpsightHandler : MonoBehaviour, IGameEventHandler {
 
 	private int mainMenuCount;
 
-	public void Start() {}
+	public void Start() {
+		_eventManager.AddListener(this);
+	}
 
 	public void HandleEvent(int eventId, object data) {
 	}

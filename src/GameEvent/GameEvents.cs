@@ -20,6 +20,8 @@ namespace GameEvent {
 		public const int Discard_Card				= -936477585;
 		public const int Bidding_Complete			= 1842256091;
 		public const int Tutorial_Complete			= 1719244542;
+		public const int Show_Round_Result			= -1173789389;
+		public const int Open_Reward_Dialog			= 1985542055;
 	}
 
 	public class Button {
@@ -65,6 +67,7 @@ namespace GameEvent {
 		public const int Support							= -646842894;
 		public const int ToolTipRankSelection				= -1777331622;
 		public const int Tooltip                            = 67847718;
+		public const int Toggle_Ad							= -1604896559;
 	}
 
 	/// <summary>
@@ -95,6 +98,7 @@ namespace GameEvent {
 		public const int Restore_Success			= 2056386138;
 		public const int Restore_Failed				= -324126970;
 		public const int Begin_Purchase				= -258016369;
+		public const int Clicked_Voucher_Button		= 879682010;
 	}
 
 	/// <summary>
@@ -114,6 +118,14 @@ namespace GameEvent {
 	public class Ads {
 		public const int Start_Watch_Ad				= 600817361;
 		public const int Finish_Watch_Ad			= 1324209826;
+	}
+
+	/// <summary>
+	/// Pressed_Checkpoint carries the location name as a string.
+	/// </summary>
+	public class Misc {
+		public const int Pressed_Checkpoint			= -1781615711;
+		public const int New_User_Guid				= -1248127672;
 	}
 
 	public class All{
@@ -202,7 +214,13 @@ namespace GameEvent {
 		{1785190918, "DialogEnter"},
 		{-80951248, "DialogExit"},
 		{600817361, "Start_Watch_Ad"},
-		{1324209826, "Finish_Watch_Ad"}
+		{1324209826, "Finish_Watch_Ad"},
+		{-1173789389, "Show_Round_Result"},
+		{1985542055, "Open_Reward_Dialog"},
+		{-1604896559, "Toggle_Ad"},
+		{879682010, "Clicked_Voucher_Button"},
+		{-1781615711, "Pressed_Checkpoint"},
+		{-1248127672, "New_User_Guid"}
 		};
 	}
 }

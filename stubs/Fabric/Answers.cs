@@ -25,5 +25,15 @@ namespace Fabric.Answers
             }
             Debug.Log(line.ToString());
         }
+
+        public static void LogCustom(string eventName, Dictionary<string, object> customAttributes = null)
+        {
+            StringBuilder line = new StringBuilder("[Answers] custom: ").Append(eventName);
+            if (customAttributes != null)
+            {
+                foreach (KeyValuePair<string, object> kv in customAttributes) line.Append(' ').Append(kv.Key).Append('=').Append(kv.Value);
+            }
+            Debug.Log(line.ToString());
+        }
     }
 }
