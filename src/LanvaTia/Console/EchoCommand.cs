@@ -2,13 +2,11 @@ using UnityEngine;
 
 namespace LanvaTia.Console
 {
-    /// <summary>
-    /// Accepts arguments but has no effect.
-    /// </summary>
     internal class EchoCommand : DebugConsoleCommand
     {
         public override void Execute(string[] args)
         {
+            Debug.Log(string.Join(" ", args));
         }
 
         public override string HelpInfo()

@@ -7,13 +7,14 @@ namespace LanvaTia.Console
     public class GameBidCommand : DebugConsoleCommand
     {
         /// <summary>
-        /// Exposes the key name; Execute does nothing.
+        /// Exposes the key name.
         /// </summary>
         public const string CHEAT_BID = "CHEAT_BID";
 
         public override void Execute(string[] args)
         {
-           
+            PlayerPrefs.SetString(CHEAT_BID, args[0]);
+            PlayerPrefs.Save();
         }
         
         public override string HelpInfo()

@@ -3,7 +3,6 @@ using UnityEngine;
 using Zenject;
 using HutongGames.PlayMaker;
 using HutongGames.PlayMaker.Actions;
-using App.Core.UI;
 using LanvaTia.TrickBasedCardGame;
 
 namespace LanvaTia.Console

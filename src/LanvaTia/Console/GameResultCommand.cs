@@ -6,13 +6,14 @@ namespace LanvaTia.Console
     public class GameResultCommand : DebugConsoleCommand
     {
         /// <summary>
-        /// Exposes the key name; Execute does nothing.
+        /// Exposes the key name.
         /// </summary>
         public const string CHEAT_ENABLE_GAME_RESULT = "CheatGameResult";
 
         public override void Execute(string[] args)
         {
-            
+            PlayerPrefs.SetInt(CHEAT_ENABLE_GAME_RESULT, 1);
+            PlayerPrefs.Save();
         }
 
         public override string HelpInfo()

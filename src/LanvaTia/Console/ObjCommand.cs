@@ -10,22 +10,27 @@ namespace LanvaTia.Console
     {
         public void PrintVariable(string name, object val)
         {
+            Debug.Log(name + ": " + val);
         }
 
         public void PrintVariable(string name, int val)
         {
+            Debug.Log(name + ": " + val);
         }
 
         public void PrintVariable(string name, Vector2 val)
         {
+            Debug.Log(name + ": " + val);
         }
 
         public void PrintVariable(string name, Vector3 val)
         {
+            Debug.Log(name + ": " + val);
         }
 
         public void PrintVariable(string name, Rect val)
         {
+            Debug.Log(name + ": " + val);
         }
 
         public void PrintTransform(Transform trans)
@@ -56,6 +61,10 @@ namespace LanvaTia.Console
 
         public void PrintComponents(GameObject gameObject)
         {
+            foreach (Component component in gameObject.GetComponents<Component>())
+            {
+                PrintVariable("component", component.GetType().Name);
+            }
         }
 
         public void PrintImageComponent(GameObject gameObject)

@@ -47,7 +47,7 @@ namespace LanvaTia.Console
             TrickPlayer player = cardGml.GetPlayerAtIndex(index);
             if (player != null)
             {
-                // Builds a string like "Player 0's hand : (a)-(b)", but it is never output.
+                // Logs a string like "Player 0's hand : (a)-(b)".
                 string playerCardContent = string.Format("Player {0}'s hand : ", index);
                 for (int i = 0; i < player.GetHand().GetCards().Count; i++)
                 {
@@ -58,6 +58,7 @@ namespace LanvaTia.Console
                         playerCardContent += "-";
                     }
                 }
+                Debug.Log(playerCardContent);
             }
         }
 

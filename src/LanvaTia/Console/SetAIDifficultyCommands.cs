@@ -1,7 +1,14 @@
+using Hearts.AI;
+using LanvaTia.App.Core.Data;
+using Zenject;
+
 namespace LanvaTia.Console
 {
     class HardCommand : DebugConsoleCommand
     {
+        [Inject]
+        private GameData _gameData;
+
         public HardCommand() { }
 
         /// <summary>
@@ -15,7 +22,8 @@ namespace LanvaTia.Console
 
         public override void Execute(string[] args)
         {
-            
+            _gameData.GetGlobalData<GameSettingData>().gameDifficult = CardGameAI.BaseDifficulty.HARD;
+            _gameData.SaveGlobalData();
         }
 
         /// <summary>
@@ -31,6 +39,9 @@ namespace LanvaTia.Console
 
     class EasyCommand : DebugConsoleCommand
     {
+        [Inject]
+        private GameData _gameData;
+
         public EasyCommand() { }
 
         public override string[] ParseArgs(string argsStr)
@@ -40,7 +51,8 @@ namespace LanvaTia.Console
 
         public override void Execute(string[] args)
         {
-           
+            _gameData.GetGlobalData<GameSettingData>().gameDifficult = CardGameAI.BaseDifficulty.EASY;
+            _gameData.SaveGlobalData();
         }
 
         public override string HelpInfo()
@@ -51,6 +63,9 @@ namespace LanvaTia.Console
 
     class MediumCommand : DebugConsoleCommand
     {
+        [Inject]
+        private GameData _gameData;
+
         public MediumCommand() { }
 
         public override string[] ParseArgs(string argsStr)
@@ -60,7 +75,8 @@ namespace LanvaTia.Console
 
         public override void Execute(string[] args)
         {
-           
+            _gameData.GetGlobalData<GameSettingData>().gameDifficult = CardGameAI.BaseDifficulty.MEDIUM;
+            _gameData.SaveGlobalData();
         }
 
         public override string HelpInfo()
