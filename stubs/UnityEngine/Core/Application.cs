@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Application: data folders (GAME_DATA_DIR, StreamingAssets beside the program),
-// platform, version, OpenURL (printed), Quit and the log event.
+// platform, version, OpenURL (printed; a mailto link unescaped, as a mail app shows it), Quit and the log event.
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -147,7 +147,7 @@ namespace UnityEngine
 
         public static void OpenURL(string url)
         {
-            Console.Out.WriteLine("OpenURL: " + url);
+            Console.Out.WriteLine("OpenURL: " + (url.StartsWith("mailto:") ? WWW.UnEscapeURL(url) : url));
             Console.Out.Flush();
         }
 
