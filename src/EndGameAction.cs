@@ -7,6 +7,7 @@ using LanvaTia.App.Core.Data;
 using System;
 using Zenject;
 using LanvaTia.App.Core.Sound;
+using LanvaTia.App.Core.Event;
 
 /// <summary>
 /// Plays a win or lose sound for seat 0, then shows the match-complete window.
@@ -22,11 +23,15 @@ public class EndGameAction : BaseGameAction {
     [Inject]
     AudioManager _audio;
 
+    [Inject]
+    GameEventManager _eventManager;
+
     public GameView gameView;
 
     public UIWindow windowMatchComplete;
 
     public override void OnStateEnter() {
+        _eventManager.Track(1991799220, Game);
 
         // Sorted by each player's team total, so partners sit next to each other in the order.
         var teams = Game.Players.OrderByDescending(p => Game.RoundScore.GetTotalScore(p.Team)).ToList();
