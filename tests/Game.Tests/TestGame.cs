@@ -104,6 +104,20 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// Replaces the seat's hand with the given cards, taken from the deck.
+        /// </summary>
+        public TrickPlayer Give(int seat, params string[] cardIds)
+        {
+            TrickPlayer player = Manager.GetPlayerAtIndex(seat);
+            player.GetHand().Clear();
+            foreach (string id in cardIds)
+            {
+                player.GetHand().AddCard(Manager.Table.Deck.DrawCard(id));
+            }
+            return player;
+        }
+
         public void Answer(TrickPlayer player, TrickPlayer.InputType inputType)
         {
             switch (inputType)
