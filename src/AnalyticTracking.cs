@@ -8,7 +8,7 @@ using Hearts.ResultHistory.Data;
 using LanvaTia.App.Core.Analytic;
 using LanvaTia.App.Core.Data;
 using LanvaTia.TrickBasedCardGame;
-using Hearts.AI.CardGameAI;
+using static Hearts.AI.CardGameAI;
 using Stores;
 using Stores.Components;
 

@@ -13,7 +13,7 @@ using System;
 using Fabric;
 using Fabric.Crashlytics;
 using LanvaTia.App.Localization;
-using Hearts.AI.CardGameAI;
+using static Hearts.AI.CardGameAI;
 using LanvaTia.App.InAppPurchaser.Data;
 using Fabric.Answers;
 using LanvaTia.App.InAppPurchaser.Events;

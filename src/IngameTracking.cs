@@ -6,7 +6,7 @@ using LanvaTia.App.Core.Event;
 using LanvaTia.App.Core.Data;
 using LanvaTia.TrickBasedCardGame;
 using LanvaTia.App.Core.Analytic;
-using Hearts.AI.CardGameAI;
+using static Hearts.AI.CardGameAI;
 using LanvaTia.CardEngine;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Hearts.AI.CardGameAI;
+using static Hearts.AI.CardGameAI;
 using Zenject;
 using System.Collections.Generic;
 using LanvaTia.App.Core.Event;
