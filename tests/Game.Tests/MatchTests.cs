@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using LanvaTia.CardEngine;
 using LanvaTia.TrickBasedCardGame;
 using Xunit;
@@ -48,11 +49,29 @@ namespace Game.Tests
             Assert.Same(loaded.GetSuits().Find(s => s.name == played.RoundData.TrumpSuit.name), loaded.RoundData.TrumpSuit);
             Assert.Equal(played.BidManager.chosenBid.ToString(), loaded.BidManager.chosenBid.ToString());
             Assert.Equal(played.BidManager.playerIndex, loaded.BidManager.playerIndex);
+            Assert.Equal(played.BidManager.listAvailableBid.Count, loaded.BidManager.listAvailableBid.Count);
+            Assert.Equal(4, loaded.BidManager.listAvailableSuit.Count);
             Assert.Equal(played.activePlayerIndex, loaded.activePlayerIndex);
             Assert.Equal(TrickPlayer.InputType.PLAY_CARD, resumed.NextRequest);
 
             resumed.Run();
             Assert.True(resumed.Ended);
+        }
+
+        [Fact]
+        public void TheGameLogHoldsEachRoundPlayed()
+        {
+            var game = new TestGame("BidWhist");
+            game.Manager.StartGame();
+            game.Run();
+
+            string log = game.Manager.GameLog.PrintLog();
+            int rounds = game.Manager.RoundNumber;
+            Assert.Equal(rounds, Regex.Matches(log, "-Round \\d+\n").Count);
+            Assert.Equal(rounds, Regex.Matches(log, " ---- Kitty ----\n(\\S+ - ){6}").Count);
+            Assert.Equal(4 * rounds, Regex.Matches(log, "have score").Count);
+            TrickPlayer lastWinner = game.Manager.RoundData.listWonTricks.Last();
+            Assert.Equal("Won Trick : " + lastWinner.GetIndex(), Regex.Matches(log, "Won Trick : -?\\d+").Last().Value);
         }
 
         private static List<string> Ids(List<Card> cards)

@@ -49,7 +49,7 @@ namespace LanvaTia.TrickBasedCardGame
         private List<RoundData> m_PreviousRounds = new List<RoundData>();
 
         private WhistBidManager m_WhistBidManager;
-        private GameLogManager m_GameLogManager;
+        private GameLogManager m_GameLogManager = new GameLogManager();
 
         private RoundScore m_RoundScore = new RoundScore();
         private List<string> m_OpponentIds = new List<string>();
@@ -925,6 +925,7 @@ namespace LanvaTia.TrickBasedCardGame
             }
 
             SetupRoundScore();
+            m_GameLogManager.CreateNewGame();
             // Load Game state
             m_NextState = m_ResumeState;
             this.Request();
@@ -1061,6 +1062,7 @@ namespace LanvaTia.TrickBasedCardGame
 
         public void StartGame()
         {
+            m_GameLogManager.CreateNewGame();
             // Start runs no operations; it only gives ChangeState a current state before setup.
             m_NextState = m_StartState;
             this.Request();

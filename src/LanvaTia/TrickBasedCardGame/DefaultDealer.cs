@@ -47,6 +47,7 @@ namespace LanvaTia.TrickBasedCardGame
 
                 t_CardsDealt++;
             }
+            LogHandPlayer(manager);
         }
 
         private void LogHandPlayer(CardGameManager manager)

@@ -23,6 +23,9 @@ public class WhistBidManager {
 
     //** Save & Load
     public void PrepareToSave(WhistBidManager bidManager) {
+        bidManager.listAvailableBid.Clear();
+        bidManager.listAvailableSuit.Clear();
+        bidManager.listAvailableRank.Clear();
         bidManager.listAvailableBid.AddRange(listAvailableBid);
         bidManager.chosenBid = chosenBid;
         bidManager.playerIndex = playerIndex;
@@ -32,7 +35,10 @@ public class WhistBidManager {
     }
 
     public void Loaded(WhistBidManager bidManager) {
-        // These append to the lists the constructor has already filled with suits and ranks.
+        // The constructor has already filled the suits and ranks, so the lists are emptied first.
+        listAvailableBid.Clear();
+        listAvailableSuit.Clear();
+        listAvailableRank.Clear();
         listAvailableBid.AddRange(bidManager.listAvailableBid);
         listAvailableSuit.AddRange(bidManager.listAvailableSuit);
         listAvailableRank.AddRange(bidManager.listAvailableRank);

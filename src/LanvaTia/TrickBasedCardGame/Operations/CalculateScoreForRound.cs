@@ -17,6 +17,13 @@ namespace LanvaTia.TrickBasedCardGame.Operations
         public override void Handle(CardGameManager manager)
         {
             m_ScoreHandler.CalculateScoreForRound(manager);
+            if (!manager.IsSimulation)
+            {
+                foreach (TrickPlayer player in manager.Players)
+                {
+                    manager.GameLog.CurrentRoundLog.AddScore(player, player.GetScore());
+                }
+            }
             Complete();
         }
 

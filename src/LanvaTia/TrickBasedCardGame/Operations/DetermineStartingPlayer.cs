@@ -27,6 +27,10 @@ namespace LanvaTia.TrickBasedCardGame.Operations
 
             manager.leadingPlayerIndex = m_PlayLogic.DetermineStartingPlayerForFirstTrick(manager);
             manager.activePlayerIndex = manager.leadingPlayerIndex;
+            foreach (TrickPlayer player in manager.Players)
+            {
+                manager.GameLog.CurrentRoundLog.AddHandAfterPass(player, player.GetHand());
+            }
 
             Complete();
         }

@@ -65,6 +65,16 @@ namespace LanvaTia.TrickBasedCardGame.Operations
             {
                 return;
             }
+            if (!m_Manager.IsSimulation)
+            {
+                GameLog.RoundLogModel roundLog = m_Manager.GameLog.CurrentRoundLog;
+                if (m_Manager.Table.PlayArea.NumberOfCards == 0)
+                {
+                    roundLog.CreateNewTrick();
+                    roundLog.CurTrick.IndexLeadTrick = player.GetIndex();
+                }
+                roundLog.CurTrick.LogCardPlay(player.GetIndex(), card);
+            }
             m_CardLogic.CardPlayed(m_Manager, player, card);
 
             Complete();

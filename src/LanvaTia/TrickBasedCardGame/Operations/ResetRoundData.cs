@@ -41,6 +41,7 @@ namespace LanvaTia.TrickBasedCardGame.Operations
             }
 
             manager.RoundData = new RoundData();
+            manager.GameLog.CreateNewRound();
             manager.RoundScore.SetupRound(manager);
 
             // In round one the dealer is random. After that, the deal passes one seat in the

@@ -42,6 +42,7 @@ namespace LanvaTia.TrickBasedCardGame.Operations
             player.onCardsPassed -= PlayerPassedCards;
             // The Remove calls have an effect only if the passed cards are in this list.
             List<Card> cardsToPass = m_Manager.Table.Deck.GetCards();
+            m_Manager.GameLog.CurrentRoundLog.AddKitty(cardsToPass);
             for (int i = 0; i < cards.Count; i++)
             {
                 cardsToPass.Remove(cards[i]);

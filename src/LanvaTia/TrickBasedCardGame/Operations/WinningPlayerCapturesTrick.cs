@@ -54,6 +54,10 @@ namespace LanvaTia.TrickBasedCardGame.Operations
             // Keeps the order in which tricks were won, one entry per trick.
             manager.RoundData.listWonTricks.Add(player);
             manager.RoundData.numberOfWonTricks[player]++;
+            if (!manager.IsSimulation)
+            {
+                manager.GameLog.CurrentRoundLog.CurTrick.IndexWonTrick = player.GetIndex();
+            }
 
             // Under a no-trump bid the trump suit is cleared after every trick.
             if (manager.BidManager.chosenBid != null && manager.BidManager.chosenBid.rankBid == Bid.Rank.NO_TRUMP)
