@@ -6,6 +6,7 @@ using Jalnodor.Libraries.DarkMatter;
 using LanvaTia.App.Core.Analytic;
 using LanvaTia.App.Core.Data;
 using LanvaTia.TrickBasedCardGame;
+using static Hearts.AI.CardGameAI;
 
 /// <summary>
 /// Forwards game events to the analytics manager as short menu codes plus an action label. It only
