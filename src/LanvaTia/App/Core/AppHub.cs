@@ -11,8 +11,6 @@ using LanvaTia.App.Core.Data;
 using LanvaTia.App.Core.Event;
 using LanvaTia.App.Core.ScreenManagement;
 using LanvaTia.App.Localization;
-using LanvaTia.App.Stat;
-using LanvaTia.Config;
 using LanvaTia.Util;
 using LanvaTia.Widget;
 using Zenject;
@@ -358,7 +356,7 @@ namespace LanvaTia.App.Core{
         }
 
         /// <summary>
-        /// Only subscribes to the hive's progress and completion; nothing here starts the process.
+        /// Subscribes to the hive's progress and completion, then starts the process.
         /// </summary>
         public void BeginBootstrapping(){
 
@@ -368,6 +366,7 @@ namespace LanvaTia.App.Core{
 
                 m_HiveManager.onInitializationComplete += OnBootstrappingComplete;
                 m_HiveManager.onProcessProgressUpdated += OnProcessProgressUpdate;
+                m_HiveManager.Initialize();
             }
         }
 

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using App.Core.UI;
 using UnityEngine;
 using LanvaTia.App.Core;
 using Zenject;

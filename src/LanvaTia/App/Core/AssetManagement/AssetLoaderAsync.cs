@@ -105,7 +105,7 @@ namespace LanvaTia.App.Core.AssetManagement
                 // New data is only reported when bundles were replaced under an already running
                 // local set.
                 loaderState.assetLoaderState.haveNewData = isNewAssetBundle && _isLoadLocalSuccess;
-                _eventManager.Track(EventName.BootstrapAssetLoaded);
+                _eventManager.Track(GameEvent.Bootstrap.AssetAsyncLoadComplete);
             }
         }
 

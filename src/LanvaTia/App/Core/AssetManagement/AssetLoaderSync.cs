@@ -68,7 +68,7 @@ namespace LanvaTia.App.Core.AssetManagement
             loaderState.assetLoaderState.isDone = true;
             // Always false, because any new bundles are already loaded before boot continues.
             loaderState.assetLoaderState.haveNewData = false;
-            _eventManager.Track(EventName.BootstrapAssetLoaded);
+            _eventManager.Track(GameEvent.Bootstrap.AssetAsyncLoadComplete);
             _progress = 1f;
         }
 

@@ -9,7 +9,6 @@ using LanvaTia.App.Core.Bootstrapping;
 using LanvaTia.App.Core.Data;
 using LanvaTia.App.Core.Event;
 using LanvaTia.App.Localization;
-using LanvaTia.App.Utility;
 using System.Collections.Generic;
 
 namespace LanvaTia.App.Core.AssetManagement

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Zenject;
-using LanvaTia.Config;
 using LanvaTia.App.AssetManagement;
 
 namespace LanvaTia.App.Core.Config {

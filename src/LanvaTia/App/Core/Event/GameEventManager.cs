@@ -5,7 +5,7 @@ namespace LanvaTia.App.Core.Event
     /// <summary>
     /// Hands each tracked event to every listener, in the order they were added.
     /// </summary>
-    public class GameEventManager
+    public class GameEventManager : AbstractGameSystem
     {
         private List<IGameEventHandler> m_Listeners = new List<IGameEventHandler>();
 

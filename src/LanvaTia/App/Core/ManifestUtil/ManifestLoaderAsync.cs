@@ -69,7 +69,7 @@ namespace LanvaTia.App.Core.ManifestUtil
 			var loaderState = BootstrapLoaderState.GetFromCache(_gameData);
 			loaderState.manifestLoaderState.isDone = true;
 			loaderState.manifestLoaderState.haveNewData = manifestChanged;
-			_eventManager.Track(EventType.AD_CONFIG_READY);
+			_eventManager.Track(GameEvent.Bootstrap.ManifestAsyncLoadComplete);
 		}
 
         public float GetProgress()

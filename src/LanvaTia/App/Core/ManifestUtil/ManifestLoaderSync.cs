@@ -76,7 +76,7 @@ namespace LanvaTia.App.Core.ManifestUtil
 				loaderState.manifestLoaderState.isDone = true;
 				// Unlike the async loader, this always reports no new data.
 				loaderState.manifestLoaderState.haveNewData = false;
-				_eventManager.Track(EventType.AD_CONFIG_READY);
+				_eventManager.Track(GameEvent.Bootstrap.ManifestAsyncLoadComplete);
 			});
 		}
 

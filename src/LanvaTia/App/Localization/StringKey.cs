@@ -1,0 +1,11 @@
+namespace LanvaTia.App.Localization
+{
+    /// <summary>
+    /// Keys of the strings file.
+    /// </summary>
+    public static class StringKey
+    {
+        public const string LOADING_ERROR = "loading_error";
+        public const string LOADING_BTN_ERROR_RETRY = "loading_btn_error_retry";
+    }
+}
