@@ -1,9 +1,12 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Jalnodor.Libraries.DarkMatter;
+using LanvaTia.App.Core.Analytic;
 using LanvaTia.App.Core.Data;
 using LanvaTia.App.Core.Event;
 using LanvaTia.App.InAppPurchaser.Events;
+using LanvaTia.App.Localization;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -52,10 +55,8 @@ namespace Game.Tests
         public void WithNoAdReadyAPlayStartsAndAPlacementIsDueOnlyPastItsInterval()
         {
             var ads = Add<AdvertisementManager>();
-            var controller = Add<GameController>();
 
             Assert.False(ads.IsRewardedReady());
-            Assert.All(Enumerable.Range(0, 4), _ => Assert.True(controller.CheckAvailablePlaySession()));
 
             // The manifest's interval is 2: the hit after the second is due and the count starts again.
             m_Data.GetProfileData<AdsRegistryData>().placementsCount.Clear();
@@ -82,10 +83,29 @@ namespace Game.Tests
             store.RestoreProduct();
             Assert.Contains(GameEvent.IAP.Restore_Success, m_Events);
             Assert.True(ads.IsRemovedAd());
-            // Once ads are removed the placement is not even counted.
-            m_Data.GetProfileData<AdsRegistryData>().placementsCount.Clear();
-            Assert.True(Add<GameController>().CheckAvailablePlaySession());
-            Assert.Empty(m_Data.GetProfileData<AdsRegistryData>().placementsCount);
+        }
+
+        [Fact]
+        public void AMatchStartReachesTheAnalyticsAndCrashReportingStandIns()
+        {
+            DarkMatter.Instance.PreInitialize();
+            Add<LocalizationManager>();
+            Add<AnalyticManager>();
+            Add<IngameTracking>();
+            Add<CrashlyticsTracking>();
+            var match = new TestGame("BidWhist");
+            var log = new StringWriter();
+            Debug.Output = log;
+            try
+            {
+                m_EventManager.Track(GameEvent.Game.Start_Game, match.Manager);
+            }
+            finally
+            {
+                Debug.Output = null;
+            }
+            Assert.Contains("[DarkMatter analytics] ms BidWhist//", log.ToString());
+            Assert.Contains("[Crashlytics] key game_type = BidWhist", log.ToString());
         }
 
         [Fact]

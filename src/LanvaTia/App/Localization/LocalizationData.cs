@@ -8,5 +8,16 @@ namespace LanvaTia.App.Localization
     public class LocalizationData
     {
         public List<LocalizationServerData.Language> languages = new List<LocalizationServerData.Language>();
+
+        /// <summary>
+        /// Keys of the strings file for the words of a win condition.
+        /// </summary>
+        public static class Text
+        {
+            public const string POINT = "point";
+            public const string POINTS = "points";
+            public const string ROUND = "round";
+            public const string ROUNDS = "rounds";
+        }
     }
 }
