@@ -52,7 +52,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void WithNoAdReadyAPlayStartsAndAPlacementIsDueOnlyPastItsInterval()
+        public void NoRewardedAdIsReadyAndAPlacementIsDueOnlyPastItsInterval()
         {
             var ads = Add<AdvertisementManager>();
 
@@ -80,6 +80,10 @@ namespace Game.Tests
             Assert.False(ads.IsRemovedAd());
 
             StoreStandIn.MarkBought(PurchaseManager.REMOVE_ADS);
+            store.PurchaseRemoveAds();
+            Assert.Contains(GameEvent.IAP.Purchase_Success, m_Events);
+            Assert.True(ads.IsRemovedAd());
+            m_Data.GetProfileData<App.Core.Purchasing.PlayerInventory>().RemoveAllPurchase();
             store.RestoreProduct();
             Assert.Contains(GameEvent.IAP.Restore_Success, m_Events);
             Assert.True(ads.IsRemovedAd());
