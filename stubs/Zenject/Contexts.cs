@@ -1,6 +1,6 @@
-// Stand-in for Zenject's SceneContext and ProjectContext: a scene's context makes the scene's container (a child of
-// the project's, or of the container that loaded the scene), runs its installers and injects the scene's objects
-// before their Awake.
+// Stand-in for Zenject's SceneContext, ProjectContext and ZenjectBinding: a scene's context makes the scene's
+// container (a child of the project's, or of the container that loaded the scene), binds the components its
+// ZenjectBindings name, runs its installers and injects the scene's objects before their Awake.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -92,6 +92,10 @@ namespace Zenject
             _container = SceneSetup.MakeContainer(setup, scene);
             _container.Bind<SceneContext>().FromInstance(this);
             if (setup != null && setup.ExtraBindings != null) setup.ExtraBindings(_container);
+            foreach (GameObject root in scene.GetRootGameObjects())
+            {
+                foreach (ZenjectBinding binding in root.GetComponentsInChildren<ZenjectBinding>(true)) binding.Bind(_container);
+            }
             foreach (ScriptableObjectInstaller installer in _scriptableObjectInstallers)
             {
                 if (installer != null) _container.Install(installer);
@@ -165,6 +169,42 @@ namespace Zenject
         public void Install(IInstaller installer)
         {
             Container.Install(installer);
+        }
+    }
+
+    /// <summary>Binds the given components of a scene into the scene's container (as their own type, or their base type).</summary>
+    public partial class ZenjectBinding : MonoBehaviour
+    {
+        public enum BindTypes
+        {
+            Self,
+            BaseType
+        }
+
+        [SerializeField]
+        private Component[] _components = new Component[0];
+
+        [SerializeField]
+        private BindTypes _bindType;
+
+        public Component[] Components
+        {
+            get { return _components; }
+            set { _components = value ?? new Component[0]; }
+        }
+
+        public BindTypes BindType
+        {
+            get { return _bindType; }
+            set { _bindType = value; }
+        }
+
+        internal void Bind(DiContainer container)
+        {
+            foreach (Component c in _components)
+            {
+                if (c != null) container.Bind(_bindType == BindTypes.BaseType ? c.GetType().BaseType : c.GetType()).FromInstance(c);
+            }
         }
     }
 }

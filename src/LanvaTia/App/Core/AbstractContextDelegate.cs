@@ -5,10 +5,10 @@ namespace LanvaTia.App.Core
     public delegate void OnLoadProgressComplete();
 
     /// <summary>
-    /// A context scene's own part in each step of its life. By default the context has nothing
-    /// more to load once initialized, and does nothing at the other steps.
+    /// A context scene's own part in each step of its life. Every step is virtual: by default the
+    /// context has nothing more to load once initialized, and does nothing at the other steps.
     /// </summary>
-    public abstract class AbstractContextDelegate : MonoBehaviour
+    public class AbstractContextDelegate : MonoBehaviour
     {
         public virtual void OnContextInitialize(Context context, LoadingScreen loadingScreen, OnLoadProgressComplete onLoadComplete)
         {
