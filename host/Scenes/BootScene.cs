@@ -7,6 +7,7 @@ using Jalnodor.Libraries.DarkMatter.Ads;
 using Jalnodor.Libraries.DarkMatter.Nucleus.Hive;
 using LanvaTia.App.AssetManagement;
 using LanvaTia.App.Core;
+using LanvaTia.App.Core.Analytic;
 using LanvaTia.App.Core.AssetManagement;
 using LanvaTia.App.Core.Config;
 using LanvaTia.App.Core.Data;
@@ -67,6 +68,16 @@ namespace Host.Scenes
                 typeof(UIWidgetSkinManager), typeof(AssetManager), typeof(ResourceLoader), typeof(AudioManager) })
             {
                 Obj(system.Name, systems.gameObject).AddComponent(system);
+            }
+            foreach (Type system in new[] { typeof(AnalyticManager), typeof(AdvertisementManager), typeof(PurchaseManager) })
+            {
+                Obj(system.Name, systems.gameObject).AddComponent(system);
+            }
+            GameObject tracking = Obj("Tracking");
+            foreach (Type tracker in new[] { typeof(AnalyticTracking), typeof(IngameTracking), typeof(IAPTracking), typeof(TutorialTracking), typeof(ViewTracking),
+                typeof(CrashlyticsTracking), typeof(RateMeTracking), typeof(VersionTracking), typeof(PlayerInventoryTracking), typeof(UpsightHandler) })
+            {
+                tracking.AddComponent(tracker);
             }
             UIScreenManager screenManager = canvas.AddComponent<UIScreenManager>();
             Set(screenManager, "windowStack", windowStack);

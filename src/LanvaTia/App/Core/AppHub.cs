@@ -408,6 +408,7 @@ namespace LanvaTia.App.Core{
             m_Logger.LogMessage ("Bootstrap process complete.", string.Empty);
 
             _eventManager.Track(876624579, null);
+            _eventManager.Track(-52765251, null);
 
             // record launch time
             m_LastBootTime = DateTimeExtension.TimeSinceEpoch();
