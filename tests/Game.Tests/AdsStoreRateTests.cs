@@ -68,6 +68,11 @@ namespace Game.Tests
         [Fact]
         public void TheStoreAnswersUnpaidAndOnlyATestMarkedPurchaseRemovesAds()
         {
+            DarkMatter.Instance.PreInitialize();
+            Add<LocalizationManager>();
+            Add<AnalyticManager>();
+            Add<IAPTracking>();
+            Add<CrashlyticsTracking>();
             var ads = Add<AdvertisementManager>();
             var store = Add<PurchaseManager>();
 
