@@ -1,6 +1,5 @@
 using System;
 using LanvaTia.App.Localization;
-using LanvaTia.App.Localization.Strings;
 using Zenject;
 using UnityEngine;
 
@@ -15,8 +14,9 @@ namespace LanvaTia.Console
         {
             if(args.Length >= 1)
             {
-                // Parses the number, which throws on bad input, but never uses the result.
+                // Parses the number, which throws on bad input.
                 var character = int.Parse(args[0]);
+                _localizationManager.AddedCharacters = character;
             }
         }
 

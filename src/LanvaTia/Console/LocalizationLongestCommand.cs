@@ -1,7 +1,6 @@
 using UnityEngine;
 using Zenject;
 using LanvaTia.App.Localization;
-using LanvaTia.App.Localization.Strings;
 
 namespace LanvaTia.Console
 {

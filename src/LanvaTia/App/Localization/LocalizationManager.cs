@@ -77,10 +77,23 @@ namespace LanvaTia.App.Localization
             return _serverData.languages.Find(l => l.language == device) ?? _serverData.languages[0];
         }
 
+        /// <summary>
+        /// Set by the "localization add" command; a negative count cuts characters off the end.
+        /// </summary>
+        public int AddedCharacters { get; set; }
+
+        /// <summary>
+        /// With the "localization longest" setting on, every character is the wide 'W'.
+        /// </summary>
         public string GetString(string key)
         {
             string text;
-            return _strings.TryGetValue(key, out text) ? text : key;
+            text = _strings.TryGetValue(key, out text) ? text : key;
+            if (PlayerPrefs.GetInt("isEnableLongestCharacter") == 1)
+            {
+                text = new string('W', text.Length);
+            }
+            return AddedCharacters < 0 ? text.Substring(0, Math.Max(0, text.Length + AddedCharacters)) : text + new string('W', AddedCharacters);
         }
 
         public string GetString(int key)
