@@ -26,7 +26,9 @@ namespace Host
             Commands["tap"] = Tap;
             Commands["console"] = args =>
             {
-                m_Host.Output.WriteLine("The debug console is not part of this program yet.");
+                UnityEngine.Object.FindObjectOfType<LanvaTia.App.Core.AppHub>().SendMessage("ShowDebugConsole");
+                UnityEngine.Object.FindObjectOfType<LanvaTia.Console.DebugConsole>().Run(args);
+                m_Host.RunUntilIdle();
                 return true;
             };
             Commands["quit"] = args => false;

@@ -14,6 +14,7 @@ using LanvaTia.App.Core.Event;
 using LanvaTia.App.Core.ScreenManagement;
 using LanvaTia.App.Core.Sound;
 using LanvaTia.App.Localization;
+using LanvaTia.Console;
 using LanvaTia.Widget;
 using Hearts.UI.GenericDialog;
 using Nucleus.Hive;
@@ -97,6 +98,11 @@ namespace Host.Scenes
             Set(hub, "m_InitialContext", mainMenu);
             Set(hub, "m_LoadingScreenWindow", loadingWindow);
             Set(hub, "m_ErrorDialogWindow", errorWindow);
+            DebugConsole console = Add<DebugConsole>("DebugConsole", canvas);
+            console.gameObject.SetActive(false);
+            Set(hub, "m_DebugConsole", console);
+            FPSCounter fps = Add<FPSCounter>("FPSCounter", canvas);
+            Set(fps, "m_Label", Label("FPS", fps.gameObject, string.Empty));
             BuildGraph(fsm, hub, events);
 
             GameObject contextObject = Obj("SceneContext");

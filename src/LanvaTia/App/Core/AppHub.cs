@@ -114,6 +114,9 @@ namespace LanvaTia.App.Core{
         [SerializeField]
         UIWindow m_ErrorDialogWindow;
 
+        [SerializeField]
+        LanvaTia.Console.DebugConsole m_DebugConsole;
+
 		LoadingScreen m_LoadingScreen;
 
         /// <summary>
@@ -440,7 +443,7 @@ namespace LanvaTia.App.Core{
         }
 
         void ShowDebugConsole() {
-
+            m_DebugConsole.gameObject.SetActive(true);
         }
 
         /// <summary>
