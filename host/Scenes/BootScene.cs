@@ -8,6 +8,7 @@ using Jalnodor.Libraries.DarkMatter.Nucleus.Hive;
 using LanvaTia.App.AssetManagement;
 using LanvaTia.App.Core;
 using LanvaTia.App.Core.AssetManagement;
+using LanvaTia.App.Core.Bootstrapping;
 using LanvaTia.App.Core.Config;
 using LanvaTia.App.Core.Data;
 using LanvaTia.App.Core.Event;
@@ -90,6 +91,7 @@ namespace Host.Scenes
             AppHubEventGenerator events = hubObject.AddComponent<AppHubEventGenerator>();
             PlayMakerFSM fsm = hubObject.GetComponent<PlayMakerFSM>();
             Set(events, "m_PlayMaker", fsm);
+            BootstrapAsyncUpdater updater = hubObject.AddComponent<BootstrapAsyncUpdater>();
             ContextData mainMenu = Context<ContextData>(MainMenuScene.Name);
             Set(hub, "m_UIScreenManager", screenManager);
             Set(hub, "m_ContextDataList", new List<ContextData> { mainMenu, Context<ContextData>(MainGameScene.Name) });
@@ -97,7 +99,7 @@ namespace Host.Scenes
             Set(hub, "m_InitialContext", mainMenu);
             Set(hub, "m_LoadingScreenWindow", loadingWindow);
             Set(hub, "m_ErrorDialogWindow", errorWindow);
-            BuildGraph(fsm, hub, events);
+            BuildGraph(fsm, hub, events, updater);
 
             GameObject contextObject = Obj("SceneContext");
             ContextInstaller installer = contextObject.AddComponent<ContextInstaller>();
@@ -116,9 +118,10 @@ namespace Host.Scenes
 
         /// <summary>
         /// AppHub's graph, in the order of AppHubEventGenerator's events: each state calls the
-        /// step of AppHub that the event before it leads to.
+        /// step of AppHub that the event before it leads to. Once running, new data fetched in the
+        /// background leads through BootstrapAsyncUpdater's reboot popup to a new bootstrap.
         /// </summary>
-        static void BuildGraph(PlayMakerFSM fsm, AppHub hub, AppHubEventGenerator events)
+        static void BuildGraph(PlayMakerFSM fsm, AppHub hub, AppHubEventGenerator events, BootstrapAsyncUpdater updater)
         {
             fsm.FsmName = "AppHub";
             fsm.FsmVariables.Add(new FsmBool("DEBUG"));
@@ -131,6 +134,8 @@ namespace Host.Scenes
             fsm.AddState("Load Initial Context", new CallMethod(hub, "LoadInitialContext"));
             fsm.AddState("Context Loaded");
             fsm.AddState("Running");
+            fsm.AddState("Reboot Popup", new CallMethod(updater, "ShowRebootPopup"));
+            fsm.AddState("Rebooting", new CallMethod(hub, "RebootBootstraping"));
             fsm.AddTransition("Initialize", "INITIALIZATION COMPLETE", "Load Localization");
             fsm.AddTransition("Load Localization", "LOCALIZATION LOADED", "Load Built-in Asset Bundles");
             fsm.AddTransition("Load Built-in Asset Bundles", "BUILT-IN ASSET BUNDLES LOADED", "Load Global Windows");
@@ -140,6 +145,9 @@ namespace Host.Scenes
             fsm.AddTransition("Load Initial Context", "CONTEXT LOADED", "Context Loaded");
             fsm.AddTransition("Context Loaded", "LOADER COMPLETE", "Running");
             fsm.AddTransition("Running", "CONTEXT LOADED", "Context Loaded");
+            fsm.AddTransition("Running", "SHOW_REBOOT_POPUP", "Reboot Popup");
+            fsm.AddTransition("Reboot Popup", "REBOOT", "Rebooting");
+            fsm.AddTransition("Rebooting", "BOOT COMPLETE", "Boot Complete");
         }
 
         static UIWindow LoadingScreenWindow(GameObject parent)

@@ -43,10 +43,7 @@ namespace Jalnodor.Libraries.DarkMatter {
     public void PreInitialize()
     {
       string path = Path.Combine(Application.persistentDataPath, CACHE_FILE);
-      if (File.Exists(path))
-      {
-        _values = JObject.Parse(File.ReadAllText(path));
-      }
+      _values = File.Exists(path) ? JObject.Parse(File.ReadAllText(path)) : null;
       GameService.Instance.onManifestReceived -= OnManifestReceived;
       GameService.Instance.onManifestReceived += OnManifestReceived;
     }
