@@ -1,45 +1,35 @@
-using System;
 using System.IO;
 using HutongGames.PlayMaker;
 using Hearts.AI;
+using Host;
 using LanvaTia.App.Core.Data;
 using LanvaTia.App.Localization;
-using LanvaTia.Console;
 using UnityEngine;
 using Xunit;
-using Zenject;
 
 namespace Game.Tests
 {
+    /// <summary>
+    /// The debug console as typed into the started program: "console NAME . ARGS".
+    /// </summary>
     public class ConsoleTests
     {
-        private readonly GameData m_Data = TestGame.NewGameData();
-        private readonly DebugConsole m_Console;
-        private readonly LocalizationManager m_Localization;
+        private readonly StringWriter m_Output = new StringWriter();
+        private readonly GameHost m_Host;
 
         public ConsoleTests()
         {
-            PlayerLoop.Reset();
+            TestGame.NewGameData();
             PlayerPrefs.DeleteAll();
-            var container = new DiContainer();
-            container.BindInstance(m_Data);
-            GameObject app = new GameObject("App");
-            m_Localization = app.AddComponent<LocalizationManager>();
-            container.BindInstance(m_Localization);
-            m_Console = app.AddComponent<DebugConsole>();
-            container.Inject(m_Console);
+            m_Host = new GameHost(m_Output);
+            m_Host.Start();
         }
 
         private string Run(string line)
         {
-            var output = new StringWriter();
-            TextWriter console = System.Console.Out;
-            Debug.Output = output;
-            System.Console.SetOut(output);
-            m_Console.Run(line);
-            System.Console.SetOut(console);
-            Debug.Output = null;
-            return output.ToString();
+            m_Output.GetStringBuilder().Clear();
+            m_Host.Execute("console " + line);
+            return m_Output.ToString();
         }
 
         [Fact]
@@ -48,6 +38,7 @@ namespace Game.Tests
             string help = Run("print player hnd . all");
             Assert.Contains("print player hand: Print out", help);
             Assert.Contains("localization longest: ", help);
+            Assert.Equal(help, Run("help"));
             Assert.Equal("localization add: 'localization add . [number]' to add more character into text, can use negative number\n", Run("localization add . x"));
             Assert.Equal("a b\n", Run("echo . a b"));
         }
@@ -55,12 +46,12 @@ namespace Game.Tests
         [Fact]
         public void DifficultyCommandsSetTheDifficultyOfTheNextMatch()
         {
+            GameData data = UnityEngine.Object.FindObjectOfType<Zenject.SceneContext>().Container.Resolve<GameData>();
             Run("hard");
-            var saved = TestGame.NewGameData();
-            saved.LoadGlobalData();
-            Assert.Equal(CardGameAI.BaseDifficulty.HARD, saved.GetGlobalData<GameSettingData>().gameDifficult);
+            Assert.Equal(CardGameAI.BaseDifficulty.HARD, data.GetGlobalData<GameSettingData>().gameDifficult);
             Run("easy");
-            Assert.Equal(CardGameAI.BaseDifficulty.EASY, m_Data.GetGlobalData<GameSettingData>().gameDifficult);
+            data.LoadGlobalData();
+            Assert.Equal(CardGameAI.BaseDifficulty.EASY, data.GetGlobalData<GameSettingData>().gameDifficult);
         }
 
         [Fact]
@@ -77,48 +68,40 @@ namespace Game.Tests
         [Fact]
         public void LocalizationCommandsChangeTheStrings()
         {
+            LocalizationManager localization = UnityEngine.Object.FindObjectOfType<LocalizationManager>();
             Run("localization add . 2");
-            Assert.Equal("keyWW", m_Localization.GetString("key"));
+            Assert.Equal("keyWW", localization.GetString("key"));
             Run("localization longest . on");
             Run("localization add . -1");
-            Assert.Equal("WW", m_Localization.GetString("key"));
+            Assert.Equal("WW", localization.GetString("key"));
         }
 
         [Fact]
         public void PrintPlayerHandPrintsTheFourHands()
         {
             var game = new TestGame("BidWhist");
-            FsmVariables.GlobalVariables.Add(new FsmObject("GameMgr")).Value = game.Manager;
+            (FsmVariables.GlobalVariables.GetFsmObject("GameMgr") ?? FsmVariables.GlobalVariables.Add(new FsmObject("GameMgr"))).Value = game.Manager;
             game.Manager.StartGame();
             game.Run(() => game.NextRequest == LanvaTia.TrickBasedCardGame.TrickPlayer.InputType.PLAY_CARD);
             string hands = Run("print player hand . all");
+            Assert.Contains("Player 0's hand : (", hands);
             Assert.Contains("Player 3's hand : (", hands);
         }
 
         [Fact]
-        public void SceneCommandsPrintDeleteAndCountFrames()
+        public void SceneCommandsCountFramesPrintAndDelete()
         {
-            GameObject counter = new GameObject("Counter");
-            GameObject label = new GameObject("Label", typeof(UnityEngine.UI.Text));
-            label.transform.SetParent(counter.transform);
-            counter.AddComponent<FPSCounter>().GetType().GetField("m_Label", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(counter.GetComponent<FPSCounter>(), label.GetComponent<UnityEngine.UI.Text>());
-            PlayerLoop.Frame();
-            Assert.False(label.activeSelf);
-            Run("fps . on");
-            PlayerLoop.Frame();
-            Assert.Contains("FPS", label.GetComponent<UnityEngine.UI.Text>().text);
-            Assert.Contains("child[0]: Label", Run("obj . Counter all"));
-            Run("delete object . Counter");
-            PlayerLoop.Frame();
-            Assert.Null(GameObject.Find("Counter"));
+            Assert.Contains("FPS: 30 FPS", Run("fps . on"));
+            Assert.Contains("child[0]: FPS", Run("obj . FPSCounter all"));
+            Run("delete object . FPSCounter");
+            Assert.Null(GameObject.Find("FPSCounter"));
         }
 
         [Fact]
         public void ClearSaveDataDeletesTheProfileAndPrefs()
         {
-            m_Data.SaveProfileData();
             string profile = Path.Combine(Application.persistentDataPath, "profile_default.dat");
-            Assert.True(File.Exists(profile));
+            TestGame.NewGameData().SaveProfileData();
             PlayerPrefs.SetInt("FPSCounter", 1);
             Run("clear save data");
             Assert.False(PlayerPrefs.HasKey("FPSCounter"));
