@@ -19,7 +19,7 @@ namespace Game.Tests
 
         public ConsoleTests()
         {
-            TestGame.NewGameData();
+            TestGame.NewGameData(); // TestGame points the data folder at a temporary one
             PlayerPrefs.DeleteAll();
             m_Host = new GameHost(m_Output);
             m_Host.Start();
