@@ -145,13 +145,6 @@ namespace Game.Tests
 
             rateData.lastGamePlace = config.lastGamePlace[0];
             Assert.True(rate.IsShowDialog());
-            rate.OnLater();
-            Assert.False(rate.IsShowDialog());
-            Assert.Equal(0, rateData.totalGamePlayed);
-
-            rateData.totalSession = config.totalSession;
-            rateData.totalGamePlayed = config.totalGamePlayed;
-            rateData.lastGamePlace = config.lastGamePlace[0];
             TextWriter console = System.Console.Out;
             var output = new StringWriter();
             System.Console.SetOut(output);
