@@ -1,6 +1,5 @@
 using UnityEngine;
 using LanvaTia.App.Core;
-using LanvaTia.Contexts.WorldLoading;
 using LanvaTia.App.Core.Data;
 using Zenject;
 using Hearts.Config;

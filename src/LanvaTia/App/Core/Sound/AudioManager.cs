@@ -1,5 +1,8 @@
 using System;
 using UnityEngine;
+using LanvaTia.App.Core.AssetManagement;
+using LanvaTia.App.Core.Data;
+using Zenject;
 using Object = UnityEngine.Object;
 
 namespace LanvaTia.App.Core.Sound {
@@ -8,6 +11,14 @@ namespace LanvaTia.App.Core.Sound {
     /// the other. Sources are created in Start, so calls made before Start would hit null sources.
     /// </summary>
     public class AudioManager : AbstractGameSystem {
+        const string AUDIO_BUNDLE_NAME = "builtin_audio";
+
+        [Inject]
+        AssetManager _assetManager;
+
+        [Inject]
+        GameData _gameData;
+
         AudioSource _musicSource;
         AudioSource _soundSource;
         AudioAssetBundle _audioAssetBundle;
@@ -64,6 +75,17 @@ namespace LanvaTia.App.Core.Sound {
             _soundSource.volume = volume;
         }
 
+
+        /// <summary>
+        /// A context loads only after the built-in bundles and the saved settings, so the clips
+        /// and the saved music and sound switches are taken from them here.
+        /// </summary>
+        public override void OnContextLoaded(Context aContext) {
+            if (_audioAssetBundle == null) SetAudioAssetBundle(_assetManager.GetLoadedAssetBundle(AUDIO_BUNDLE_NAME));
+            GameSettingData setting = _gameData.GetGlobalData<GameSettingData>();
+            SetSoundEnable(setting.soundEnable);
+            SetMusicEnable(setting.musicEnable);
+        }
 
         public override void OnAppPaused() {
             _musicSource.Pause();

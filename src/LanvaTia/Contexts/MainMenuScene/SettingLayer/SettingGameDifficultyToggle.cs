@@ -1,5 +1,5 @@
 using UnityEngine;
-using Hearts.AI.CardGameAI;
+using static Hearts.AI.CardGameAI;
 using Zenject;
 using System.Collections.Generic;
 using LanvaTia.App.Core.Event;
@@ -75,7 +75,7 @@ namespace LanvaTia.Contexts.MainMenuScene.SettingLayer
       // Track GameDifficulty changed
       if (!_bFistOpen) {
         // Track click on Toggle
-        _eventManager.Track(AnalyticsEvent.GameDifficultyChanged, new Dictionary<string, string>() {
+        _eventManager.Track(GameEvent.Button.Setting_Game_Difficulty, new Dictionary<string, string>() {
           {"oldValue", _gameSetting.gameDifficult.ToString()}, {"newValue", ((BaseDifficulty) gameDifficult).ToString()}
         });
       }

@@ -74,7 +74,7 @@ namespace LanvaTia.Contexts.MainMenuScene.SettingLayer
       // Track GameSpeed changed
       if (!_bFistOpen) {
         // Track click on Toggle
-        _eventManager.Track(AnalyticsEvent.GameSpeedChanged, new Dictionary<string, string>() {
+        _eventManager.Track(GameEvent.Button.Setting_Game_Speed, new Dictionary<string, string>() {
           {"oldValue", _gameSetting.gameSpeed.ToString()}, {"newValue", ((GameSpeed) gameSpeed).ToString()}
         });
       }

@@ -124,7 +124,7 @@ namespace LanvaTia.Contexts.MainMenuScene.SettingLayer
       // Track GameType changed
       if (!_bFirstOpen) {
         // Track click on Toggle
-        _eventManager.Track(AnalyticsEvent.GameModeChanged, new Dictionary<string, string>() {
+        _eventManager.Track(GameEvent.Button.Setting_Game_Type, new Dictionary<string, string>() {
           {"oldValue", _gameSetting.gameType}, {"newValue", gameType}
         });
       }

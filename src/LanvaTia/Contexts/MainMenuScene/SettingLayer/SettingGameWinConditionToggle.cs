@@ -132,7 +132,7 @@ namespace LanvaTia.Contexts.MainMenuScene.SettingLayer
       // Track endOfGameConfigIndex changed
       if (!_bFistOpen) {
         // Track click on Toggle
-        _eventManager.Track(AnalyticsEvent.EndOfGameConfigChanged, new Dictionary<string, object>() {
+        _eventManager.Track(GameEvent.Button.Setting_Win_Condition, new Dictionary<string, object>() {
           {"oldValue", _endOfGameConfigs[_gameSetting.endOfGameConfigIndex]}, {"newValue", _endOfGameConfigs[winCondition]}
         });
       }

@@ -1,13 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
-using Jalnodor.Libraries.DarkMatter.Telemetry;
 using UnityEngine;
 using LanvaTia.App.Core.Data;
 using LanvaTia.App.Core.Data.V1;
 using LanvaTia.App.Core.ScreenManagement;
 using LanvaTia.Contexts.MainMenuScene.CardRankingLayer;
-using LanvaTia.DarkmatterServices;
-using LanvaTia.ThirdParty.DarkMatter.Services;
 using LanvaTia.ThirdParty.UserVoice;
 using Zenject;
 

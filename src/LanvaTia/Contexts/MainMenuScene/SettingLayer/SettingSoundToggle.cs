@@ -100,7 +100,7 @@ namespace LanvaTia.Contexts.MainMenuScene.SettingLayer
       // Track Music changed
       if (!_bFistOpen) {
         // Track click on Toggle
-        _eventManager.Track(AnalyticsEvent.MusicChanged, new Dictionary<string, string>() {
+        _eventManager.Track(GameEvent.Button.Setting_Music_Toggle, new Dictionary<string, string>() {
           {"oldValue", _gameSetting.musicEnable.ToString()}, {"newValue", value.ToString()}
         });
       }
@@ -142,7 +142,7 @@ namespace LanvaTia.Contexts.MainMenuScene.SettingLayer
       // Track sound changed
       if (!_bFistOpen) {
         // Track click on Toggle
-        _eventManager.Track(AnalyticsEvent.SoundChanged, new Dictionary<string, string>() {
+        _eventManager.Track(GameEvent.Button.Setting_Sound_Toggle, new Dictionary<string, string>() {
           {"oldValue", _gameSetting.soundEnable.ToString()}, {"newValue", value.ToString()}
         });
       }
