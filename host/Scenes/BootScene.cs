@@ -7,6 +7,7 @@ using Jalnodor.Libraries.DarkMatter.Ads;
 using Jalnodor.Libraries.DarkMatter.Nucleus.Hive;
 using LanvaTia.App.AssetManagement;
 using LanvaTia.App.Core;
+using LanvaTia.App.Core.Analytic;
 using LanvaTia.App.Core.AssetManagement;
 using LanvaTia.App.Core.Bootstrapping;
 using LanvaTia.App.Core.Config;
@@ -15,6 +16,7 @@ using LanvaTia.App.Core.Event;
 using LanvaTia.App.Core.ScreenManagement;
 using LanvaTia.App.Core.Sound;
 using LanvaTia.App.Localization;
+using LanvaTia.Console;
 using LanvaTia.Widget;
 using Hearts.UI.GenericDialog;
 using Nucleus.Hive;
@@ -69,6 +71,16 @@ namespace Host.Scenes
             {
                 Obj(system.Name, systems.gameObject).AddComponent(system);
             }
+            foreach (Type system in new[] { typeof(AnalyticManager), typeof(AdvertisementManager), typeof(PurchaseManager) })
+            {
+                Obj(system.Name, systems.gameObject).AddComponent(system);
+            }
+            GameObject tracking = Obj("Tracking");
+            foreach (Type tracker in new[] { typeof(AnalyticTracking), typeof(IngameTracking), typeof(IAPTracking), typeof(TutorialTracking), typeof(ViewTracking),
+                typeof(CrashlyticsTracking), typeof(RateMeTracking), typeof(VersionTracking), typeof(PlayerInventoryTracking), typeof(UpsightHandler) })
+            {
+                tracking.AddComponent(tracker);
+            }
             UIScreenManager screenManager = canvas.AddComponent<UIScreenManager>();
             Set(screenManager, "windowStack", windowStack);
 
@@ -99,6 +111,11 @@ namespace Host.Scenes
             Set(hub, "m_InitialContext", mainMenu);
             Set(hub, "m_LoadingScreenWindow", loadingWindow);
             Set(hub, "m_ErrorDialogWindow", errorWindow);
+            DebugConsole console = Add<DebugConsole>("DebugConsole", canvas);
+            console.gameObject.SetActive(false);
+            Set(hub, "m_DebugConsole", console);
+            FPSCounter fps = Add<FPSCounter>("FPSCounter", canvas);
+            Set(fps, "m_Label", Label("FPS", fps.gameObject, string.Empty));
             BuildGraph(fsm, hub, events, updater);
 
             GameObject contextObject = Obj("SceneContext");
