@@ -52,11 +52,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void NoRewardedAdIsReadyAndAPlacementIsDueOnlyPastItsInterval()
+        public void WithNoAdReadyAPlayStartsAndAPlacementIsDueOnlyPastItsInterval()
         {
             var ads = Add<AdvertisementManager>();
+            var controller = Add<GameController>();
 
             Assert.False(ads.IsRewardedReady());
+            Assert.All(Enumerable.Range(0, 4), _ => Assert.True(controller.CheckAvailablePlaySession()));
 
             // The manifest's interval is 2: the hit after the second is due and the count starts again.
             m_Data.GetProfileData<AdsRegistryData>().placementsCount.Clear();
@@ -92,6 +94,10 @@ namespace Game.Tests
             store.RestoreProduct();
             Assert.Contains(GameEvent.IAP.Restore_Success, m_Events);
             Assert.True(ads.IsRemovedAd());
+            // Once ads are removed the placement is not even counted.
+            m_Data.GetProfileData<AdsRegistryData>().placementsCount.Clear();
+            Assert.True(Add<GameController>().CheckAvailablePlaySession());
+            Assert.Empty(m_Data.GetProfileData<AdsRegistryData>().placementsCount);
         }
 
         [Fact]
