@@ -81,13 +81,12 @@ public class AdCommand : LanvaTia.Console.DebugConsoleCommand
                 if (Enhance.IsRewardedAdReady("NEUTRAL")) {
                     Enhance.ShowRewardedAd();
                 }
+            } else if (args[0].Equals("enable") || args[0].Equals("disable")) {
+                Jalnodor.Libraries.DarkMatter.Ads.AdSystemAdapter.enabled = args[0].Equals("enable");
             }
         }
     }
 
-    /// <summary>
-    /// Builds a report string that is neither logged nor returned.
-    /// </summary>
     private void LogAdsRegistryData(AdsRegistryData adsRegistryData)
     {
         StringBuilder adLogInfo = new StringBuilder();
@@ -100,6 +99,7 @@ public class AdCommand : LanvaTia.Console.DebugConsoleCommand
         {
             adLogInfo.AppendFormat("\t{0}: {1}\n", item.Key, item.Value);
         }
+        Debug.Log(adLogInfo.ToString());
     }
 
     private void LogAdsRegistryConfig(AdsRegistryConfig adsRegistryConfig)
@@ -125,6 +125,7 @@ public class AdCommand : LanvaTia.Console.DebugConsoleCommand
             adLogInfo.AppendLine("\t\tReward Id: " + placementConfig.Value.rewardId);
             adLogInfo.AppendLine("\t\tReward Quantity: " + placementConfig.Value.rewardQuantity);
         }
+        Debug.Log(adLogInfo.ToString());
     }
 
     private void LogPlacementData(AdsRegistryData adsRegistryData)
@@ -135,6 +136,7 @@ public class AdCommand : LanvaTia.Console.DebugConsoleCommand
         {
             adLogInfo.AppendLine("\t" + item.Key + ": " + item.Value);
         }
+        Debug.Log(adLogInfo.ToString());
     }
 
     public override string HelpInfo()

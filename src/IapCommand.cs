@@ -26,12 +26,18 @@ public class IapCommand : LanvaTia.Console.DebugConsoleCommand
                 // Reset is not followed by a save here, unlike unlock.
                 inventory.RemoveAllPurchase();
             }
+            else if(args[0].Equals("info"))
+            {
+                foreach(var purchase in inventory.purchases)
+                {
+                    Debug.Log(purchase.Key + ": " + purchase.Value.ItemName + " x" + purchase.Value.Value);
+                }
+            }
         }
     }
 
     public override string HelpInfo()
     {
-        // 'info' is described in the help but has no branch, so it does nothing.
         return "Use to handle IAP in-game\n'iap.unlock' to unlock all the iap item\n'iap.reset' to remove all buyed iap item\n'iap.info' to view current iap had been buyed";
     }
 }

@@ -107,5 +107,18 @@ namespace Game.Tests
             Assert.False(PlayerPrefs.HasKey("FPSCounter"));
             Assert.False(File.Exists(profile));
         }
+
+        [Fact]
+        public void AdAndIapCommandsPrintAndChangeTheAdRegistryAndThePurchases()
+        {
+            AdvertisementManager ads = UnityEngine.Object.FindObjectOfType<AdvertisementManager>();
+            Assert.Contains("Num Session: 3", Run("ad . session 3"));
+            Assert.Contains("play_game_rewarded", Run("ad . info"));
+            Run("iap . unlock");
+            Assert.True(ads.IsRemovedAd());
+            Assert.Contains("remove_ads: REMOVE_ADS x1", Run("iap . info"));
+            Run("iap . reset");
+            Assert.False(ads.IsRemovedAd());
+        }
     }
 }
