@@ -32,7 +32,7 @@ namespace Game.Tests
             m_EventManager.AddListener(this);
         }
 
-        public void HandleEvent(int eventId, object data)
+        void IGameEventHandler.HandleEvent(int eventId, object data)
         {
             m_Events.Add(eventId);
             m_Payloads.Add(data);
