@@ -1,4 +1,4 @@
-// Stand-in for DG.Tweening.DOTween and DOVirtual: the tween manager (advanced once per PlayerLoop frame through
+// Stand-in for DG.Tweening.DOTween: the tween manager (advanced once per PlayerLoop frame through
 // PlayerLoop.FrameUpdate), the global settings and the generic To/Sequence factories.
 using System;
 using System.Collections.Generic;
@@ -17,18 +17,12 @@ namespace DG.Tweening
     {
         public static readonly string Version = "stand-in";
         public static bool useSafeMode = true;
-        public static bool showUnityEditorReport;
         public static float timeScale = 1f;
-        public static bool useSmoothDeltaTime;
-        public static float maxSmoothUnscaledTime = 0.15f;
         public static LogBehaviour logBehaviour = LogBehaviour.ErrorsOnly;
-        public static bool drawGizmos;
-        public static UpdateType defaultUpdateType = UpdateType.Normal;
         public static bool defaultTimeScaleIndependent;
         public static AutoPlay defaultAutoPlay = AutoPlay.All;
         public static bool defaultAutoKill = true;
         public static LoopType defaultLoopType = LoopType.Restart;
-        public static bool defaultRecyclable;
         public static Ease defaultEaseType = Ease.OutQuad;
         public static float defaultEaseOvershootOrAmplitude = 1.70158f;
         public static float defaultEasePeriod;
@@ -46,7 +40,6 @@ namespace DG.Tweening
         }
 
         public IDOTweenInit SetCapacity(int tweenersCapacity, int sequencesCapacity) { return this; }
-        public static void SetTweensCapacity(int tweenersCapacity, int sequencesCapacity) { }
 
         private static void Hook()
         {
@@ -227,21 +220,6 @@ namespace DG.Tweening
             return t;
         }
 
-        public static TweenerCore<Color, Color, ColorOptions> ToAlpha(DOGetter<Color> getter, DOSetter<Color> setter, float endValue, float duration)
-        {
-            TweenerCore<Color, Color, ColorOptions> t = To(getter, setter, new Color(0f, 0f, 0f, endValue), duration);
-            t.plugOptions.alphaOnly = true;
-            t.plug = new ValuePlug<Color, Color>
-            {
-                ToStore = Plugs.Color.ToStore,
-                ToValue = Plugs.Color.ToValue,
-                Add = Plugs.Color.Add,
-                Change = (s, e, o) => new Color(0f, 0f, 0f, e.a - s.a),
-                Evaluate = Plugs.Color.Evaluate
-            };
-            return t;
-        }
-
         // Shakes and punches: the value swings around where it was when the tween started, dying away, and
         // ends back there.
         internal static Tweener Vibrate(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 amount, float duration, int vibrato, bool random)
@@ -283,25 +261,11 @@ namespace DG.Tweening
             return found.Count;
         }
 
-        public static int KillAll(bool complete = false)
-        {
-            Tween[] all = s_Tweens.ToArray();
-            foreach (Tween t in all) KillTween(t, complete);
-            return all.Length;
-        }
-
         public static int Complete(object targetOrId, bool withCallbacks = false)
         {
             List<Tween> found = Find(targetOrId);
             foreach (Tween t in found) t.DoComplete(withCallbacks);
             return found.Count;
-        }
-
-        public static int CompleteAll(bool withCallbacks = false)
-        {
-            Tween[] all = s_Tweens.ToArray();
-            foreach (Tween t in all) t.DoComplete(withCallbacks);
-            return all.Length;
         }
 
         public static int Pause(object targetOrId)
@@ -311,25 +275,11 @@ namespace DG.Tweening
             return found.Count;
         }
 
-        public static int PauseAll()
-        {
-            Tween[] all = s_Tweens.ToArray();
-            foreach (Tween t in all) t.Pause();
-            return all.Length;
-        }
-
         public static int Play(object targetOrId)
         {
             List<Tween> found = Find(targetOrId);
             foreach (Tween t in found) t.Play();
             return found.Count;
-        }
-
-        public static int PlayAll()
-        {
-            Tween[] all = s_Tweens.ToArray();
-            foreach (Tween t in all) t.Play();
-            return all.Length;
         }
 
         public static int Restart(object targetOrId, bool includeDelay = true)
@@ -353,56 +303,6 @@ namespace DG.Tweening
             return found.Count;
         }
 
-        public static bool IsTweening(object targetOrId, bool alsoCheckIfIsPlaying = false)
-        {
-            foreach (Tween t in Find(targetOrId))
-            {
-                if (!alsoCheckIfIsPlaying || t.isPlaying) return true;
-            }
-            return false;
-        }
-
-        public static int TotalPlayingTweens()
-        {
-            int n = 0;
-            foreach (Tween t in s_Tweens) if (t.active && t.isPlaying) n++;
-            return n;
-        }
-
-        public static int TotalActiveTweens()
-        {
-            int n = 0;
-            foreach (Tween t in s_Tweens) if (t.active) n++;
-            return n;
-        }
-
-        public static List<Tween> TweensByTarget(object target, bool playingOnly = false)
-        {
-            List<Tween> result = new List<Tween>();
-            foreach (Tween t in s_Tweens)
-            {
-                if (t.active && Equals(t.target, target) && (!playingOnly || t.isPlaying)) result.Add(t);
-            }
-            return result.Count > 0 ? result : null;
-        }
-
-        public static List<Tween> TweensById(object id, bool playingOnly = false)
-        {
-            List<Tween> result = new List<Tween>();
-            foreach (Tween t in s_Tweens)
-            {
-                if (t.active && Equals(t.id, id) && (!playingOnly || t.isPlaying)) result.Add(t);
-            }
-            return result.Count > 0 ? result : null;
-        }
-
-        public static List<Tween> PlayingTweens()
-        {
-            List<Tween> result = new List<Tween>();
-            foreach (Tween t in s_Tweens) if (t.active && t.isPlaying) result.Add(t);
-            return result.Count > 0 ? result : null;
-        }
-
         // Drops every tween without callbacks.
         public static void Clear(bool destroy = false)
         {
@@ -413,50 +313,6 @@ namespace DG.Tweening
                 if (t is Sequence s) s.DeactivateChildren();
             }
             s_Tweens.Clear();
-        }
-
-        public static void ClearCachedTweens() { }
-        public static int Validate() { return 0; }
-    }
-
-    public static partial class DOVirtual
-    {
-        public static Tweener Float(float from, float to, float duration, TweenCallback<float> onVirtualUpdate)
-        {
-            float v = from;
-            return DOTween.To(() => v, x => { v = x; onVirtualUpdate(x); }, to, duration);
-        }
-
-        public static Tweener Int(int from, int to, float duration, TweenCallback<int> onVirtualUpdate)
-        {
-            int v = from;
-            return DOTween.To(() => v, x => { v = x; onVirtualUpdate(x); }, to, duration);
-        }
-
-        public static Tweener Vector3(UnityEngine.Vector3 from, UnityEngine.Vector3 to, float duration, TweenCallback<UnityEngine.Vector3> onVirtualUpdate)
-        {
-            UnityEngine.Vector3 v = from;
-            return DOTween.To(() => v, x => { v = x; onVirtualUpdate(x); }, to, duration);
-        }
-
-        public static Tweener Color(UnityEngine.Color from, UnityEngine.Color to, float duration, TweenCallback<UnityEngine.Color> onVirtualUpdate)
-        {
-            UnityEngine.Color v = from;
-            return DOTween.To(() => v, x => { v = x; onVirtualUpdate(x); }, to, duration);
-        }
-
-        public static float EasedValue(float from, float to, float lifetimePercentage, Ease easeType)
-        {
-            return from + (to - from) * EaseCurves.Evaluate(easeType, null, lifetimePercentage, 1f, DOTween.defaultEaseOvershootOrAmplitude, DOTween.defaultEasePeriod);
-        }
-
-        public static Tween DelayedCall(float delay, TweenCallback callback, bool ignoreTimeScale = true)
-        {
-            Sequence s = DOTween.Sequence();
-            s.DoAppendInterval(delay);
-            s.OnComplete(callback);
-            s.isIndependentUpdate = ignoreTimeScale;
-            return s;
         }
     }
 }

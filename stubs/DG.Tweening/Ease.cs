@@ -24,14 +24,10 @@ namespace DG.Tweening
 
     public enum LoopType { Restart = 0, Yoyo = 1, Incremental = 2 }
     public enum RotateMode { Fast = 0, FastBeyond360 = 1, WorldAxisAdd = 2, LocalAxisAdd = 3 }
-    public enum UpdateType { Normal = 0, Late = 1, Fixed = 2, Manual = 3 }
     public enum TweenType { Tweener = 0, Sequence = 1, Callback = 2 }
     public enum LogBehaviour { Default = 0, Verbose = 1, ErrorsOnly = 2 }
     public enum AutoPlay { None = 0, AutoPlaySequences = 1, AutoPlayTweeners = 2, All = 3 }
-    public enum ScrambleMode { None = 0, All = 1, Uppercase = 2, Lowercase = 3, Numerals = 4, Custom = 5 }
     public enum AxisConstraint { None = 0, X = 2, Y = 4, Z = 8, W = 16 }
-    public enum PathType { Linear = 0, CatmullRom = 1, CubicBezier = 2 }
-    public enum PathMode { Ignore = 0, Full3D = 1, TopDown2D = 2, Sidescroller2D = 3 }
 
     public delegate float EaseFunction(float time, float duration, float overshootOrAmplitude, float period);
 
@@ -161,11 +157,10 @@ namespace DG.Tweening.Plugins.Options
     public interface IPlugOptions { void Reset(); }
     public partial struct NoOptions : IPlugOptions { public void Reset() { } }
     public partial struct FloatOptions : IPlugOptions { public bool snapping; public void Reset() { snapping = false; } }
-    public partial struct UintOptions : IPlugOptions { public bool isNegativeChangeValue; public void Reset() { } }
+    public partial struct UintOptions : IPlugOptions { public void Reset() { } }
     public partial struct VectorOptions : IPlugOptions { public DG.Tweening.AxisConstraint axisConstraint; public bool snapping; public void Reset() { snapping = false; } }
     public partial struct ColorOptions : IPlugOptions { public bool alphaOnly; public void Reset() { alphaOnly = false; } }
     public partial struct QuaternionOptions : IPlugOptions { public DG.Tweening.RotateMode rotateMode; public DG.Tweening.AxisConstraint axisConstraint; public UnityEngine.Vector3 up; public void Reset() { } }
     public partial struct RectOptions : IPlugOptions { public bool snapping; public void Reset() { snapping = false; } }
-    public partial struct StringOptions : IPlugOptions { public bool richTextEnabled; public DG.Tweening.ScrambleMode scrambleMode; public void Reset() { } }
-    public partial struct Vector3ArrayOptions : IPlugOptions { public DG.Tweening.AxisConstraint axisConstraint; public bool snapping; public float[] durations; public void Reset() { } }
+    public partial struct StringOptions : IPlugOptions { public void Reset() { } }
 }

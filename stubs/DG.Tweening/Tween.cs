@@ -18,7 +18,6 @@ namespace DG.Tweening
         public int intId = -999;
         public object target;
         public float timeScale = 1f;
-        public bool isBackwards;
         public bool isRelative;
         public float easeOvershootOrAmplitude = DOTween.defaultEaseOvershootOrAmplitude;
         public float easePeriod = DOTween.defaultEasePeriod;
@@ -31,7 +30,6 @@ namespace DG.Tweening
         public TweenCallback onComplete;
         public TweenCallback onKill;
         public TweenCallback onStart;
-        public TweenCallback<int> onWaypointChange;
 
         internal Ease easeType = DOTween.defaultEaseType;
         internal EaseFunction customEase;
@@ -42,7 +40,6 @@ namespace DG.Tweening
         internal bool autoKill = DOTween.defaultAutoKill;
         internal bool isFrom;
         internal bool isIndependentUpdate = DOTween.defaultTimeScaleIndependent;
-        internal UpdateType updateType = DOTween.defaultUpdateType;
         internal Sequence sequenceParent;
 
         internal bool active = true;
@@ -59,8 +56,6 @@ namespace DG.Tweening
         {
             isPlaying = DOTween.defaultAutoPlay != AutoPlay.None;
         }
-
-        public bool isSequenced { get { return sequenceParent != null; } }
 
         public virtual TweenType tweenType { get { return TweenType.Tweener; } }
 
@@ -239,31 +234,13 @@ namespace DG.Tweening
         internal void DoJoin(Tween t) { AddTween(m_LastInsertTime, t); }
         internal void DoInsert(float time, Tween t) { AddTween(Math.Max(0f, time), t); }
 
-        internal void DoPrepend(Tween t)
-        {
-            if (!CanAdd(t)) return;
-            Shift(t.FullDuration);
-            AddTween(0f, t);
-        }
-
         internal void DoAppendInterval(float interval) { duration += Math.Max(0f, interval); }
-
-        internal void DoPrependInterval(float interval)
-        {
-            Shift(Math.Max(0f, interval));
-        }
 
         internal void DoInsertCallback(float time, TweenCallback callback)
         {
             if (callback == null) return;
             m_Items.Add(new Item { Time = Math.Max(0f, time), Callback = callback });
             duration = Math.Max(duration, time);
-        }
-
-        private void Shift(float by)
-        {
-            foreach (Item i in m_Items) i.Time += by;
-            duration += by;
         }
 
         internal override bool Startup() { return true; }

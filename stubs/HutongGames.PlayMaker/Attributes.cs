@@ -29,43 +29,6 @@ namespace HutongGames.PlayMaker
         {
             this.hint = hint;
         }
-
-        public UIHint Hint
-        {
-            get { return hint; }
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed partial class ActionCategoryAttribute : Attribute
-    {
-        private readonly string category;
-
-        public ActionCategoryAttribute(string category)
-        {
-            this.category = category;
-        }
-
-        public string Category
-        {
-            get { return category; }
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed partial class CheckForComponentAttribute : Attribute
-    {
-        private readonly Type[] types;
-
-        public CheckForComponentAttribute(params Type[] types)
-        {
-            this.types = types;
-        }
-
-        public Type[] Types
-        {
-            get { return types; }
-        }
     }
 }
 

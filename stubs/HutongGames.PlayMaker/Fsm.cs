@@ -94,11 +94,6 @@ namespace HutongGames.PlayMaker
             get { return states.ToArray(); }
         }
 
-        public FsmTransition[] GlobalTransitions
-        {
-            get { return globalTransitions.ToArray(); }
-        }
-
         /// <summary>Every action of every state (e.g. for a host to inject them).</summary>
         public IEnumerable<FsmStateAction> Actions
         {
@@ -128,11 +123,6 @@ namespace HutongGames.PlayMaker
             get { return activeState != null ? activeState.Name : string.Empty; }
         }
 
-        public bool Started
-        {
-            get { return started; }
-        }
-
         public FsmState GetState(string stateName)
         {
             foreach (FsmState s in states)
@@ -140,11 +130,6 @@ namespace HutongGames.PlayMaker
                 if (s.Name == stateName) return s;
             }
             return null;
-        }
-
-        public bool HasState(string stateName)
-        {
-            return GetState(stateName) != null;
         }
 
         // ------------------------------------------------------------------ building the graph (host)
@@ -275,17 +260,6 @@ namespace HutongGames.PlayMaker
             }
             started = true;
             SwitchState(next, eventName);
-        }
-
-        /// <summary>Moves straight to a state, as if a transition led there.</summary>
-        public void SetState(string stateName)
-        {
-            if (stopped) return;
-            FsmState next = GetState(stateName);
-            if (next == null) throw new ArgumentException("the FSM has no state named " + stateName);
-            EnsureInitialized();
-            started = true;
-            SwitchState(next, null);
         }
 
         public GameObject GetOwnerDefaultTarget(FsmOwnerDefault ownerDefault)
@@ -507,11 +481,6 @@ namespace HutongGames.PlayMaker
                 }
                 return result.ToArray();
             }
-        }
-
-        public FsmTransition[] Transitions
-        {
-            get { return transitions.ToArray(); }
         }
 
         public bool Active

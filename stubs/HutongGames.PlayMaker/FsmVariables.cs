@@ -81,11 +81,6 @@ namespace HutongGames.PlayMaker
             return null;
         }
 
-        public NamedVariable[] GetAllNamedVariables()
-        {
-            return variables.ToArray();
-        }
-
         internal int IndexOf(NamedVariable variable)
         {
             for (int i = 0; i < variables.Count; i++)
@@ -103,12 +98,10 @@ namespace HutongGames.PlayMaker
         // Each getter returns null when no variable of that name and type exists.
         public FsmFloat GetFsmFloat(string name) { return GetVariable(name) as FsmFloat; }
         public FsmBool GetFsmBool(string name) { return GetVariable(name) as FsmBool; }
-        public FsmInt GetFsmInt(string name) { return GetVariable(name) as FsmInt; }
         public FsmString GetFsmString(string name) { return GetVariable(name) as FsmString; }
         public FsmGameObject GetFsmGameObject(string name) { return GetVariable(name) as FsmGameObject; }
         public FsmObject GetFsmObject(string name) { return GetVariable(name) as FsmObject; }
         public FsmVector2 GetFsmVector2(string name) { return GetVariable(name) as FsmVector2; }
-        public FsmVector3 GetFsmVector3(string name) { return GetVariable(name) as FsmVector3; }
     }
 
     /// <summary>

@@ -216,15 +216,5 @@ namespace HutongGames.PlayMaker
             get { return gameObject; }
             set { gameObject = value; }
         }
-
-        /// <summary>Stand-in helper: an owner default that names a specific GameObject.</summary>
-        public static FsmOwnerDefault Specify(GameObject target)
-        {
-            return new FsmOwnerDefault
-            {
-                ownerOption = OwnerDefaultOption.SpecifyGameObject,
-                gameObject = new FsmGameObject { Value = target }
-            };
-        }
     }
 }

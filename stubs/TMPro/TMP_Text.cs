@@ -25,7 +25,6 @@ namespace TMPro
     }
 
     public enum TextOverflowModes { Overflow = 0, Ellipsis = 1, Masking = 2, Truncate = 3, ScrollRect = 4, Page = 5, Linked = 6 }
-    public enum TextRenderFlags { DontRender = 0, Render = 255 }
 
     public partial class TMP_Asset : ScriptableObject
     {
@@ -34,10 +33,6 @@ namespace TMPro
     }
 
     public partial class TMP_FontAsset : TMP_Asset
-    {
-    }
-
-    public partial class TMP_SpriteAsset : TMP_Asset
     {
     }
 
@@ -72,29 +67,10 @@ namespace TMPro
         }
 
         public TMP_FontAsset font { get { return m_fontAsset; } set { m_fontAsset = value; } }
-        public virtual Material fontSharedMaterial { get { return m_sharedMaterial; } set { m_sharedMaterial = value; } }
-        public virtual Material fontMaterial { get { return m_sharedMaterial; } set { m_sharedMaterial = value; } }
         public float fontSize { get { return m_fontSize; } set { m_fontSize = value; } }
-        public float fontSizeMin { get { return m_fontSizeMin; } set { m_fontSizeMin = value; } }
-        public float fontSizeMax { get { return m_fontSizeMax; } set { m_fontSizeMax = value; } }
-        public bool enableAutoSizing { get { return m_enableAutoSizing; } set { m_enableAutoSizing = value; } }
         public FontStyles fontStyle { get { return m_fontStyle; } set { m_fontStyle = value; } }
         public TextAlignmentOptions alignment { get { return m_textAlignment; } set { m_textAlignment = value; } }
-        public bool richText { get { return m_isRichText; } set { m_isRichText = value; } }
-        public bool enableWordWrapping { get { return m_enableWordWrapping; } set { m_enableWordWrapping = value; } }
-        public TextOverflowModes overflowMode { get { return m_overflowMode; } set { m_overflowMode = value; } }
-        public Vector4 margin { get { return m_margin; } set { m_margin = value; } }
-        public int maxVisibleCharacters { get { return m_maxVisibleCharacters; } set { m_maxVisibleCharacters = value; } }
-        public int maxVisibleLines { get { return m_maxVisibleLines; } set { m_maxVisibleLines = value; } }
-        public float characterSpacing { get { return m_characterSpacing; } set { m_characterSpacing = value; } }
         public float lineSpacing { get { return m_lineSpacing; } set { m_lineSpacing = value; } }
-        public bool isRightToLeftText { get { return m_isRightToLeft; } set { m_isRightToLeft = value; } }
-        public Color32 faceColor { get { return m_faceColor; } set { m_faceColor = value; } }
-        public Color32 outlineColor { get { return m_outlineColor; } set { m_outlineColor = value; } }
-        public float outlineWidth { get { return m_outlineWidth; } set { m_outlineWidth = value; } }
-        public bool isTextOverflowing { get { return false; } }
-        public bool autoSizeTextContainer { get; set; }
-        public int pageToDisplay { get; set; } = 1;
 
         public float alpha
         {
@@ -104,17 +80,6 @@ namespace TMPro
 
         public float preferredWidth { get { return m_text.Length * m_fontSize * 0.5f; } }
         public float preferredHeight { get { return m_fontSize * 1.2f; } }
-        public float renderedWidth { get { return preferredWidth; } }
-        public float renderedHeight { get { return preferredHeight; } }
-
-        public void SetText(string sourceText) { text = sourceText; }
-        public void SetText(string sourceText, bool syncTextInputBox) { text = sourceText; }
-        public void SetText(string sourceText, float arg0) { text = Format(sourceText, arg0); }
-        public void SetText(string sourceText, float arg0, float arg1) { text = Format(sourceText, arg0, arg1); }
-        public void SetText(string sourceText, float arg0, float arg1, float arg2) { text = Format(sourceText, arg0, arg1, arg2); }
-        public void SetText(System.Text.StringBuilder sourceText) { text = sourceText != null ? sourceText.ToString() : string.Empty; }
-        public void SetText(char[] sourceText) { text = sourceText != null ? new string(sourceText) : string.Empty; }
-        public string GetParsedText() { return m_text; }
 
         // TextMesh Pro's numeric format: {0} or {0:2} (2 decimal places).
         private static string Format(string format, params float[] args)
@@ -145,13 +110,6 @@ namespace TMPro
             }
             return sb.ToString();
         }
-
-        public virtual void ForceMeshUpdate() { }
-        public virtual void ForceMeshUpdate(bool ignoreActiveState, bool forceTextReparsing = false) { }
-        public virtual void UpdateMeshPadding() { }
-        public Vector2 GetPreferredValues() { return new Vector2(preferredWidth, preferredHeight); }
-        public Vector2 GetPreferredValues(string text) { return new Vector2((text ?? string.Empty).Length * m_fontSize * 0.5f, preferredHeight); }
-        public Vector2 GetRenderedValues() { return GetPreferredValues(); }
     }
 
     public partial class TextMeshProUGUI : TMP_Text
@@ -163,6 +121,5 @@ namespace TMPro
     {
         public int sortingOrder { get; set; }
         public int sortingLayerID { get; set; }
-        public Renderer renderer { get { return GetComponent<Renderer>(); } }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for TinyJSON (JSON.Load/Dump/MakeInto, Decoder, Encoder, Variant): the parsing and the mapping onto
+// Stand-in for TinyJSON (JSON.Load, Decoder, Encoder, Variant): the parsing and the mapping onto
 // typed objects are handed on to Newtonsoft.Json.
 using System;
 using System.Collections.Generic;
@@ -23,21 +23,6 @@ namespace TinyJSON
         public static Variant Load(string json)
         {
             return Decoder.Decode(json);
-        }
-
-        public static string Dump(object data)
-        {
-            return Encoder.Encode(data, EncoderOptions.Default);
-        }
-
-        public static string Dump(object data, EncoderOptions options)
-        {
-            return Encoder.Encode(data, options);
-        }
-
-        public static void MakeInto<T>(Variant data, out T item)
-        {
-            item = data == null ? default(T) : data.Make<T>();
         }
 
         internal static readonly JsonSerializer Reader = JsonSerializer.Create(new JsonSerializerSettings

@@ -59,11 +59,6 @@ namespace TinyJSON
             return m_Token.Type == JTokenType.String ? (string)m_Token : m_Token.ToString(Newtonsoft.Json.Formatting.None);
         }
 
-        public string ToJSON()
-        {
-            return m_Token.ToString(Newtonsoft.Json.Formatting.None);
-        }
-
         public static implicit operator string(Variant v) { return v == null ? null : v.ToString(); }
         public static implicit operator bool(Variant v) { return Convert.ToBoolean(Plain(v), CultureInfo.InvariantCulture); }
         public static implicit operator int(Variant v) { return Convert.ToInt32(Plain(v), CultureInfo.InvariantCulture); }

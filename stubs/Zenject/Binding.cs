@@ -1,4 +1,4 @@
-// Stand-in for Zenject's binding syntax (Bind<T>() ... To/From.../As.../WithId/NonLazy): records how a contract
+// Stand-in for Zenject's binding syntax (Bind<T>() ... To/From.../As.../NonLazy): records how a contract
 // type is answered, for DiContainer to resolve.
 using System;
 using System.Collections.Generic;
@@ -102,12 +102,6 @@ namespace Zenject
             m_Binding = binding;
         }
 
-        public ConcreteBinder WithId(object identifier)
-        {
-            m_Binding.Id = identifier;
-            return this;
-        }
-
         /// <summary>Answers with a new TConcrete (constructor injection) instead of the contract type.</summary>
         public ConcreteBinder To<TConcrete>()
         {
@@ -145,12 +139,6 @@ namespace Zenject
             return this;
         }
 
-        public ConcreteBinder FromNew()
-        {
-            m_Binding.Source = BindingSource.New;
-            return this;
-        }
-
         /// <summary>Answers with the first component of the concrete type found in the context's scene.</summary>
         public ConcreteBinder FromComponentInHierarchy(bool includeInactive = true)
         {
@@ -159,44 +147,10 @@ namespace Zenject
             return this;
         }
 
-        /// <summary>One instance for every contract and every AsSingle binding of the same concrete type.</summary>
-        public ConcreteBinder AsSingle()
-        {
-            m_Binding.Scope = BindingScope.Single;
-            return this;
-        }
-
-        /// <summary>One instance for this binding.</summary>
-        public ConcreteBinder AsCached()
-        {
-            m_Binding.Scope = BindingScope.Cached;
-            return this;
-        }
-
-        /// <summary>A new instance each time.</summary>
-        public ConcreteBinder AsTransient()
-        {
-            m_Binding.Scope = BindingScope.Transient;
-            return this;
-        }
-
-        /// <summary>Extra constructor/inject arguments, matched by type.</summary>
-        public ConcreteBinder WithArguments(params object[] arguments)
-        {
-            m_Binding.Arguments = arguments;
-            return this;
-        }
-
         /// <summary>Resolves the binding when the context finishes installing, not on first use.</summary>
         public ConcreteBinder NonLazy()
         {
             m_Binding.NonLazy = true;
-            return this;
-        }
-
-        public ConcreteBinder Lazy()
-        {
-            m_Binding.NonLazy = false;
             return this;
         }
     }

@@ -45,26 +45,9 @@ namespace Zenject
             set { _scriptableObjectInstallers = value ?? new List<ScriptableObjectInstaller>(); }
         }
 
-        /// <summary>When false, the host calls Run() itself.</summary>
-        public bool AutoRun
-        {
-            get { return _autoRun; }
-            set { _autoRun = value; }
-        }
-
         public DiContainer Container
         {
             get { return _container; }
-        }
-
-        public bool HasInstalled
-        {
-            get { return _hasInstalled; }
-        }
-
-        public bool HasResolved
-        {
-            get { return _hasResolved; }
         }
 
         private void Awake()
@@ -149,11 +132,6 @@ namespace Zenject
                 }
                 return s_Instance;
             }
-        }
-
-        public static bool HasInstance
-        {
-            get { return s_Instance != null; }
         }
 
         public DiContainer Container

@@ -1,4 +1,4 @@
-// Stand-in for Zenject's DiContainer: bindings (Bind/BindInstance/BindInterfacesTo...), resolving (with parent
+// Stand-in for Zenject's DiContainer: bindings (Bind/BindInstance...), resolving (with parent
 // containers), injection of [Inject] fields, properties and methods of an object and of its base classes, and
 // instantiation with constructor injection.
 using System;
@@ -73,11 +73,6 @@ namespace Zenject
         /// </summary>
         public Scene Scene { get; set; }
 
-        public DiContainer CreateSubContainer()
-        {
-            return new DiContainer(this);
-        }
-
         // ------------------------------------------------------------------ binding
 
         public ConcreteBinder<TContract> Bind<TContract>()
@@ -96,30 +91,6 @@ namespace Zenject
             return new ConcreteBinder<TContract>(AddBinding(new[] { typeof(TContract) }, null)).FromInstance(instance);
         }
 
-        /// <summary>Binds every interface of TConcrete to a new TConcrete (or to what a From... call says).</summary>
-        public ConcreteBinder BindInterfacesTo<TConcrete>()
-        {
-            return BindInterfacesTo(typeof(TConcrete));
-        }
-
-        public ConcreteBinder BindInterfacesTo(Type concreteType)
-        {
-            return new ConcreteBinder(AddBinding(concreteType.GetInterfaces(), concreteType));
-        }
-
-        /// <summary>Binds TConcrete and every interface of it.</summary>
-        public ConcreteBinder BindInterfacesAndSelfTo<TConcrete>()
-        {
-            return BindInterfacesAndSelfTo(typeof(TConcrete));
-        }
-
-        public ConcreteBinder BindInterfacesAndSelfTo(Type concreteType)
-        {
-            List<Type> contracts = new List<Type>(concreteType.GetInterfaces());
-            contracts.Insert(0, concreteType);
-            return new ConcreteBinder(AddBinding(contracts, concreteType));
-        }
-
         private Binding AddBinding(IEnumerable<Type> contracts, Type concrete)
         {
             Binding binding = new Binding(this);
@@ -127,22 +98,6 @@ namespace Zenject
             binding.ConcreteType = concrete;
             m_Bindings.Add(binding);
             return binding;
-        }
-
-        public bool HasBinding<TContract>()
-        {
-            return HasBinding(typeof(TContract));
-        }
-
-        public bool HasBinding(Type contractType)
-        {
-            return FindBindings(contractType, null).Count > 0;
-        }
-
-        /// <summary>Injects the object when the context finishes installing (ResolveRoots).</summary>
-        public void QueueForInject(object instance)
-        {
-            if (instance != null) m_InjectQueue.Add(instance);
         }
 
         /// <summary>Injects into the installer, then runs its InstallBindings on this container.</summary>
@@ -209,27 +164,6 @@ namespace Zenject
                 throw new ZenjectException("Unable to resolve '" + Describe(contractType, identifier) + "'");
             }
             return result;
-        }
-
-        public TContract TryResolve<TContract>() where TContract : class
-        {
-            return (TContract)TryResolve(typeof(TContract));
-        }
-
-        public object TryResolve(Type contractType)
-        {
-            return TryResolveId(contractType, null);
-        }
-
-        public TContract TryResolveId<TContract>(object identifier) where TContract : class
-        {
-            return (TContract)TryResolveId(typeof(TContract), identifier);
-        }
-
-        public object TryResolveId(Type contractType, object identifier)
-        {
-            object result;
-            return TryResolveInternal(contractType, identifier, out result) ? result : null;
         }
 
         public List<TContract> ResolveAll<TContract>()
@@ -424,12 +358,6 @@ namespace Zenject
             }
         }
 
-        public T InjectGameObjectForComponent<T>(GameObject gameObject) where T : Component
-        {
-            InjectGameObject(gameObject);
-            return gameObject.GetComponentInChildren<T>(true);
-        }
-
         private bool ResolveMember(Type type, InjectAttribute attribute, object[] extras, object target, out object value)
         {
             foreach (object extra in extras)
@@ -578,33 +506,6 @@ namespace Zenject
         public GameObject InstantiatePrefab(UnityEngine.Object prefab, Transform parentTransform)
         {
             return InstantiatePrefabInternal(prefab, parentTransform, null);
-        }
-
-        public T InstantiatePrefabForComponent<T>(UnityEngine.Object prefab)
-        {
-            return InstantiatePrefabForComponent<T>(prefab, null, null);
-        }
-
-        public T InstantiatePrefabForComponent<T>(UnityEngine.Object prefab, Transform parentTransform)
-        {
-            return InstantiatePrefabForComponent<T>(prefab, parentTransform, null);
-        }
-
-        public T InstantiatePrefabForComponent<T>(UnityEngine.Object prefab, IEnumerable<object> extraArgs)
-        {
-            return InstantiatePrefabForComponent<T>(prefab, null, extraArgs);
-        }
-
-        public T InstantiatePrefabForComponent<T>(UnityEngine.Object prefab, Transform parentTransform, IEnumerable<object> extraArgs)
-        {
-            object[] extras = extraArgs != null ? extraArgs.ToArray() : null;
-            GameObject clone = InstantiatePrefabInternal(prefab, parentTransform, go =>
-            {
-                Component target = go.GetComponentInChildren(typeof(T), true);
-                if (target == null) throw new ZenjectException("Could not find component '" + typeof(T) + "' on prefab '" + prefab.name + "'");
-                return new KeyValuePair<Component, object[]>(target, extras);
-            });
-            return (T)(object)clone.GetComponentInChildren(typeof(T), true);
         }
 
         private GameObject InstantiatePrefabInternal(UnityEngine.Object prefab, Transform parentTransform,

@@ -16,15 +16,6 @@ namespace Zenject
         public bool Optional { get; set; }
     }
 
-    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property | AttributeTargets.Parameter)]
-    public partial class InjectOptionalAttribute : InjectAttribute
-    {
-        public InjectOptionalAttribute()
-        {
-            Optional = true;
-        }
-    }
-
     public partial class ZenjectException : Exception
     {
         public ZenjectException(string message) : base(message)

@@ -48,12 +48,6 @@ namespace Zenject
             LoadScene(sceneName, LoadSceneMode.Additive, extraBindings, containerMode);
         }
 
-        public AsyncOperation LoadSceneAdditiveAsync(string sceneName, LoadSceneContainerMode containerMode = LoadSceneContainerMode.None,
-            Action<DiContainer> extraBindings = null)
-        {
-            return LoadSceneAsync(sceneName, LoadSceneMode.Additive, extraBindings, containerMode);
-        }
-
         private void Prepare(string sceneName, LoadSceneMode loadMode, Action<DiContainer> extraBindings,
             LoadSceneContainerMode containerMode, Action<DiContainer> extraBindingsLate)
         {

@@ -1,4 +1,4 @@
-// Stand-in for iTween: ValueTo/MoveTo/MoveBy/ScaleTo/RotateTo as a component on the target object that advances
+// Stand-in for iTween: ValueTo/MoveTo as a component on the target object that advances
 // each frame, sends "onstart"/"onupdate"/"oncomplete" to the target object's methods by name (SendMessage), and
 // removes itself when done.
 using System;
@@ -81,41 +81,6 @@ public partial class iTween : MonoBehaviour
     }
 
     public static void MoveTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Move, "move", "to"); }
-
-    public static void MoveBy(GameObject target, Vector3 amount, float time)
-    {
-        MoveBy(target, Hash("amount", amount, "time", time));
-    }
-
-    public static void MoveBy(GameObject target, Hashtable args) { Launch(target, args, Kind.Move, "move", "by"); }
-
-    public static void ScaleTo(GameObject target, Vector3 scale, float time)
-    {
-        ScaleTo(target, Hash("scale", scale, "time", time));
-    }
-
-    public static void ScaleTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Scale, "scale", "to"); }
-
-    public static void ScaleBy(GameObject target, Vector3 amount, float time)
-    {
-        ScaleBy(target, Hash("amount", amount, "time", time));
-    }
-
-    public static void ScaleBy(GameObject target, Hashtable args) { Launch(target, args, Kind.Scale, "scale", "by"); }
-
-    public static void RotateTo(GameObject target, Vector3 rotation, float time)
-    {
-        RotateTo(target, Hash("rotation", rotation, "time", time));
-    }
-
-    public static void RotateTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Rotate, "rotate", "to"); }
-
-    public static void RotateBy(GameObject target, Vector3 amount, float time)
-    {
-        RotateBy(target, Hash("amount", amount, "time", time));
-    }
-
-    public static void RotateBy(GameObject target, Hashtable args) { Launch(target, args, Kind.Rotate, "rotate", "by"); }
 
     private static void Launch(GameObject target, Hashtable args, Kind kind, string type, string method)
     {
@@ -359,14 +324,6 @@ public partial class iTween : MonoBehaviour
         foreach (iTween t in target.GetComponents<iTween>())
         {
             if ((t.type + t.method).StartsWith(type ?? string.Empty, StringComparison.OrdinalIgnoreCase)) t.Kill();
-        }
-    }
-
-    public static void StopByName(string name)
-    {
-        foreach (iTween t in FindObjectsOfType<iTween>())
-        {
-            if (t._name == name) t.Kill();
         }
     }
 

@@ -1,76 +1,8 @@
-// Stand-in for UnityEngine.Assertions.Assert: checks that throw AssertionException when they fail.
-using System;
-using System.Collections.Generic;
+// Stand-in for UnityEngine.Assertions.Assert. The game only imports the namespace; nothing of it is called.
 
 namespace UnityEngine.Assertions
 {
-    public partial class AssertionException : Exception
-    {
-        private readonly string m_UserMessage;
-
-        public AssertionException(string message, string userMessage) : base(message) { m_UserMessage = userMessage; }
-
-        public override string Message
-        {
-            get { return m_UserMessage != null ? base.Message + "\n" + m_UserMessage : base.Message; }
-        }
-    }
-
     public static partial class Assert
     {
-        public static bool raiseExceptions = true;
-
-        private static void Fail(string message, string userMessage)
-        {
-            if (raiseExceptions) throw new AssertionException(message, userMessage);
-            Debug.LogAssertion(message + (userMessage != null ? "\n" + userMessage : string.Empty));
-        }
-
-        public static void IsTrue(bool condition) { IsTrue(condition, null); }
-        public static void IsTrue(bool condition, string message) { if (!condition) Fail("Value was False", message); }
-        public static void IsFalse(bool condition) { IsFalse(condition, null); }
-        public static void IsFalse(bool condition, string message) { if (condition) Fail("Value was True", message); }
-
-        public static void IsNull<T>(T value) where T : class { IsNull(value, null); }
-        public static void IsNull<T>(T value, string message) where T : class
-        {
-            bool isNull = value is Object o ? o == null : value == null;
-            if (!isNull) Fail("Value was not Null", message);
-        }
-        public static void IsNull(Object value, string message) { if (value != null) Fail("Value was not Null", message); }
-
-        public static void IsNotNull<T>(T value) where T : class { IsNotNull(value, null); }
-        public static void IsNotNull<T>(T value, string message) where T : class
-        {
-            bool isNull = value is Object o ? o == null : value == null;
-            if (isNull) Fail("Value was Null", message);
-        }
-        public static void IsNotNull(Object value, string message) { if (value == null) Fail("Value was Null", message); }
-
-        public static void AreEqual<T>(T expected, T actual) { AreEqual(expected, actual, null); }
-        public static void AreEqual<T>(T expected, T actual, string message)
-        {
-            if (!EqualityComparer<T>.Default.Equals(actual, expected))
-                Fail("Values are not equal.\nExpected: " + expected + " == " + actual, message);
-        }
-        public static void AreEqual(Object expected, Object actual, string message)
-        {
-            if (actual != expected) Fail("Values are not equal.\nExpected: " + expected + " == " + actual, message);
-        }
-
-        public static void AreNotEqual<T>(T expected, T actual) { AreNotEqual(expected, actual, null); }
-        public static void AreNotEqual<T>(T expected, T actual, string message)
-        {
-            if (EqualityComparer<T>.Default.Equals(actual, expected))
-                Fail("Values are equal.\nExpected: " + expected + " != " + actual, message);
-        }
-
-        public static void AreApproximatelyEqual(float expected, float actual) { AreApproximatelyEqual(expected, actual, 1E-05f, null); }
-        public static void AreApproximatelyEqual(float expected, float actual, string message) { AreApproximatelyEqual(expected, actual, 1E-05f, message); }
-        public static void AreApproximatelyEqual(float expected, float actual, float tolerance) { AreApproximatelyEqual(expected, actual, tolerance, null); }
-        public static void AreApproximatelyEqual(float expected, float actual, float tolerance, string message)
-        {
-            if (Math.Abs(actual - expected) > tolerance) Fail("Values are not close enough.\nExpected: " + expected + " == " + actual, message);
-        }
     }
 }

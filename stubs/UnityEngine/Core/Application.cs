@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Application: data folders (GAME_DATA_DIR, StreamingAssets beside the program),
-// platform, version, OpenURL (printed; a mailto link unescaped, as a mail app shows it), Quit and the log event.
+// platform, version, OpenURL (printed; a mailto link unescaped, as a mail app shows it) and the log event.
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -46,13 +46,9 @@ namespace UnityEngine
         private static NetworkReachability s_Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
-        public delegate void AdvertisingIdentifierCallback(string advertisingId, bool trackingEnabled, string errorMsg);
 
         public static event LogCallback logMessageReceived;
         public static event LogCallback logMessageReceivedThreaded;
-        public static event Action quitting;
-        public static event Action<bool> focusChanged;
-        public static event Action lowMemory;
 
         // $GAME_DATA_DIR, or ./data under the current directory; made on first use.
         public static string persistentDataPath
@@ -67,28 +63,11 @@ namespace UnityEngine
             }
         }
 
-        public static string temporaryCachePath
-        {
-            get
-            {
-                string dir = Path.Combine(persistentDataPath, "cache");
-                Directory.CreateDirectory(dir);
-                return dir;
-            }
-        }
-
         // The StreamingAssets folder next to the running program.
         public static string streamingAssetsPath
         {
             get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); }
         }
-
-        public static string dataPath
-        {
-            get { return AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar); }
-        }
-
-        public static string absoluteURL { get { return string.Empty; } }
 
         // $GAME_PLATFORM (a RuntimePlatform name such as IPhonePlayer or Android), else the player of this OS.
         public static RuntimePlatform platform
@@ -104,17 +83,8 @@ namespace UnityEngine
             }
         }
 
-        public static bool isMobilePlatform
-        {
-            get { RuntimePlatform p = platform; return p == RuntimePlatform.IPhonePlayer || p == RuntimePlatform.Android; }
-        }
-
-        public static bool isConsolePlatform { get { return false; } }
-        public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
         public static bool isFocused { get { return true; } }
-        public static bool isBatchMode { get { return true; } }
-        public static bool runInBackground { get; set; }
 
         // $GAME_VERSION, else 1.0.0.
         public static string version
@@ -126,49 +96,16 @@ namespace UnityEngine
             }
         }
 
-        public static string unityVersion { get { return "stand-in"; } }
         public static string identifier { get { return "com.lanvatia.bidwhist"; } }
-        public static string productName { get { return "Bid Whist"; } }
-        public static string companyName { get { return "LanvaTia"; } }
-        public static string buildGUID { get { return string.Empty; } }
-        public static string installerName { get { return string.Empty; } }
-        public static string cloudProjectId { get { return string.Empty; } }
-        public static bool genuine { get { return true; } }
-        public static bool genuineCheckAvailable { get { return false; } }
         public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
         public static int targetFrameRate { get; set; } = -1;
-        public static bool isShowingSplashScreen { get { return false; } }
-        public static bool isQuitting { get; private set; }
 
         public static NetworkReachability internetReachability { get { return s_Reachability; } }
-
-        // Stand-in only: lets a host or test take the network away.
-        public static void SetInternetReachability(NetworkReachability value) { s_Reachability = value; }
 
         public static void OpenURL(string url)
         {
             Console.Out.WriteLine("OpenURL: " + (url.StartsWith("mailto:") ? WWW.UnEscapeURL(url) : url));
             Console.Out.Flush();
-        }
-
-        // There is no player to close: raises quitting and records the request (isQuitting) for the host.
-        public static void Quit() { Quit(0); }
-
-        public static void Quit(int exitCode)
-        {
-            if (isQuitting) return;
-            isQuitting = true;
-            QuitExitCode = exitCode;
-            Action handler = quitting;
-            if (handler != null) handler();
-        }
-
-        // Stand-in only: the code given to Quit().
-        public static int QuitExitCode { get; private set; }
-
-        public static bool RequestAdvertisingIdentifierAsync(AdvertisingIdentifierCallback delegateMethod)
-        {
-            return false;
         }
 
         internal static void RaiseLog(string condition, string stackTrace, LogType type)
@@ -188,8 +125,6 @@ namespace UnityEngine
 
         internal static void ResetState()
         {
-            isQuitting = false;
-            QuitExitCode = 0;
             s_Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         }
     }

@@ -56,37 +56,12 @@ namespace UnityEngine
         public TextAreaAttribute(int minLines, int maxLines) { this.minLines = minLines; this.maxLines = maxLines; }
     }
 
-    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
-    public partial class MultilineAttribute : PropertyAttribute
-    {
-        public readonly int lines;
-        public MultilineAttribute() { lines = 3; }
-        public MultilineAttribute(int lines) { this.lines = lines; }
-    }
-
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Class | AttributeTargets.Struct, Inherited = true, AllowMultiple = true)]
     public partial class SpaceAttribute : PropertyAttribute
     {
         public readonly float height;
         public SpaceAttribute() { height = 8f; }
         public SpaceAttribute(float height) { this.height = height; }
-    }
-
-    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
-    public sealed partial class ContextMenuItemAttribute : PropertyAttribute
-    {
-        public readonly string name;
-        public readonly string function;
-        public ContextMenuItemAttribute(string name, string function) { this.name = name; this.function = function; }
-    }
-
-    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
-    public sealed partial class ColorUsageAttribute : PropertyAttribute
-    {
-        public readonly bool showAlpha;
-        public readonly bool hdr;
-        public ColorUsageAttribute(bool showAlpha) { this.showAlpha = showAlpha; }
-        public ColorUsageAttribute(bool showAlpha, bool hdr) { this.showAlpha = showAlpha; this.hdr = hdr; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -108,9 +83,6 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Class, Inherited = true, AllowMultiple = false)]
     public sealed partial class ExecuteInEditMode : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Class, Inherited = true, AllowMultiple = false)]
-    public sealed partial class ExecuteAlways : Attribute { }
 
     [AttributeUsage(AttributeTargets.Class, Inherited = true, AllowMultiple = false)]
     public sealed partial class DefaultExecutionOrder : Attribute
@@ -136,16 +108,6 @@ namespace UnityEngine
         public int order { get; set; }
     }
 
-    [AttributeUsage(AttributeTargets.Class, Inherited = true, AllowMultiple = false)]
-    public sealed partial class HelpURLAttribute : Attribute
-    {
-        public string URL { get; private set; }
-        public HelpURLAttribute(string url) { URL = url; }
-    }
-
-    [AttributeUsage(AttributeTargets.Class, Inherited = true, AllowMultiple = false)]
-    public sealed partial class SelectionBaseAttribute : Attribute { }
-
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public sealed partial class ContextMenu : Attribute
     {
@@ -153,23 +115,6 @@ namespace UnityEngine
         public ContextMenu(string itemName) { menuItem = itemName; }
         public ContextMenu(string itemName, bool isValidateFunction) { menuItem = itemName; }
         public ContextMenu(string itemName, bool isValidateFunction, int priority) { menuItem = itemName; }
-    }
-
-    [AttributeUsage(AttributeTargets.Method, AllowMultiple = false)]
-    public sealed partial class RuntimeInitializeOnLoadMethodAttribute : Attribute
-    {
-        public RuntimeInitializeOnLoadMethodAttribute() { }
-        public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType) { this.loadType = loadType; }
-        public RuntimeInitializeLoadType loadType { get; set; }
-    }
-
-    public enum RuntimeInitializeLoadType
-    {
-        AfterSceneLoad = 0,
-        BeforeSceneLoad = 1,
-        AfterAssembliesLoaded = 2,
-        BeforeSplashScreen = 3,
-        SubsystemRegistration = 4
     }
 }
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Coroutine and the yield instructions (WaitForSeconds, WaitUntil, ...): a stack of
+// Stand-in for UnityEngine.Coroutine and the yield instructions (WaitForSeconds, ...): a stack of
 // enumerators stepped by the player loop once per frame, against simulated time.
 using System;
 using System.Collections;
@@ -199,40 +199,11 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    public sealed partial class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_Predicate;
-        public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting { get { return !m_Predicate(); } }
-    }
-
     public sealed partial class WaitWhile : CustomYieldInstruction
     {
         private readonly Func<bool> m_Predicate;
         public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
         public override bool keepWaiting { get { return m_Predicate(); } }
-    }
-
-    public partial class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private double m_WaitUntil = -1;
-
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-
-        public float waitTime { get; set; }
-
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (m_WaitUntil < 0) m_WaitUntil = Time.s_Realtime + waitTime;
-                bool wait = Time.s_Realtime + 1e-9 < m_WaitUntil;
-                if (!wait) m_WaitUntil = -1;
-                return wait;
-            }
-        }
-
-        public override void Reset() { m_WaitUntil = -1; }
     }
 
     // Stand-in for UnityEngine.AsyncOperation: finished by the stand-in that started it.
@@ -245,16 +216,6 @@ namespace UnityEngine
         public float progress { get; internal set; }
         public int priority { get; set; }
         public bool allowSceneActivation { get; set; } = true;
-
-        public event Action<AsyncOperation> completed
-        {
-            add
-            {
-                if (m_IsDone) value(this);
-                else m_Completed += value;
-            }
-            remove { m_Completed -= value; }
-        }
 
         internal void SetDone()
         {

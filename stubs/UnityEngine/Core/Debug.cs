@@ -28,7 +28,6 @@ namespace UnityEngine
         public static readonly Logger unityLogger = new Logger();
 
         public static bool isDebugBuild { get; set; } = true;
-        public static bool developerConsoleVisible { get; set; }
 
         public static void Log(object message) { Write(LogType.Log, message); }
         public static void Log(object message, Object context) { Write(LogType.Log, message); }
@@ -37,8 +36,6 @@ namespace UnityEngine
 
         public static void LogWarning(object message) { Write(LogType.Warning, message); }
         public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
-        public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args)); }
-        public static void LogWarningFormat(Object context, string format, params object[] args) { Write(LogType.Warning, string.Format(format, args)); }
 
         public static void LogError(object message) { Write(LogType.Error, message); }
         public static void LogError(object message, Object context) { Write(LogType.Error, message); }
@@ -54,17 +51,14 @@ namespace UnityEngine
 
         public static void LogAssertion(object message) { Write(LogType.Assert, message); }
         public static void LogAssertion(object message, Object context) { Write(LogType.Assert, message); }
-        public static void LogAssertionFormat(string format, params object[] args) { Write(LogType.Assert, string.Format(format, args)); }
 
         public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
         public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message); }
         public static void Assert(bool condition, string message) { if (!condition) Write(LogType.Assert, message); }
         public static void Assert(bool condition, object message, Object context) { if (!condition) Write(LogType.Assert, message); }
-        public static void AssertFormat(bool condition, string format, params object[] args) { if (!condition) Write(LogType.Assert, string.Format(format, args)); }
 
         // The editor's pause; the player ignores it.
         public static void Break() { }
-        public static void ClearDeveloperConsole() { }
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }

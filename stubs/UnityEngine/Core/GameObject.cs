@@ -45,7 +45,6 @@ namespace UnityEngine
         }
 
         public int layer { get; set; }
-        public bool isStatic { get; set; }
 
         public bool activeSelf { get { return m_ActiveSelf; } }
 
@@ -268,41 +267,5 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in Lifecycle.AllGameObjects())
-            {
-                if (go.activeInHierarchy && go.m_Tag == tag) return go;
-            }
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> result = new List<GameObject>();
-            foreach (GameObject go in Lifecycle.AllGameObjects())
-            {
-                if (go.activeInHierarchy && go.m_Tag == tag) result.Add(go);
-            }
-            return result.ToArray();
-        }
-
-        public static GameObject CreatePrimitive(PrimitiveType type)
-        {
-            return new GameObject(type.ToString());
-        }
-    }
-
-    public enum PrimitiveType
-    {
-        Sphere = 0,
-        Capsule = 1,
-        Cylinder = 2,
-        Cube = 3,
-        Plane = 4,
-        Quad = 5
     }
 }

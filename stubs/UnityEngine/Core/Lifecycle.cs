@@ -47,18 +47,6 @@ namespace UnityEngine
             return s_GameObjects.Where(g => !g.m_Destroyed && !g.m_Scene.IsAsset).ToArray();
         }
 
-        internal static int RootIndex(Transform t)
-        {
-            int i = 0;
-            foreach (GameObject go in s_GameObjects)
-            {
-                if (go.m_Transform.m_Parent != null || go.m_Scene != t.gameObject.m_Scene) continue;
-                if (go == t.gameObject) return i;
-                i++;
-            }
-            return 0;
-        }
-
         internal static List<GameObject> RootsOf(SceneData scene)
         {
             return s_GameObjects.Where(g => !g.m_Destroyed && g.m_Scene == scene && g.m_Transform.m_Parent == null).ToList();

@@ -15,8 +15,6 @@ namespace UnityEngine
         internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
         internal readonly List<Lifecycle.PendingInvoke> m_Invokes = new List<Lifecycle.PendingInvoke>();
 
-        public bool useGUILayout { get; set; } = true;
-
         public static void print(object message) { Debug.Log(message); }
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -86,20 +84,6 @@ namespace UnityEngine
         {
             Lifecycle.AddInvoke(this, methodName, time, -1f);
         }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            if (repeatRate <= 0f) throw new UnityException("Invoke repeat rate has to be larger than 0.00001F)");
-            Lifecycle.AddInvoke(this, methodName, time, repeatRate);
-        }
-
-        public void CancelInvoke() { m_Invokes.Clear(); }
-
-        public void CancelInvoke(string methodName) { m_Invokes.RemoveAll(i => i.MethodName == methodName); }
-
-        public bool IsInvoking() { return m_Invokes.Count > 0; }
-
-        public bool IsInvoking(string methodName) { return m_Invokes.Exists(i => i.MethodName == methodName); }
     }
 
     // Stand-in for UnityEngine.UnityException.

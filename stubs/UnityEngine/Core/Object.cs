@@ -30,8 +30,6 @@ namespace UnityEngine
 
         public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID() { return m_InstanceId; }
-
         public override int GetHashCode() { return m_InstanceId; }
 
         public override bool Equals(object other)
@@ -71,14 +69,6 @@ namespace UnityEngine
         {
             if (!IsAlive(obj)) return;
             Lifecycle.ScheduleDestroy(obj, t);
-        }
-
-        public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-        {
-            if (!IsAlive(obj)) return;
-            Lifecycle.DestroyNow(obj);
         }
 
         public static void DontDestroyOnLoad(Object target)

@@ -12,8 +12,6 @@ namespace UnityEngine
         // Simulated seconds per frame (unscaled).
         public static float FrameStep { get; set; } = 1f / 30f;
 
-        public static bool InFrame { get { return s_InFrame; } }
-
         // Raised once per frame after the coroutines and before LateUpdate; stand-ins such as DOTween advance here.
         public static event Action FrameUpdate;
 
@@ -77,35 +75,9 @@ namespace UnityEngine
             }
         }
 
-        public static void RunFrames(int n)
-        {
-            for (int i = 0; i < n; i++) Frame();
-        }
-
-        // Runs frames for the given simulated seconds.
-        public static void RunSeconds(float seconds)
-        {
-            int n = (int)Math.Ceiling(seconds / FrameStep - 1e-6);
-            RunFrames(Math.Max(n, 0));
-        }
-
-        // Runs frames until cond() holds (checked before each frame) or maxFrames frames have run; returns cond().
-        public static bool RunUntil(Func<bool> cond, int maxFrames)
-        {
-            for (int i = 0; i < maxFrames; i++)
-            {
-                if (cond()) return true;
-                Frame();
-            }
-            return cond();
-        }
-
         // Builds objects with their Awake/OnEnable held back until build returns, then wakes them in
         // [DefaultExecutionOrder] order, as a scene load does.
         public static void Build(Action build) { Lifecycle.Build(build); }
-
-        // Carries out pending Destroy() calls now (they otherwise happen at the end of the frame).
-        public static void FlushDestroyed() { Lifecycle.FlushDestroys(); }
 
         // Destroys every object, forgets scenes, coroutines and pending work, and sets time back to zero (for tests).
         public static void Reset()

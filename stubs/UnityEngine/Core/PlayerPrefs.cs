@@ -9,11 +9,6 @@ using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
-    public partial class PlayerPrefsException : Exception
-    {
-        public PlayerPrefsException(string error) : base(error) { }
-    }
-
     public partial class PlayerPrefs
     {
         public const string FileName = "PlayerPrefs.json";

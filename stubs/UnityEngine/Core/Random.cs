@@ -40,40 +40,9 @@ namespace UnityEngine
             lock (s_Lock) return s_Random.Next(minInclusive, maxExclusive);
         }
 
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                float angle = Range(0f, Mathf.PI * 2f);
-                float r = Mathf.Sqrt(value);
-                return new Vector2(Mathf.Cos(angle) * r, Mathf.Sin(angle) * r);
-            }
-        }
-
-        public static Vector3 insideUnitSphere
-        {
-            get { return onUnitSphere * Mathf.Pow(value, 1f / 3f); }
-        }
-
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                float z = Range(-1f, 1f);
-                float angle = Range(0f, Mathf.PI * 2f);
-                float r = Mathf.Sqrt(1f - z * z);
-                return new Vector3(r * Mathf.Cos(angle), r * Mathf.Sin(angle), z);
-            }
-        }
-
         public static Quaternion rotation
         {
             get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); }
-        }
-
-        public static Color ColorHSV()
-        {
-            return new Color(value, value, value, 1f);
         }
     }
 }

@@ -57,7 +57,5 @@ namespace UnityEngine
         {
             return (T)CreateInstance(typeof(T));
         }
-
-        public void SetDirty() { }
     }
 }

@@ -13,33 +13,18 @@ namespace UnityEngine
         private static int s_FrameCount;
 
         public static float time { get { return (float)s_Time; } }
-        public static double timeAsDouble { get { return s_Time; } }
         public static float unscaledTime { get { return (float)s_UnscaledTime; } }
-        public static double unscaledTimeAsDouble { get { return s_UnscaledTime; } }
         public static float realtimeSinceStartup { get { return (float)s_Realtime; } }
-        public static double realtimeSinceStartupAsDouble { get { return s_Realtime; } }
-        public static float timeSinceLevelLoad { get { return (float)(s_Time - s_LevelLoadTime); } }
-        public static float fixedTime { get { return (float)s_FixedTime; } }
-        public static float fixedUnscaledTime { get { return (float)s_UnscaledTime; } }
 
         public static float deltaTime { get { return s_InFixedTimeStep ? fixedDeltaTime : PlayerLoop.FrameStep * s_TimeScale; } }
         public static float unscaledDeltaTime { get { return PlayerLoop.FrameStep; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedUnscaledDeltaTime { get { return fixedDeltaTime; } }
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
-        public static float maximumParticleDeltaTime { get; set; } = 0.03f;
-        public static int captureFramerate { get; set; }
-        public static bool inFixedTimeStep { get { return s_InFixedTimeStep; } }
 
         public static float timeScale
         {
             get { return s_TimeScale; }
             set { s_TimeScale = value < 0f ? 0f : value; }
         }
-
-        public static int frameCount { get { return s_FrameCount; } }
-        public static int renderedFrameCount { get { return s_FrameCount; } }
 
         internal static void Advance(float step)
         {

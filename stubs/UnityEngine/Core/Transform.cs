@@ -125,12 +125,6 @@ namespace UnityEngine
 
         private static float Div(float a, float b) { return b == 0f ? a : a / b; }
 
-        public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
-        {
-            this.position = position;
-            this.rotation = rotation;
-        }
-
         public Vector3 TransformPoint(Vector3 p)
         {
             Vector3 local = m_LocalPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, p);
@@ -145,22 +139,6 @@ namespace UnityEngine
             Vector3 v = Quaternion.Inverse(m_LocalRotation) * (inParent - m_LocalPosition);
             return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
         }
-
-        public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-        public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
-        public Vector3 TransformVector(Vector3 vector) { return TransformPoint(vector) - TransformPoint(Vector3.zero); }
-        public Vector3 InverseTransformVector(Vector3 vector) { return InverseTransformPoint(vector) - InverseTransformPoint(Vector3.zero); }
-
-        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            if (relativeTo == Space.World) position += translation;
-            else position += TransformDirection(translation);
-        }
-
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-        public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
 
         public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
 
@@ -181,17 +159,6 @@ namespace UnityEngine
             Quaternion q = Quaternion.AngleAxis(angle, axis);
             if (relativeTo == Space.Self) localRotation = m_LocalRotation * q;
             else rotation = q * rotation;
-        }
-
-        public void LookAt(Transform target) { if (target != null) LookAt(target.position); }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            Vector3 dir = worldPosition - position;
-            if (dir.sqrMagnitude < 1E-10f) return;
-            float yaw = Mathf.Atan2(dir.x, dir.z) * Mathf.Rad2Deg;
-            float pitch = -Mathf.Asin(Mathf.Clamp(dir.normalized.y, -1f, 1f)) * Mathf.Rad2Deg;
-            rotation = Quaternion.Euler(pitch, yaw, 0f);
         }
 
         // Finds a descendant by name or by a path of names separated by '/'.
@@ -225,8 +192,6 @@ namespace UnityEngine
             return false;
         }
 
-        public int GetSiblingIndex() { return m_Parent == null ? Lifecycle.RootIndex(this) : m_Parent.m_Children.IndexOf(this); }
-
         public void SetSiblingIndex(int index)
         {
             if (m_Parent == null) return;
@@ -237,13 +202,7 @@ namespace UnityEngine
             list.Insert(index, this);
         }
 
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-        public void DetachChildren()
-        {
-            foreach (Transform child in m_Children.ToArray()) child.SetParent(null, true);
-        }
 
         public IEnumerator GetEnumerator()
         {

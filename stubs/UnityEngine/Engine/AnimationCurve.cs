@@ -34,21 +34,8 @@ namespace UnityEngine
         public Keyframe[] keys { get { return m_Keys.ToArray(); } set { m_Keys = new List<Keyframe>(value ?? new Keyframe[0]); Sort(); } }
         public int length { get { return m_Keys.Count; } }
         public Keyframe this[int index] { get { return m_Keys[index]; } }
-        public WrapMode preWrapMode { get; set; }
-        public WrapMode postWrapMode { get; set; }
 
         private void Sort() { m_Keys.Sort((a, b) => a.time.CompareTo(b.time)); }
-
-        public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
-
-        public int AddKey(Keyframe key)
-        {
-            m_Keys.Add(key);
-            Sort();
-            return m_Keys.IndexOf(key);
-        }
-
-        public void RemoveKey(int index) { m_Keys.RemoveAt(index); }
 
         public float Evaluate(float time)
         {
@@ -76,11 +63,6 @@ namespace UnityEngine
         {
             float tangent = timeEnd == timeStart ? 0f : (valueEnd - valueStart) / (timeEnd - timeStart);
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
-        }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
         }
 
         public static AnimationCurve Constant(float timeStart, float timeEnd, float value)

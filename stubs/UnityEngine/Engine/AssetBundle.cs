@@ -21,8 +21,6 @@ namespace UnityEngine
         private readonly Dictionary<string, Object> m_Assets = new Dictionary<string, Object>();
         private bool m_Unloaded;
 
-        public bool isStreamedSceneAssetBundle { get { return false; } }
-
         private AssetBundle(string bundleName, string content)
         {
             name = bundleName ?? string.Empty;
@@ -37,8 +35,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public static IEnumerable<AssetBundle> GetAllLoadedAssetBundles() { return s_Loaded.ToArray(); }
 
         public static AssetBundle LoadFromFile(string path) { return LoadFromFile(path, 0u, 0ul); }
         public static AssetBundle LoadFromFile(string path, uint crc) { return LoadFromFile(path, crc, 0ul); }
@@ -58,14 +54,6 @@ namespace UnityEngine
             return Register(new AssetBundle(Path.GetFileName(path), content));
         }
 
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return LoadFromFileAsync(path, 0u, 0ul); }
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc) { return LoadFromFileAsync(path, crc, 0ul); }
-
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc, ulong offset)
-        {
-            return new AssetBundleCreateRequest(LoadFromFile(path, crc, offset));
-        }
-
         // Bytes of a bundle file; such a bundle has no name.
         public static AssetBundle LoadFromMemory(byte[] binary) { return LoadFromMemory(binary, 0u); }
 
@@ -77,22 +65,6 @@ namespace UnityEngine
                 return null;
             }
             return Register(new AssetBundle(string.Empty, Encoding.UTF8.GetString(binary)));
-        }
-
-        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) { return LoadFromMemoryAsync(binary, 0u); }
-
-        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary, uint crc)
-        {
-            return new AssetBundleCreateRequest(LoadFromMemory(binary, crc));
-        }
-
-        public static AssetBundle LoadFromStream(Stream stream)
-        {
-            using (MemoryStream ms = new MemoryStream())
-            {
-                stream.CopyTo(ms);
-                return LoadFromMemory(ms.ToArray());
-            }
         }
 
         public static void UnloadAllAssetBundles(bool unloadAllObjects)
@@ -116,8 +88,6 @@ namespace UnityEngine
         {
             return m_Lines.Select(l => l.ToLowerInvariant()).ToArray();
         }
-
-        public string[] GetAllScenePaths() { return new string[0]; }
 
         public bool Contains(string name) { return Find(name) != null; }
 
@@ -167,33 +137,6 @@ namespace UnityEngine
             if (asset != null) m_Assets[key] = asset;
             return asset;
         }
-
-        public AssetBundleRequest LoadAssetAsync(string name) { return new AssetBundleRequest(new[] { LoadAsset(name) }); }
-        public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return new AssetBundleRequest(new Object[] { LoadAsset<T>(name) }); }
-        public AssetBundleRequest LoadAssetAsync(string name, Type type) { return new AssetBundleRequest(new[] { LoadAsset(name, type) }); }
-
-        public Object[] LoadAllAssets() { return LoadAllAssets(typeof(Object)); }
-
-        public T[] LoadAllAssets<T>() where T : Object { return LoadAllAssets(typeof(T)).Cast<T>().ToArray(); }
-
-        public Object[] LoadAllAssets(Type type)
-        {
-            List<Object> result = new List<Object>();
-            foreach (string line in m_Lines)
-            {
-                string entry = FirstWord(line);
-                if (entry == ManifestAssetName && type != typeof(AssetBundleManifest) && type != typeof(Object)) continue;
-                if (type == typeof(AssetBundleManifest) && entry != ManifestAssetName) continue;
-                Object o = LoadAsset(Path.GetFileNameWithoutExtension(entry), type);
-                if (o != null) result.Add(o);
-                if (entry == ManifestAssetName) break;
-            }
-            return result.ToArray();
-        }
-
-        public AssetBundleRequest LoadAllAssetsAsync() { return new AssetBundleRequest(LoadAllAssets()); }
-        public AssetBundleRequest LoadAllAssetsAsync<T>() where T : Object { return new AssetBundleRequest(LoadAllAssets(typeof(T))); }
-        public AssetBundleRequest LoadAllAssetsAsync(Type type) { return new AssetBundleRequest(LoadAllAssets(type)); }
 
         public void Unload(bool unloadAllLoadedObjects)
         {
@@ -256,70 +199,10 @@ namespace UnityEngine
 
         public string[] GetAllAssetBundles() { return m_Bundles.ToArray(); }
 
-        public string[] GetAllAssetBundlesWithVariant() { return m_Bundles.Where(b => b.Contains(".")).ToArray(); }
-
         public Hash128 GetAssetBundleHash(string assetBundleName)
         {
             Hash128 h;
             return assetBundleName != null && m_Hashes.TryGetValue(assetBundleName, out h) ? h : default(Hash128);
         }
-
-        public string[] GetDirectDependencies(string assetBundleName)
-        {
-            string[] deps;
-            return assetBundleName != null && m_Dependencies.TryGetValue(assetBundleName, out deps) ? (string[])deps.Clone() : new string[0];
-        }
-
-        public string[] GetAllDependencies(string assetBundleName)
-        {
-            List<string> result = new List<string>();
-            Stack<string> todo = new Stack<string>(GetDirectDependencies(assetBundleName));
-            while (todo.Count > 0)
-            {
-                string d = todo.Pop();
-                if (result.Contains(d) || d == assetBundleName) continue;
-                result.Add(d);
-                foreach (string dd in GetDirectDependencies(d)) todo.Push(dd);
-            }
-            return result.ToArray();
-        }
-    }
-
-    public partial class AssetBundleCreateRequest : AsyncOperation
-    {
-        private readonly AssetBundle m_Bundle;
-
-        internal AssetBundleCreateRequest(AssetBundle bundle)
-        {
-            m_Bundle = bundle;
-            SetDone();
-        }
-
-        public AssetBundle assetBundle { get { return m_Bundle; } }
-    }
-
-    public partial class ResourceRequest : AsyncOperation
-    {
-        private readonly Object m_Asset;
-
-        internal ResourceRequest(Object asset)
-        {
-            m_Asset = asset;
-            SetDone();
-        }
-
-        public Object asset { get { return m_Asset; } }
-    }
-
-    public partial class AssetBundleRequest : ResourceRequest
-    {
-        private readonly Object[] m_All;
-
-        internal AssetBundleRequest(Object[] assets) : base(assets != null && assets.Length > 0 ? assets[0] : null)
-        {
-            m_All = assets ?? new Object[0];
-        }
-
-        public Object[] allAssets { get { return m_All; } }
     }
 }

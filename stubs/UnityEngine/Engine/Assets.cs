@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine asset types (Sprite, Texture, Texture2D, Material, Shader, TextAsset, Font, Mesh,
+// Stand-in for UnityEngine asset types (Sprite, Texture, Texture2D, Material, Shader, TextAsset, Font,
 // RuntimeAnimatorController, AnimationClip): blank placeholders that carry a name and plain values.
 using System;
 using System.Collections.Generic;
@@ -10,11 +10,9 @@ namespace UnityEngine
     {
         public virtual int width { get; set; } = 1;
         public virtual int height { get; set; } = 1;
-        public FilterMode filterMode { get; set; }
         public TextureWrapMode wrapMode { get; set; }
     }
 
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
     public enum TextureWrapMode { Repeat = 0, Clamp = 1, Mirror = 2, MirrorOnce = 3 }
     public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 
@@ -26,14 +24,6 @@ namespace UnityEngine
 
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
-        public bool LoadImage(byte[] data) { return data != null; }
-        public bool LoadImage(byte[] data, bool markNonReadable) { return data != null; }
-        public void SetPixel(int x, int y, Color color) { }
-        public Color GetPixel(int x, int y) { return Color.clear; }
-        public byte[] EncodeToPNG() { return new byte[0]; }
-
-        public static Texture2D whiteTexture { get { return new Texture2D(4, 4) { name = "whiteTexture" }; } }
-        public static Texture2D blackTexture { get { return new Texture2D(4, 4) { name = "blackTexture" }; } }
     }
 
     public sealed partial class Sprite : Object
@@ -96,17 +86,6 @@ namespace UnityEngine
         public int GetInt(string name) { return (int)GetFloat(name); }
         public Color GetColor(string name) { Color c; return m_Colors.TryGetValue(name, out c) ? c : Color.white; }
         public Texture GetTexture(string name) { Texture t; return m_Textures.TryGetValue(name, out t) ? t : null; }
-        public bool HasProperty(string name) { return m_Floats.ContainsKey(name) || m_Colors.ContainsKey(name) || m_Textures.ContainsKey(name); }
-        public void EnableKeyword(string keyword) { }
-        public void DisableKeyword(string keyword) { }
-        public bool IsKeywordEnabled(string keyword) { return false; }
-        public void CopyPropertiesFromMaterial(Material mat)
-        {
-            if (mat == null) return;
-            m_Floats = new Dictionary<string, float>(mat.m_Floats);
-            m_Colors = new Dictionary<string, Color>(mat.m_Colors);
-            m_Textures = new Dictionary<string, Texture>(mat.m_Textures);
-        }
     }
 
     // A text file's contents; text assets from bundles are blank.
@@ -132,7 +111,6 @@ namespace UnityEngine
 
         public string text { get { return m_Text; } }
         public byte[] bytes { get { return m_Bytes; } }
-        public long dataSize { get { return m_Bytes.Length; } }
         public override string ToString() { return text; }
     }
 
@@ -144,10 +122,6 @@ namespace UnityEngine
         public int fontSize { get { return 14; } }
     }
 
-    public sealed partial class Mesh : Object
-    {
-    }
-
     public partial class Motion : Object
     {
     }
@@ -155,8 +129,6 @@ namespace UnityEngine
     public sealed partial class AnimationClip : Motion
     {
         public float length { get; set; } = 1f;
-        public float frameRate { get; set; } = 60f;
-        public bool legacy { get; set; }
         public WrapMode wrapMode { get; set; }
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.RectTransform, Canvas, CanvasGroup, CanvasRenderer and LayerMask: plain layout values.
+// Stand-in for UnityEngine.RectTransform, Canvas, CanvasGroup and CanvasRenderer: plain layout values.
 // A RectTransform's size comes from its parent rect, anchors and sizeDelta; anchoredPosition is kept in step
 // with localPosition the way the engine defines it.
 using System;
@@ -8,7 +8,6 @@ namespace UnityEngine
     public sealed partial class RectTransform : Transform
     {
         public enum Edge { Left = 0, Right = 1, Top = 2, Bottom = 3 }
-        public enum Axis { Horizontal = 0, Vertical = 1 }
 
         private Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f);
         private Vector2 m_AnchorMax = new Vector2(0.5f, 0.5f);
@@ -112,57 +111,6 @@ namespace UnityEngine
                 anchoredPosition += Vector2.Scale(offset, pivot);
             }
         }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            int i = (int)axis;
-            Rect pr = ParentRect;
-            float parentSize = i == 0 ? pr.width : pr.height;
-            Vector2 sd = sizeDelta;
-            sd[i] = size - parentSize * (m_AnchorMax[i] - m_AnchorMin[i]);
-            sizeDelta = sd;
-        }
-
-        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
-        {
-            int axis = edge == Edge.Top || edge == Edge.Bottom ? 1 : 0;
-            bool end = edge == Edge.Top || edge == Edge.Right;
-            float anchor = end ? 1f : 0f;
-            Vector2 min = anchorMin, max = anchorMax, sd = sizeDelta, ap = anchoredPosition;
-            min[axis] = anchor;
-            max[axis] = anchor;
-            m_AnchorMin = min;
-            m_AnchorMax = max;
-            sd[axis] = size;
-            m_SizeDelta = sd;
-            ap[axis] = end ? -inset - size * (1f - pivot[axis]) : inset + size * pivot[axis];
-            anchoredPosition = ap;
-        }
-
-        public void GetLocalCorners(Vector3[] fourCornersArray)
-        {
-            if (fourCornersArray == null || fourCornersArray.Length < 4)
-            {
-                Debug.LogError("Calling GetLocalCorners with an array that is null or has less than 4 elements.");
-                return;
-            }
-            Rect r = rect;
-            fourCornersArray[0] = new Vector3(r.xMin, r.yMin, 0f);
-            fourCornersArray[1] = new Vector3(r.xMin, r.yMax, 0f);
-            fourCornersArray[2] = new Vector3(r.xMax, r.yMax, 0f);
-            fourCornersArray[3] = new Vector3(r.xMax, r.yMin, 0f);
-        }
-
-        public void GetWorldCorners(Vector3[] fourCornersArray)
-        {
-            GetLocalCorners(fourCornersArray);
-            if (fourCornersArray == null || fourCornersArray.Length < 4) return;
-            for (int i = 0; i < 4; i++) fourCornersArray[i] = TransformPoint(fourCornersArray[i]);
-        }
-
-        public void ForceUpdateRectTransforms() { }
-
-        public static event Action<RectTransform> reapplyDrivenProperties;
     }
 
     public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
@@ -172,32 +120,10 @@ namespace UnityEngine
     {
         public RenderMode renderMode { get; set; }
         public Camera worldCamera { get; set; }
-        public float planeDistance { get; set; } = 100f;
         public float scaleFactor { get; set; } = 1f;
-        public float referencePixelsPerUnit { get; set; } = 100f;
-        public bool pixelPerfect { get; set; }
-        public bool overrideSorting { get; set; }
         public int sortingOrder { get; set; }
         public int sortingLayerID { get; set; }
         public string sortingLayerName { get; set; } = "Default";
-        public int targetDisplay { get; set; }
-        public bool isRootCanvas { get { return transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null; } }
-
-        public Canvas rootCanvas
-        {
-            get
-            {
-                Canvas root = this;
-                for (Transform t = transform.parent; t != null; t = t.parent)
-                {
-                    Canvas c = t.GetComponent<Canvas>();
-                    if (c != null) root = c;
-                }
-                return root;
-            }
-        }
-
-        public static void ForceUpdateCanvases() { }
     }
 
     public sealed partial class CanvasGroup : Behaviour
@@ -211,59 +137,9 @@ namespace UnityEngine
     public sealed partial class CanvasRenderer : Component
     {
         private Color m_Color = Color.white;
-        public bool cull { get; set; }
         public void SetColor(Color color) { m_Color = color; }
         public Color GetColor() { return m_Color; }
         public void SetAlpha(float alpha) { m_Color.a = alpha; }
-        public float GetAlpha() { return m_Color.a; }
         public void Clear() { }
-    }
-
-    [Serializable]
-    public partial struct LayerMask
-    {
-        private int m_Mask;
-
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
-
-        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-        public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
-
-        public static int NameToLayer(string layerName)
-        {
-            switch (layerName)
-            {
-                case "Default": return 0;
-                case "TransparentFX": return 1;
-                case "Ignore Raycast": return 2;
-                case "Water": return 4;
-                case "UI": return 5;
-                default: return -1;
-            }
-        }
-
-        public static string LayerToName(int layer)
-        {
-            switch (layer)
-            {
-                case 0: return "Default";
-                case 1: return "TransparentFX";
-                case 2: return "Ignore Raycast";
-                case 4: return "Water";
-                case 5: return "UI";
-                default: return string.Empty;
-            }
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string n in layerNames)
-            {
-                int l = NameToLayer(n);
-                if (l >= 0) mask |= 1 << l;
-            }
-            return mask;
-        }
     }
 }

@@ -46,37 +46,6 @@ namespace UnityEngine
             return placeholder;
         }
 
-        public static ResourceRequest LoadAsync(string path) { return new ResourceRequest(Load(path)); }
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return new ResourceRequest(Load<T>(path)); }
-        public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest(Load(path, type)); }
-
-        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-
-        public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
-
-        public static Object[] LoadAll(string path, Type systemTypeInstance)
-        {
-            string prefix = Normalize(path);
-            return s_Registered
-                .Where(kv => (prefix.Length == 0 || kv.Key == prefix || kv.Key.StartsWith(prefix + "/", StringComparison.Ordinal)) && kv.Value && systemTypeInstance.IsInstanceOfType(kv.Value))
-                .Select(kv => kv.Value)
-                .ToArray();
-        }
-
-        public static T GetBuiltinResource<T>(string path) where T : Object { return Load<T>(path); }
-
-        public static void UnloadAsset(Object assetToUnload) { }
-
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            AsyncOperation op = new AsyncOperation();
-            op.SetDone();
-            return op;
-        }
-
-        public static Object[] FindObjectsOfTypeAll(Type type) { return Object.FindObjectsOfType(type, true); }
-        public static T[] FindObjectsOfTypeAll<T>() where T : Object { return Object.FindObjectsOfType<T>(true); }
-
         internal static void ResetState()
         {
             s_Placeholders.Clear();

@@ -13,17 +13,9 @@ namespace UnityEngine.EventSystems
         protected virtual void Start() { }
         protected virtual void OnDisable() { }
         protected virtual void OnDestroy() { }
-        protected virtual void OnValidate() { }
         protected virtual void Reset() { }
-        protected virtual void OnRectTransformDimensionsChange() { }
-        protected virtual void OnBeforeTransformParentChanged() { }
-        protected virtual void OnTransformParentChanged() { }
-        protected virtual void OnDidApplyAnimationProperties() { }
-        protected virtual void OnCanvasGroupChanged() { }
-        protected virtual void OnCanvasHierarchyChanged() { }
 
         public virtual bool IsActive() { return isActiveAndEnabled; }
-        public bool IsDestroyed() { return this == null; }
     }
 
     public partial class EventSystem : UIBehaviour
@@ -50,10 +42,7 @@ namespace UnityEngine.EventSystems
             }
         }
 
-        public bool sendNavigationEvents { get { return m_sendNavigationEvents; } set { m_sendNavigationEvents = value; } }
         public int pixelDragThreshold { get { return m_DragThreshold; } set { m_DragThreshold = value; } }
-        public GameObject firstSelectedGameObject { get { return m_FirstSelected; } set { m_FirstSelected = value; } }
-        public GameObject currentSelectedGameObject { get { return m_CurrentSelected; } }
         public GameObject lastSelectedGameObject { get; private set; }
         public bool alreadySelecting { get { return m_SelectionGuard; } }
         public bool isFocused { get { return true; } }
@@ -114,13 +103,6 @@ namespace UnityEngine.EventSystems
 
         public bool IsPointerOverGameObject() { return false; }
         public bool IsPointerOverGameObject(int pointerId) { return false; }
-
-        public void RaycastAll(PointerEventData eventDataCurrentPosition, List<RaycastResult> raycastResults)
-        {
-            raycastResults.Clear();
-        }
-
-        public void UpdateModules() { }
 
         // Stand-in only: does what a tap (touch down and up, not moving) on target does: pointer enter, down (up the
         // parents to the first handler), initialize-potential-drag, up, click (when the click handler is the one
@@ -215,30 +197,11 @@ namespace UnityEngine.EventSystems
 
     public abstract partial class BaseInputModule : UIBehaviour
     {
-        protected List<RaycastResult> m_RaycastResultCache = new List<RaycastResult>();
-
         protected EventSystem eventSystem { get { return GetComponent<EventSystem>(); } }
         public BaseInput input { get { return BaseInput.Instance; } }
 
         public abstract void Process();
-        public virtual bool ShouldActivateModule() { return enabled && gameObject.activeInHierarchy; }
-        public virtual void DeactivateModule() { }
-        public virtual void ActivateModule() { }
-        public virtual void UpdateModule() { }
-        public virtual bool IsModuleSupported() { return true; }
         public virtual bool IsPointerOverGameObject(int pointerId) { return false; }
-
-        protected static RaycastResult FindFirstRaycast(List<RaycastResult> candidates)
-        {
-            foreach (RaycastResult r in candidates)
-            {
-                if (r.gameObject != null) return r;
-            }
-            return new RaycastResult();
-        }
-
-        protected virtual BaseEventData GetBaseEventData() { return new BaseEventData(eventSystem); }
-        protected virtual AxisEventData GetAxisEventData(float x, float y, float moveDeadZone) { return new AxisEventData(eventSystem) { moveVector = new Vector2(x, y) }; }
     }
 
     // Stand-in for UnityEngine.EventSystems.BaseInput: no device.
@@ -257,11 +220,6 @@ namespace UnityEngine.EventSystems
 
     public abstract partial class PointerInputModule : BaseInputModule
     {
-        public const int kMouseLeftId = -1;
-        public const int kMouseRightId = -2;
-        public const int kMouseMiddleId = -3;
-        public const int kFakeTouchesId = -4;
-
         protected Dictionary<int, PointerEventData> m_PointerData = new Dictionary<int, PointerEventData>();
 
         protected bool GetPointerData(int id, out PointerEventData data, bool create)
@@ -274,8 +232,6 @@ namespace UnityEngine.EventSystems
             }
             return false;
         }
-
-        protected void RemovePointerData(PointerEventData data) { m_PointerData.Remove(data.pointerId); }
 
         protected PointerEventData GetTouchPointerEventData(Touch input, out bool pressed, out bool released)
         {
@@ -297,12 +253,6 @@ namespace UnityEngine.EventSystems
             return data;
         }
 
-        protected void ClearSelection()
-        {
-            EventSystem es = eventSystem;
-            if (es != null) es.SetSelectedGameObject(null);
-        }
-
         public override bool IsPointerOverGameObject(int pointerId)
         {
             PointerEventData last = GetLastPointerEventData(pointerId);
@@ -312,12 +262,6 @@ namespace UnityEngine.EventSystems
 
     public partial class StandaloneInputModule : PointerInputModule
     {
-        public string horizontalAxis { get; set; } = "Horizontal";
-        public string verticalAxis { get; set; } = "Vertical";
-        public string submitButton { get; set; } = "Submit";
-        public string cancelButton { get; set; } = "Cancel";
-        public float inputActionsPerSecond { get; set; } = 10f;
-        public float repeatDelay { get; set; } = 0.5f;
         public bool forceModuleActive { get; set; }
 
         public override void Process() { }
@@ -333,20 +277,7 @@ namespace UnityEngine.EventSystems
     public abstract partial class BaseRaycaster : UIBehaviour
     {
         public abstract Camera eventCamera { get; }
-        public virtual int sortOrderPriority { get { return int.MinValue; } }
-        public virtual int renderOrderPriority { get { return int.MinValue; } }
         public abstract void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList);
         public override string ToString() { return "Name: " + gameObject + "\neventCamera: " + eventCamera; }
-    }
-
-    public partial class PhysicsRaycaster : BaseRaycaster
-    {
-        public override Camera eventCamera { get { Camera c = GetComponent<Camera>(); return c != null ? c : Camera.main; } }
-        public LayerMask eventMask { get; set; } = -1;
-        public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList) { }
-    }
-
-    public partial class Physics2DRaycaster : PhysicsRaycaster
-    {
     }
 }

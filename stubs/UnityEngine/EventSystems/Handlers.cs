@@ -30,7 +30,6 @@ namespace UnityEngine.EventSystems
     public abstract partial class AbstractEventData
     {
         protected bool m_Used;
-        public virtual bool used { get { return m_Used; } }
         public virtual void Reset() { m_Used = false; }
         public virtual void Use() { m_Used = true; }
     }
@@ -42,12 +41,6 @@ namespace UnityEngine.EventSystems
         public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
 
         public BaseInputModule currentInputModule { get { return m_EventSystem != null ? m_EventSystem.currentInputModule : null; } }
-
-        public GameObject selectedObject
-        {
-            get { return m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null; }
-            set { if (m_EventSystem != null) m_EventSystem.SetSelectedGameObject(value, this); }
-        }
     }
 
     public partial class AxisEventData : BaseEventData
@@ -66,12 +59,10 @@ namespace UnityEngine.EventSystems
         public float distance;
         public float index;
         public int depth;
-        public int sortingLayer;
         public int sortingOrder;
         public Vector3 worldPosition;
         public Vector3 worldNormal;
         public Vector2 screenPosition;
-        public int displayIndex;
 
         public bool isValid { get { return module != null && gameObject != null; } }
 
@@ -87,7 +78,6 @@ namespace UnityEngine.EventSystems
     public partial class PointerEventData : BaseEventData
     {
         public enum InputButton { Left = 0, Right = 1, Middle = 2 }
-        public enum FramePressState { Pressed = 0, Released = 1, PressedAndReleased = 2, NotChanged = 3 }
 
         public List<GameObject> hovered = new List<GameObject>();
 
@@ -141,11 +131,7 @@ namespace UnityEngine.EventSystems
             }
         }
 
-        public Camera enterEventCamera { get { return pointerCurrentRaycast.module == null ? null : pointerCurrentRaycast.module.eventCamera; } }
         public Camera pressEventCamera { get { return pointerPressRaycast.module == null ? null : pointerPressRaycast.module.eventCamera; } }
-
-        public bool IsPointerMoving() { return delta.sqrMagnitude > 0f; }
-        public bool IsScrolling() { return scrollDelta.sqrMagnitude > 0f; }
 
         public override string ToString()
         {

@@ -53,43 +53,6 @@ namespace UnityEngine.Events
         [NonSerialized]
         private List<Delegate> m_Calls = new List<Delegate>();
 
-        public int GetPersistentEventCount() { return m_PersistentCalls.Count; }
-        public Object GetPersistentTarget(int index) { return m_PersistentCalls[index].target; }
-        public string GetPersistentMethodName(int index) { return m_PersistentCalls[index].methodName; }
-
-        public void SetPersistentListenerState(int index, UnityEventCallState state)
-        {
-            m_PersistentCalls[index].callState = state;
-        }
-
-        // Stand-in only: adds an inspector-style listener that calls target.methodName (with no argument, or
-        // with the event's arguments when the method takes them).
-        public void AddPersistentListener(Object target, string methodName)
-        {
-            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
-        }
-
-        // Stand-in only: adds an inspector-style listener that calls target.methodName(argument), argument being an
-        // Object, int, float, string or bool.
-        public void AddPersistentListener(Object target, string methodName, object argument)
-        {
-            PersistentCall call = new PersistentCall { target = target, methodName = methodName };
-            switch (argument)
-            {
-                case null: call.mode = PersistentListenerMode.Void; break;
-                case Object o: call.mode = PersistentListenerMode.Object; call.objectArgument = o; break;
-                case int i: call.mode = PersistentListenerMode.Int; call.intArgument = i; break;
-                case float f: call.mode = PersistentListenerMode.Float; call.floatArgument = f; break;
-                case string s: call.mode = PersistentListenerMode.String; call.stringArgument = s; break;
-                case bool b: call.mode = PersistentListenerMode.Bool; call.boolArgument = b; break;
-                default: throw new ArgumentException("unsupported persistent argument " + argument.GetType());
-            }
-            m_PersistentCalls.Add(call);
-        }
-
-        // Stand-in only: removes every inspector-style listener.
-        public void RemoveAllPersistentListeners() { m_PersistentCalls.Clear(); }
-
         public void RemoveAllListeners() { Calls.Clear(); }
 
         private List<Delegate> Calls { get { return m_Calls ?? (m_Calls = new List<Delegate>()); } }

@@ -89,8 +89,6 @@ namespace UnityEngine
             if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
             return new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t).normalized;
         }
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return Lerp(a, b, t); }
-        public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t) { return LerpUnclamped(a, b, t); }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)
         {

@@ -39,10 +39,6 @@ namespace UnityEngine
             return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
         }
         public bool Contains(Vector3 point) { return Contains(new Vector2(point.x, point.y)); }
-        public bool Overlaps(Rect other)
-        {
-            return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
-        }
 
         public static bool operator ==(Rect a, Rect b) { return a.Equals(b); }
         public static bool operator !=(Rect a, Rect b) { return !a.Equals(b); }
@@ -62,7 +58,6 @@ namespace UnityEngine
 
         public Vector3 center { get { return m_Center; } set { m_Center = value; } }
         public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
-        public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
         public Vector3 min { get { return m_Center - m_Extents; } }
         public Vector3 max { get { return m_Center + m_Extents; } }
 
@@ -70,12 +65,6 @@ namespace UnityEngine
         {
             Vector3 mn = min, mx = max;
             return point.x >= mn.x && point.x <= mx.x && point.y >= mn.y && point.y <= mx.y && point.z >= mn.z && point.z <= mx.z;
-        }
-        public void Encapsulate(Vector3 point)
-        {
-            Vector3 mn = Vector3.Min(min, point), mx = Vector3.Max(max, point);
-            m_Center = (mn + mx) * 0.5f;
-            m_Extents = (mx - mn) * 0.5f;
         }
         public override string ToString() { return string.Format("Center: {0}, Extents: {1}", m_Center, m_Extents); }
     }

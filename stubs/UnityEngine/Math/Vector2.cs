@@ -42,11 +42,6 @@ namespace UnityEngine
             float dot = Mathf.Clamp(Dot(from, to) / denominator, -1f, 1f);
             return (float)Math.Acos(dot) * Mathf.Rad2Deg;
         }
-        public static float SignedAngle(Vector2 from, Vector2 to)
-        {
-            float angle = Angle(from, to);
-            return from.x * to.y - from.y * to.x >= 0 ? angle : -angle;
-        }
         public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t); }
         public static Vector2 LerpUnclamped(Vector2 a, Vector2 b, float t) { return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t); }
         public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta)

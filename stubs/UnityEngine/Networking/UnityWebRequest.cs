@@ -9,10 +9,7 @@ namespace UnityEngine.Networking
     public partial class UnityWebRequest : IDisposable
     {
         public const string kHttpVerbGET = "GET";
-        public const string kHttpVerbPOST = "POST";
-        public const string kHttpVerbPUT = "PUT";
         public const string kHttpVerbDELETE = "DELETE";
-        public const string kHttpVerbHEAD = "HEAD";
 
         public enum Result { InProgress = 0, Success = 1, ConnectionError = 2, ProtocolError = 3, DataProcessingError = 4 }
 
@@ -35,22 +32,12 @@ namespace UnityEngine.Networking
         public string url { get; set; }
         public Uri uri { get { return new Uri(url); } set { url = value.ToString(); } }
         public string method { get; set; }
-        public int timeout { get; set; }
-        public int redirectLimit { get; set; } = 32;
-        public bool chunkedTransfer { get; set; }
-        public bool useHttpContinue { get; set; } = true;
         public DownloadHandler downloadHandler { get; set; }
         public UploadHandler uploadHandler { get; set; }
-        public bool disposeDownloadHandlerOnDispose { get; set; } = true;
-        public bool disposeUploadHandlerOnDispose { get; set; } = true;
         public bool isDone { get { return m_Fetch != null && m_Fetch.IsDone; } }
         public float downloadProgress { get { return isDone ? 1f : 0f; } }
         public float uploadProgress { get { return isDone ? 1f : 0f; } }
-        public ulong downloadedBytes { get { return isDone && downloadHandler != null ? (ulong)downloadHandler.data.Length : 0ul; } }
-        public long responseCode { get { return isDone ? m_Fetch.ResponseCode : 0; } }
         public string error { get { return isDone ? m_Fetch.Error : null; } }
-        public bool isNetworkError { get { return result == Result.ConnectionError; } }
-        public bool isHttpError { get { return result == Result.ProtocolError; } }
 
         public Result result
         {
@@ -61,11 +48,6 @@ namespace UnityEngine.Networking
                 return m_Fetch.ResponseCode >= 400 && url != null && url.StartsWith("http", StringComparison.OrdinalIgnoreCase) ? Result.ProtocolError : Result.ConnectionError;
             }
         }
-
-        public void SetRequestHeader(string name, string value) { m_Headers[name] = value; }
-        public string GetRequestHeader(string name) { string v; return m_Headers.TryGetValue(name, out v) ? v : null; }
-        public string GetResponseHeader(string name) { string v; return isDone && m_Fetch.Headers.TryGetValue(name.ToUpperInvariant(), out v) ? v : null; }
-        public Dictionary<string, string> GetResponseHeaders() { return isDone ? new Dictionary<string, string>(m_Fetch.Headers) : null; }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
@@ -97,7 +79,6 @@ namespace UnityEngine.Networking
             op.Finish();
         }
 
-        public void Abort() { }
         public void Dispose() { }
 
         public static UnityWebRequest Get(string uri)
@@ -107,30 +88,7 @@ namespace UnityEngine.Networking
 
         public static UnityWebRequest Get(Uri uri) { return Get(uri.ToString()); }
 
-        public static UnityWebRequest Head(string uri) { return new UnityWebRequest(uri, kHttpVerbHEAD); }
-
         public static UnityWebRequest Delete(string uri) { return new UnityWebRequest(uri, kHttpVerbDELETE); }
-
-        public static UnityWebRequest Post(string uri, string postData)
-        {
-            UnityWebRequest r = new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), new UploadHandlerRaw(Encoding.UTF8.GetBytes(postData ?? string.Empty)));
-            r.SetRequestHeader("Content-Type", "application/x-www-form-urlencoded");
-            return r;
-        }
-
-        public static UnityWebRequest Post(string uri, WWWForm formData)
-        {
-            UnityWebRequest r = new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), new UploadHandlerRaw(formData != null ? formData.data : new byte[0]));
-            r.SetRequestHeader("Content-Type", "application/x-www-form-urlencoded");
-            return r;
-        }
-
-        public static UnityWebRequest Put(string uri, byte[] bodyData)
-        {
-            return new UnityWebRequest(uri, kHttpVerbPUT, new DownloadHandlerBuffer(), new UploadHandlerRaw(bodyData));
-        }
-
-        public static UnityWebRequest Put(string uri, string bodyData) { return Put(uri, Encoding.UTF8.GetBytes(bodyData ?? string.Empty)); }
 
         public static string EscapeURL(string s) { return WWW.EscapeURL(s); }
         public static string UnEscapeURL(string s) { return WWW.UnEscapeURL(s); }
@@ -165,45 +123,11 @@ namespace UnityEngine.Networking
 
     public sealed partial class DownloadHandlerBuffer : DownloadHandler
     {
-        public static string GetContent(UnityWebRequest www) { return www.downloadHandler != null ? www.downloadHandler.text : null; }
-    }
-
-    public sealed partial class DownloadHandlerFile : DownloadHandler
-    {
-        private readonly string m_Path;
-
-        public DownloadHandlerFile(string path) { m_Path = path; }
-
-        public bool removeFileOnAbort { get; set; }
-
-        internal override void ReceiveData(byte[] bytes)
-        {
-            base.ReceiveData(bytes);
-            string dir = System.IO.Path.GetDirectoryName(m_Path);
-            if (!string.IsNullOrEmpty(dir)) System.IO.Directory.CreateDirectory(dir);
-            System.IO.File.WriteAllBytes(m_Path, bytes ?? new byte[0]);
-        }
-    }
-
-    public sealed partial class DownloadHandlerAssetBundle : DownloadHandler
-    {
-        public DownloadHandlerAssetBundle(string url, uint crc) { }
-        public AssetBundle assetBundle { get { return AssetBundle.LoadFromMemory(data); } }
-        public static AssetBundle GetContent(UnityWebRequest www)
-        {
-            return www.downloadHandler is DownloadHandlerAssetBundle h ? h.assetBundle : null;
-        }
     }
 
     public abstract partial class UploadHandler : IDisposable
     {
         public byte[] data { get; protected set; }
-        public string contentType { get; set; }
         public virtual void Dispose() { }
-    }
-
-    public sealed partial class UploadHandlerRaw : UploadHandler
-    {
-        public UploadHandlerRaw(byte[] data) { this.data = data; }
     }
 }

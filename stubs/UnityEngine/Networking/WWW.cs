@@ -26,7 +26,6 @@ namespace UnityEngine
         public bool isDone { get { return m_Fetch.IsDone; } }
         public float progress { get { return isDone ? 1f : 0f; } }
         public float uploadProgress { get { return isDone ? 1f : 0f; } }
-        public int bytesDownloaded { get { return isDone ? m_Fetch.Bytes.Length : 0; } }
         public override bool keepWaiting { get { return !isDone; } }
 
         public string error
@@ -48,13 +47,7 @@ namespace UnityEngine
             }
         }
 
-        public Dictionary<string, string> responseHeaders
-        {
-            get { return isDone ? new Dictionary<string, string>(m_Fetch.Headers) : new Dictionary<string, string>(); }
-        }
-
         public Texture2D texture { get { return new Texture2D(); } }
-        public Texture2D textureNonReadable { get { return texture; } }
         public AudioClip GetAudioClip() { return new AudioClip { name = url }; }
         public AudioClip GetAudioClip(bool threeD) { return GetAudioClip(); }
         public AudioClip GetAudioClip(bool threeD, bool stream) { return GetAudioClip(); }
@@ -86,9 +79,6 @@ namespace UnityEngine
             if (s == null) return null;
             return Uri.UnescapeDataString(s.Replace('+', ' '));
         }
-
-        public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
-        public static WWW LoadFromCacheOrDownload(string url, Hash128 hash) { return new WWW(url); }
     }
 
     public partial class WWWForm
@@ -113,10 +103,5 @@ namespace UnityEngine
                 return Encoding.UTF8.GetBytes(sb.ToString());
             }
         }
-
-        public void AddField(string fieldName, string value) { m_Fields.Add(new KeyValuePair<string, string>(fieldName, value ?? string.Empty)); }
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-        public void AddBinaryData(string fieldName, byte[] contents) { AddField(fieldName, Convert.ToBase64String(contents ?? new byte[0])); }
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType) { AddBinaryData(fieldName, contents); }
     }
 }

@@ -62,9 +62,7 @@ namespace UnityEngine.Purchasing
             this.localizedTitle = localizedTitle;
         }
 
-        public string localizedPriceString { get; private set; } = string.Empty;
         public string localizedTitle { get; private set; }
-        public string localizedDescription { get; private set; } = string.Empty;
         public string isoCurrencyCode { get; private set; } = string.Empty;
         public decimal localizedPrice { get; private set; }
     }
@@ -79,13 +77,9 @@ namespace UnityEngine.Purchasing
 
         public ProductDefinition definition { get; private set; }
         public ProductMetadata metadata { get; private set; }
-        public bool availableToPurchase { get { return true; } }
 
         /// <summary>True once a test marked the product bought (StoreStandIn.MarkBought).</summary>
         public bool hasReceipt { get { return StoreStandIn.IsBought(definition.id); } }
-
-        public string receipt { get { return hasReceipt ? "{\"Store\":\"StandIn\",\"Product\":\"" + definition.id + "\"}" : null; } }
-        public string transactionID { get { return hasReceipt ? "standin-" + definition.id : null; } }
     }
 
     public partial class ProductCollection
@@ -102,11 +96,6 @@ namespace UnityEngine.Purchasing
         public Product WithID(string id)
         {
             return m_Products.FirstOrDefault(p => p.definition.id == id);
-        }
-
-        public Product WithStoreSpecificID(string id)
-        {
-            return m_Products.FirstOrDefault(p => p.definition.storeSpecificId == id);
         }
     }
 

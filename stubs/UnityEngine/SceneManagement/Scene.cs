@@ -33,9 +33,6 @@ namespace UnityEngine.SceneManagement
         public string path { get { return m_Data != null ? "Assets/Scenes/" + m_Data.Name + ".unity" : null; } }
         public int buildIndex { get { return m_Data != null ? m_Data.BuildIndex : -1; } }
         public bool isLoaded { get { return m_Data != null && m_Data.IsLoaded; } }
-        public bool isDirty { get { return false; } }
-        public bool isSubScene { get; set; }
-        public int rootCount { get { return m_Data != null ? Lifecycle.RootsOf(m_Data).Count : 0; } }
 
         public bool IsValid() { return m_Data != null; }
 

@@ -42,22 +42,6 @@ namespace UnityEngine.SceneManagement
         public static bool IsRegistered(string name) { return s_Registered.Any(kv => kv.Key == name); }
 
         public static int sceneCount { get { return s_Loaded.Count; } }
-        public static int sceneCountInBuildSettings { get { return s_Registered.Count; } }
-
-        public static Scene GetActiveScene() { return new Scene(ActiveScene()); }
-
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (scene.m_Data == null || !scene.m_Data.IsLoaded) return false;
-            SceneData old = s_Active;
-            s_Active = scene.m_Data;
-            if (old != s_Active)
-            {
-                Action<Scene, Scene> h = activeSceneChanged;
-                if (h != null) Safe(() => h(new Scene(old), scene));
-            }
-            return true;
-        }
 
         public static Scene GetSceneAt(int index) { return new Scene(s_Loaded[index]); }
 
@@ -69,11 +53,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetSceneByBuildIndex(int buildIndex)
         {
             return new Scene(s_Loaded.FirstOrDefault(s => s.BuildIndex == buildIndex));
-        }
-
-        public static Scene GetSceneByPath(string scenePath)
-        {
-            return new Scene(s_Loaded.FirstOrDefault(s => new Scene(s).path == scenePath));
         }
 
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
@@ -134,24 +113,6 @@ namespace UnityEngine.SceneManagement
 
         [Obsolete("Use SceneManager.UnloadSceneAsync.")]
         public static bool UnloadScene(string sceneName) { return UnloadSceneAsync(sceneName) != null; }
-
-        public static Scene CreateScene(string sceneName)
-        {
-            SceneData data = new SceneData(sceneName, -1) { IsLoaded = true };
-            s_Loaded.Add(data);
-            return new Scene(data);
-        }
-
-        public static void MoveGameObjectToScene(GameObject go, Scene scene)
-        {
-            if (go == null || scene.m_Data == null) return;
-            if (go.transform.parent != null)
-            {
-                Debug.LogError("Gameobject is not a root in a scene");
-                return;
-            }
-            Lifecycle.SetSceneRecursive(go, scene.m_Data);
-        }
 
         // ------------------------------------------------------------ stand-in internals
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.Graphic, MaskableGraphic, Image, RawImage and Text: plain values (sprite, colour,
+// Stand-in for UnityEngine.UI.Graphic, MaskableGraphic, Image and Text: plain values (sprite, colour,
 // text ...) that nothing draws; a host reads them to print what the screen shows.
 using System;
 using UnityEngine.EventSystems;
@@ -18,39 +18,15 @@ namespace UnityEngine.UI
         public virtual bool raycastTarget { get { return m_RaycastTarget; } set { m_RaycastTarget = value; } }
         public virtual Material material { get { return m_Material != null ? m_Material : defaultMaterial; } set { m_Material = value; } }
         public virtual Material defaultMaterial { get { return defaultGraphicMaterial; } }
-        public virtual Material materialForRendering { get { return material; } }
         public virtual Texture mainTexture { get { return null; } }
         public int depth { get { return 0; } }
         public RectTransform rectTransform { get { return transform as RectTransform; } }
         public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
         public CanvasRenderer canvasRenderer { get { return GetComponent<CanvasRenderer>() ?? gameObject.AddComponent<CanvasRenderer>(); } }
 
-        public virtual void SetAllDirty() { }
-        public virtual void SetLayoutDirty() { }
-        public virtual void SetVerticesDirty() { }
-        public virtual void SetMaterialDirty() { }
         public virtual void SetNativeSize() { }
         public virtual void Rebuild(CanvasUpdate update) { }
         public virtual bool Raycast(Vector2 sp, Camera eventCamera) { return isActiveAndEnabled && raycastTarget; }
-
-        // Fades are immediate: the colour is set at once.
-        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha)
-        {
-            CrossFadeColor(targetColor, duration, ignoreTimeScale, useAlpha, true);
-        }
-
-        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha, bool useRGB)
-        {
-            Color c = canvasRenderer.GetColor();
-            if (useRGB) { c.r = targetColor.r; c.g = targetColor.g; c.b = targetColor.b; }
-            if (useAlpha) c.a = targetColor.a;
-            canvasRenderer.SetColor(c);
-        }
-
-        public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
-        {
-            canvasRenderer.SetAlpha(alpha);
-        }
     }
 
     public enum CanvasUpdate { Prelayout = 0, Layout = 1, PostLayout = 2, PreRender = 3, LatePreRender = 4, MaxUpdateValue = 5 }
@@ -58,22 +34,12 @@ namespace UnityEngine.UI
     public abstract partial class MaskableGraphic : Graphic
     {
         [SerializeField] private bool m_Maskable = true;
-
-        public bool maskable { get { return m_Maskable; } set { m_Maskable = value; } }
-        public bool isMaskingGraphic { get; set; }
-        public virtual void RecalculateClipping() { }
-        public virtual void RecalculateMasking() { }
     }
 
     public partial class Image : MaskableGraphic
     {
         public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
         public enum FillMethod { Horizontal = 0, Vertical = 1, Radial90 = 2, Radial180 = 3, Radial360 = 4 }
-        public enum OriginHorizontal { Left = 0, Right = 1 }
-        public enum OriginVertical { Bottom = 0, Top = 1 }
-        public enum Origin90 { BottomLeft = 0, TopLeft = 1, TopRight = 2, BottomRight = 3 }
-        public enum Origin180 { Bottom = 0, Left = 1, Top = 2, Right = 3 }
-        public enum Origin360 { Bottom = 0, Right = 1, Top = 2, Left = 3 }
 
         [SerializeField] private Sprite m_Sprite;
         [NonSerialized] private Sprite m_OverrideSprite;
@@ -91,16 +57,7 @@ namespace UnityEngine.UI
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
         public Sprite overrideSprite { get { return m_OverrideSprite != null ? m_OverrideSprite : m_Sprite; } set { m_OverrideSprite = value; } }
         public Type type { get { return m_Type; } set { m_Type = value; } }
-        public bool preserveAspect { get { return m_PreserveAspect; } set { m_PreserveAspect = value; } }
-        public bool fillCenter { get { return m_FillCenter; } set { m_FillCenter = value; } }
-        public FillMethod fillMethod { get { return m_FillMethod; } set { m_FillMethod = value; } }
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
-        public bool fillClockwise { get { return m_FillClockwise; } set { m_FillClockwise = value; } }
-        public int fillOrigin { get { return m_FillOrigin; } set { m_FillOrigin = value; } }
-        public float alphaHitTestMinimumThreshold { get { return m_AlphaHitTestMinimumThreshold; } set { m_AlphaHitTestMinimumThreshold = value; } }
-        public bool useSpriteMesh { get { return m_UseSpriteMesh; } set { m_UseSpriteMesh = value; } }
-        public float pixelsPerUnitMultiplier { get { return m_PixelsPerUnitMultiplier; } set { m_PixelsPerUnitMultiplier = value; } }
-        public bool hasBorder { get { return false; } }
         public override Texture mainTexture { get { return overrideSprite != null ? overrideSprite.texture : null; } }
         public float preferredWidth { get { return overrideSprite != null ? overrideSprite.rect.width : 0f; } }
         public float preferredHeight { get { return overrideSprite != null ? overrideSprite.rect.height : 0f; } }
@@ -109,16 +66,6 @@ namespace UnityEngine.UI
         {
             if (overrideSprite != null && rectTransform != null) rectTransform.sizeDelta = overrideSprite.rect.size;
         }
-    }
-
-    public partial class RawImage : MaskableGraphic
-    {
-        [SerializeField] private Texture m_Texture;
-        [SerializeField] private Rect m_UVRect = new Rect(0f, 0f, 1f, 1f);
-
-        public Texture texture { get { return m_Texture; } set { m_Texture = value; } }
-        public Rect uvRect { get { return m_UVRect; } set { m_UVRect = value; } }
-        public override Texture mainTexture { get { return m_Texture; } }
     }
 
     public enum HorizontalWrapMode { Wrap = 0, Overflow = 1 }
@@ -146,14 +93,7 @@ namespace UnityEngine.UI
         public int fontSize { get { return m_FontSize; } set { m_FontSize = value; } }
         public FontStyle fontStyle { get { return m_FontStyle; } set { m_FontStyle = value; } }
         public TextAnchor alignment { get { return m_Alignment; } set { m_Alignment = value; } }
-        public bool supportRichText { get { return m_SupportRichText; } set { m_SupportRichText = value; } }
-        public bool resizeTextForBestFit { get { return m_ResizeTextForBestFit; } set { m_ResizeTextForBestFit = value; } }
-        public int resizeTextMinSize { get { return m_ResizeTextMinSize; } set { m_ResizeTextMinSize = value; } }
-        public int resizeTextMaxSize { get { return m_ResizeTextMaxSize; } set { m_ResizeTextMaxSize = value; } }
         public float lineSpacing { get { return m_LineSpacing; } set { m_LineSpacing = value; } }
-        public HorizontalWrapMode horizontalOverflow { get { return m_HorizontalOverflow; } set { m_HorizontalOverflow = value; } }
-        public VerticalWrapMode verticalOverflow { get { return m_VerticalOverflow; } set { m_VerticalOverflow = value; } }
-        public bool alignByGeometry { get { return m_AlignByGeometry; } set { m_AlignByGeometry = value; } }
         public float preferredWidth { get { return m_Text.Length * m_FontSize * 0.5f; } }
         public float preferredHeight { get { return m_FontSize * m_LineSpacing; } }
     }

@@ -40,10 +40,6 @@ namespace UnityEngine.UI
     [Serializable]
     public partial class SpriteState
     {
-        public Sprite highlightedSprite;
-        public Sprite pressedSprite;
-        public Sprite selectedSprite;
-        public Sprite disabledSprite;
     }
 
     [Serializable]
@@ -51,10 +47,6 @@ namespace UnityEngine.UI
     {
         public enum Mode { None = 0, Horizontal = 1, Vertical = 2, Automatic = 3, Explicit = 4 }
         public Mode mode;
-        public Selectable selectOnUp;
-        public Selectable selectOnDown;
-        public Selectable selectOnLeft;
-        public Selectable selectOnRight;
         public static Navigation defaultNavigation { get { return new Navigation { mode = Mode.Automatic }; } }
     }
 
@@ -71,15 +63,7 @@ namespace UnityEngine.UI
         [SerializeField] private bool m_Interactable = true;
         [SerializeField] private Graphic m_TargetGraphic;
 
-        public static Selectable[] allSelectablesArray { get { return s_Selectables.ToArray(); } }
-        public static List<Selectable> allSelectables { get { return new List<Selectable>(s_Selectables); } }
-        public static int allSelectableCount { get { return s_Selectables.Count; } }
-
         public Navigation navigation { get { return m_Navigation; } set { m_Navigation = value; } }
-        public Transition transition { get { return m_Transition; } set { m_Transition = value; } }
-        public ColorBlock colors { get { return m_Colors; } set { m_Colors = value; } }
-        public SpriteState spriteState { get { return m_SpriteState; } set { m_SpriteState = value; } }
-        public Graphic targetGraphic { get { return m_TargetGraphic; } set { m_TargetGraphic = value; } }
         public Image image { get { return m_TargetGraphic as Image; } set { m_TargetGraphic = value; } }
         public Animator animator { get { return GetComponent<Animator>(); } }
 
@@ -129,11 +113,6 @@ namespace UnityEngine.UI
             es.SetSelectedGameObject(gameObject);
         }
 
-        public Selectable FindSelectableOnLeft() { return m_Navigation.selectOnLeft; }
-        public Selectable FindSelectableOnRight() { return m_Navigation.selectOnRight; }
-        public Selectable FindSelectableOnUp() { return m_Navigation.selectOnUp; }
-        public Selectable FindSelectableOnDown() { return m_Navigation.selectOnDown; }
-
         public virtual void OnMove(AxisEventData eventData) { }
 
         public virtual void OnPointerDown(PointerEventData eventData)
@@ -181,12 +160,9 @@ namespace UnityEngine.UI
 
     public partial class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
     {
-        public enum ToggleTransition { None = 0, Fade = 1 }
-
         [Serializable]
         public partial class ToggleEvent : UnityEvent<bool> { }
 
-        public ToggleTransition toggleTransition = ToggleTransition.Fade;
         public Graphic graphic;
 
         [SerializeField] private ToggleGroup m_Group;
@@ -318,24 +294,6 @@ namespace UnityEngine.UI
 
         public bool AnyTogglesOn() { return Toggles.Find(t => t.isOn) != null; }
 
-        public IEnumerable<Toggle> ActiveToggles() { return Toggles.Where(t => t.isOn).ToList(); }
-
-        public Toggle GetFirstActiveToggle() { return ActiveToggles().FirstOrDefault(); }
-
-        public void SetAllTogglesOff() { SetAllTogglesOff(true); }
-
-        public void SetAllTogglesOff(bool sendCallback)
-        {
-            bool old = m_AllowSwitchOff;
-            m_AllowSwitchOff = true;
-            foreach (Toggle t in Toggles.ToArray())
-            {
-                if (sendCallback) t.isOn = false;
-                else t.SetIsOnWithoutNotify(false);
-            }
-            m_AllowSwitchOff = old;
-        }
-
         protected override void Start()
         {
             EnsureValidState();
@@ -367,24 +325,16 @@ namespace UnityEngine.UI
 
         protected Slider() { }
 
-        public RectTransform fillRect { get { return m_FillRect; } set { m_FillRect = value; } }
         public RectTransform handleRect { get { return m_HandleRect; } set { m_HandleRect = value; } }
         public Direction direction { get { return m_Direction; } set { m_Direction = value; } }
         public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value, true); } }
         public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value, true); } }
-        public bool wholeNumbers { get { return m_WholeNumbers; } set { m_WholeNumbers = value; Set(m_Value, true); } }
         public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
         public virtual float value
         {
             get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; }
             set { Set(value, true); }
-        }
-
-        public float normalizedValue
-        {
-            get { return Mathf.Approximately(minValue, maxValue) ? 0f : Mathf.InverseLerp(minValue, maxValue, value); }
-            set { this.value = Mathf.Lerp(minValue, maxValue, value); }
         }
 
         public virtual void SetValueWithoutNotify(float input) { Set(input, false); }
@@ -421,7 +371,6 @@ namespace UnityEngine.UI
         public RectTransform handleRect { get { return m_HandleRect; } set { m_HandleRect = value; } }
         public Direction direction { get { return m_Direction; } set { m_Direction = value; } }
         public float size { get { return m_Size; } set { m_Size = Mathf.Clamp01(value); } }
-        public int numberOfSteps { get { return m_NumberOfSteps; } set { m_NumberOfSteps = value; } }
         public ScrollEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
         public float value
