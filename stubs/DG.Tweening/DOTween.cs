@@ -10,15 +10,12 @@ namespace DG.Tweening
 {
     public interface IDOTweenInit
     {
-        IDOTweenInit SetCapacity(int tweenersCapacity, int sequencesCapacity);
     }
 
     public partial class DOTween : IDOTweenInit
     {
         public static readonly string Version = "stand-in";
-        public static bool useSafeMode = true;
         public static float timeScale = 1f;
-        public static LogBehaviour logBehaviour = LogBehaviour.ErrorsOnly;
         public static bool defaultTimeScaleIndependent;
         public static AutoPlay defaultAutoPlay = AutoPlay.All;
         public static bool defaultAutoKill = true;
@@ -29,17 +26,6 @@ namespace DG.Tweening
 
         private static readonly List<Tween> s_Tweens = new List<Tween>();
         private static bool s_Hooked;
-        private static readonly DOTween s_Init = new DOTween();
-
-        public static IDOTweenInit Init(bool? recycleAllByDefault = null, bool? useSafeMode = null, LogBehaviour? logBehaviour = null)
-        {
-            Hook();
-            if (useSafeMode.HasValue) DOTween.useSafeMode = useSafeMode.Value;
-            if (logBehaviour.HasValue) DOTween.logBehaviour = logBehaviour.Value;
-            return s_Init;
-        }
-
-        public IDOTweenInit SetCapacity(int tweenersCapacity, int sequencesCapacity) { return this; }
 
         private static void Hook()
         {
@@ -268,13 +254,6 @@ namespace DG.Tweening
             return found.Count;
         }
 
-        public static int Pause(object targetOrId)
-        {
-            List<Tween> found = Find(targetOrId);
-            foreach (Tween t in found) t.Pause();
-            return found.Count;
-        }
-
         public static int Play(object targetOrId)
         {
             List<Tween> found = Find(targetOrId);
@@ -286,20 +265,6 @@ namespace DG.Tweening
         {
             List<Tween> found = Find(targetOrId);
             foreach (Tween t in found) t.Restart(includeDelay);
-            return found.Count;
-        }
-
-        public static int Rewind(object targetOrId, bool includeDelay = true)
-        {
-            List<Tween> found = Find(targetOrId);
-            foreach (Tween t in found) t.Rewind(includeDelay);
-            return found.Count;
-        }
-
-        public static int TogglePause(object targetOrId)
-        {
-            List<Tween> found = Find(targetOrId);
-            foreach (Tween t in found) t.TogglePause();
             return found.Count;
         }
 

@@ -25,7 +25,6 @@ namespace DG.Tweening
     public enum LoopType { Restart = 0, Yoyo = 1, Incremental = 2 }
     public enum RotateMode { Fast = 0, FastBeyond360 = 1, WorldAxisAdd = 2, LocalAxisAdd = 3 }
     public enum TweenType { Tweener = 0, Sequence = 1, Callback = 2 }
-    public enum LogBehaviour { Default = 0, Verbose = 1, ErrorsOnly = 2 }
     public enum AutoPlay { None = 0, AutoPlaySequences = 1, AutoPlayTweeners = 2, All = 3 }
     public enum AxisConstraint { None = 0, X = 2, Y = 4, Z = 8, W = 16 }
 

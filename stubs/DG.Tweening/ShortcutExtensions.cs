@@ -112,60 +112,19 @@ namespace DG.Tweening
         // ---------------------------------------------------------------- control by target
 
         public static int DOKill(this Component target, bool complete = false) { return DOTween.Kill(target, complete); }
-        public static int DOKill(this Material target, bool complete = false) { return DOTween.Kill(target, complete); }
 
         // ---------------------------------------------------------------- Material, renderers, camera, audio
-
-        public static TweenerCore<Color, Color, ColorOptions> DOColor(this Material target, Color endValue, float duration)
-        {
-            return Targeted(DOTween.To(() => target.color, x => target.color = x, endValue, duration), target);
-        }
-
-        public static TweenerCore<Color, Color, ColorOptions> DOColor(this Material target, Color endValue, string property, float duration)
-        {
-            return Targeted(DOTween.To(() => target.GetColor(property), x => target.SetColor(property, x), endValue, duration), target);
-        }
 
         public static TweenerCore<float, float, FloatOptions> DOFloat(this Material target, float endValue, string property, float duration)
         {
             return Targeted(DOTween.To(() => target.GetFloat(property), x => target.SetFloat(property, x), endValue, duration), target);
         }
 
-        public static TweenerCore<Color, Color, ColorOptions> DOColor(this SpriteRenderer target, Color endValue, float duration)
-        {
-            return Targeted(DOTween.To(() => target.color, x => target.color = x, endValue, duration), target);
-        }
-
-        public static TweenerCore<Color, Color, ColorOptions> DOColor(this Camera target, Color endValue, float duration)
-        {
-            return Targeted(DOTween.To(() => target.backgroundColor, x => target.backgroundColor = x, endValue, duration), target);
-        }
-
-        public static Tweener DOShakePosition(this Camera target, float duration, float strength = 3f, int vibrato = 10, float randomness = 90f, bool fadeOut = true)
-        {
-            return Targeted(target.transform.DOShakePosition(duration, strength, vibrato, randomness, false, fadeOut), target);
-        }
-
         // ---------------------------------------------------------------- UI
-
-        public static TweenerCore<Color, Color, ColorOptions> DOColor(this Graphic target, Color endValue, float duration)
-        {
-            return Targeted(DOTween.To(() => target.color, x => target.color = x, endValue, duration), target);
-        }
 
         public static TweenerCore<Color, Color, ColorOptions> DOColor(this Image target, Color endValue, float duration)
         {
             return Targeted(DOTween.To(() => target.color, x => target.color = x, endValue, duration), target);
-        }
-
-        public static TweenerCore<Color, Color, ColorOptions> DOColor(this Text target, Color endValue, float duration)
-        {
-            return Targeted(DOTween.To(() => target.color, x => target.color = x, endValue, duration), target);
-        }
-
-        public static TweenerCore<Color, Color, ColorOptions> DOColor(this Outline target, Color endValue, float duration)
-        {
-            return Targeted(DOTween.To(() => target.effectColor, x => target.effectColor = x, endValue, duration), target);
         }
     }
 }

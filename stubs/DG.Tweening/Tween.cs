@@ -9,7 +9,6 @@ using UnityEngine;
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public delegate void TweenCallback<in T>(T value);
 
     public abstract partial class Tween
     {
@@ -23,8 +22,6 @@ namespace DG.Tweening
         public float easePeriod = DOTween.defaultEasePeriod;
 
         public TweenCallback onPlay;
-        public TweenCallback onPause;
-        public TweenCallback onRewind;
         public TweenCallback onUpdate;
         public TweenCallback onStepComplete;
         public TweenCallback onComplete;

@@ -18,41 +18,6 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetEase<T>(this T t, Ease ease, float overshoot) where T : Tween
-        {
-            if (t == null) return t;
-            t.easeType = ease;
-            t.customEase = null;
-            t.easeOvershootOrAmplitude = overshoot;
-            return t;
-        }
-
-        public static T SetEase<T>(this T t, Ease ease, float amplitude, float period) where T : Tween
-        {
-            if (t == null) return t;
-            t.easeType = ease;
-            t.customEase = null;
-            t.easeOvershootOrAmplitude = amplitude;
-            t.easePeriod = period;
-            return t;
-        }
-
-        public static T SetEase<T>(this T t, AnimationCurve animCurve) where T : Tween
-        {
-            if (t == null || animCurve == null) return t;
-            t.easeType = Ease.INTERNAL_Custom;
-            t.customEase = (time, duration, a, p) => animCurve.Evaluate(duration <= 0f ? 1f : time / duration);
-            return t;
-        }
-
-        public static T SetEase<T>(this T t, EaseFunction customEase) where T : Tween
-        {
-            if (t == null) return t;
-            t.easeType = Ease.INTERNAL_Custom;
-            t.customEase = customEase;
-            return t;
-        }
-
         public static T SetDelay<T>(this T t, float delay) where T : Tween
         {
             if (t != null && !t.startupDone) t.delay = Math.Max(0f, delay);
@@ -106,21 +71,6 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T Pause<T>(this T t) where T : Tween
-        {
-            if (t == null || !t.active || t.sequenceParent != null || !t.isPlaying) return t;
-            t.isPlaying = false;
-            t.Fire(t.onPause);
-            return t;
-        }
-
-        public static void TogglePause(this Tween t)
-        {
-            if (t == null || !t.active) return;
-            if (t.isPlaying) t.Pause();
-            else t.Play();
-        }
-
         public static void Restart(this Tween t, bool includeDelay = true, float changeDelayTo = -1f)
         {
             if (t == null || !t.active || t.sequenceParent != null) return;
@@ -132,26 +82,6 @@ namespace DG.Tweening
             if (wasComplete) t.Fire(t.onPlay);
         }
 
-        public static void Rewind(this Tween t, bool includeDelay = true)
-        {
-            if (t == null || !t.active || t.sequenceParent != null) return;
-            if (t.startupDone) t.Apply(0, 0f, false);
-            t.ResetForLoop();
-            t.totalElapsed = includeDelay ? 0f : t.delay;
-            t.isPlaying = false;
-            t.Fire(t.onRewind);
-        }
-
-        public static void Goto(this Tween t, float to, bool andPlay = false)
-        {
-            if (t == null || !t.active || t.sequenceParent != null) return;
-            if (to < t.totalElapsed - t.delay && t.isComplete) t.isComplete = false;
-            t.Goto(t.delay + Math.Max(0f, to));
-            if (andPlay) t.Play();
-        }
-
-        public static bool IsActive(this Tween t) { return t != null && t.active; }
-        public static bool IsPlaying(this Tween t) { return t != null && t.active && t.isPlaying; }
         public static bool IsComplete(this Tween t) { return t != null && t.active && t.isComplete; }
 
         public static YieldInstruction WaitForCompletion(this Tween t) { return new TweenWait(() => t.active && !t.isComplete); }

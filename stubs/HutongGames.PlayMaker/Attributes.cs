@@ -45,10 +45,5 @@ namespace HutongGames.PlayMaker.Actions
         {
             this.text = text;
         }
-
-        public string Text
-        {
-            get { return text; }
-        }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for PlayMaker's HutongGames.PlayMaker.Fsm, FsmState and FsmTransition: a state machine of named states,
 // each with actions and event transitions (event name -> next state), plus global transitions. A host builds the
 // graph in code: AddState(name, actions...), AddTransition(state, event, toState), AddGlobalTransition(event,
-// toState), StartState or Start(name).
+// toState) or Start(name).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -69,11 +69,6 @@ namespace HutongGames.PlayMaker
             set { name = value; }
         }
 
-        public PlayMakerFSM Owner
-        {
-            get { return owner; }
-        }
-
         public GameObject GameObject
         {
             get { return owner != null ? owner.gameObject : null; }
@@ -89,11 +84,6 @@ namespace HutongGames.PlayMaker
             get { return variables; }
         }
 
-        public FsmState[] States
-        {
-            get { return states.ToArray(); }
-        }
-
         /// <summary>Every action of every state (e.g. for a host to inject them).</summary>
         public IEnumerable<FsmStateAction> Actions
         {
@@ -104,13 +94,6 @@ namespace HutongGames.PlayMaker
                     foreach (FsmStateAction a in s.Actions) yield return a;
                 }
             }
-        }
-
-        /// <summary>The state entered when the FSM starts.</summary>
-        public string StartState
-        {
-            get { return startState; }
-            set { startState = value; }
         }
 
         public FsmState ActiveState
@@ -137,7 +120,7 @@ namespace HutongGames.PlayMaker
         /// <summary>
         /// Adds a state with its actions, run in the given order. Action fields of FSM variable types left null
         /// become "None" (IsNone), as an unset field would be in the editor. The first state added is the start
-        /// state unless StartState is set.
+        /// state.
         /// </summary>
         public FsmState AddState(string stateName, params FsmStateAction[] actions)
         {
@@ -465,11 +448,6 @@ namespace HutongGames.PlayMaker
             get { return name; }
         }
 
-        public Fsm Fsm
-        {
-            get { return fsm; }
-        }
-
         public FsmStateAction[] Actions
         {
             get
@@ -661,11 +639,6 @@ namespace HutongGames.PlayMaker
         public string ToState
         {
             get { return toState; }
-        }
-
-        public FsmEvent FsmEvent
-        {
-            get { return FsmEvent.GetFsmEvent(eventName); }
         }
     }
 

@@ -28,11 +28,6 @@ namespace HutongGames.PlayMaker
             get { return fsm; }
         }
 
-        public FsmState State
-        {
-            get { return state; }
-        }
-
         /// <summary>The GameObject of the PlayMakerFSM that runs this action.</summary>
         public GameObject Owner
         {

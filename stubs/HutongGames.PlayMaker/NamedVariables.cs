@@ -112,7 +112,6 @@ namespace HutongGames.PlayMaker
         private int value;
 
         public FsmInt() { }
-        public FsmInt(string name) : base(name) { }
 
         public int Value { get { return value; } set { this.value = value; } }
         public override object RawValue { get { return value; } set { this.value = value == null ? 0 : Convert.ToInt32(value); } }
@@ -177,7 +176,6 @@ namespace HutongGames.PlayMaker
         private Vector3 value;
 
         public FsmVector3() { }
-        public FsmVector3(string name) : base(name) { }
 
         public Vector3 Value { get { return value; } set { this.value = value; } }
         public override object RawValue { get { return value; } set { this.value = value == null ? Vector3.zero : (Vector3)value; } }

@@ -54,11 +54,6 @@ public partial class PlayMakerFSM : MonoBehaviour
         Fsm.AddTransition(stateName, eventName, toState);
     }
 
-    public void AddGlobalTransition(string eventName, string toState)
-    {
-        Fsm.AddGlobalTransition(eventName, toState);
-    }
-
     // Actions are plain objects that the container does not find by itself; the game's actions take [Inject] fields.
     [Inject]
     private void InjectActions(DiContainer container)

@@ -82,11 +82,6 @@ namespace TinyJSON
             };
             return JsonConvert.SerializeObject(data, settings);
         }
-
-        public static string Encode(object data)
-        {
-            return Encode(data, EncoderOptions.Default);
-        }
     }
 
     // Public instance fields only, as TinyJSON writes them.

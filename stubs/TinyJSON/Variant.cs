@@ -112,27 +112,6 @@ namespace TinyJSON
 
         public int Count { get { return Object.Count; } }
 
-        public bool ContainsKey(string key)
-        {
-            return Object.ContainsKey(key);
-        }
-
-        public bool TryGetValue(string key, out Variant item)
-        {
-            JToken token;
-            bool found = Object.TryGetValue(key, out token);
-            item = found ? From(token) : null;
-            return found;
-        }
-
-        public IEnumerable<string> Keys
-        {
-            get
-            {
-                foreach (JProperty p in Object.Properties()) yield return p.Name;
-            }
-        }
-
         public IEnumerator<KeyValuePair<string, Variant>> GetEnumerator()
         {
             foreach (JProperty p in Object.Properties()) yield return new KeyValuePair<string, Variant>(p.Name, From(p.Value));

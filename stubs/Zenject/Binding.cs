@@ -146,13 +146,6 @@ namespace Zenject
             m_Binding.IncludeInactive = includeInactive;
             return this;
         }
-
-        /// <summary>Resolves the binding when the context finishes installing, not on first use.</summary>
-        public ConcreteBinder NonLazy()
-        {
-            m_Binding.NonLazy = true;
-            return this;
-        }
     }
 
     public partial class ConcreteBinder<TContract> : ConcreteBinder

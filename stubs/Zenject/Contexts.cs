@@ -142,12 +142,6 @@ namespace Zenject
                 return _container;
             }
         }
-
-        /// <summary>Stand-in helper: runs an installer (e.g. a ScriptableObjectInstaller) on the project's container.</summary>
-        public void Install(IInstaller installer)
-        {
-            Container.Install(installer);
-        }
     }
 
     /// <summary>Binds the given components of a scene into the scene's container (as their own type, or their base type).</summary>

@@ -52,11 +52,6 @@ namespace Zenject
             m_Parents = new DiContainer[0];
         }
 
-        public DiContainer(DiContainer parentContainer)
-        {
-            m_Parents = parentContainer != null ? new[] { parentContainer } : new DiContainer[0];
-        }
-
         public DiContainer(IEnumerable<DiContainer> parentContainers)
         {
             m_Parents = parentContainers != null ? parentContainers.Where(p => p != null).ToArray() : new DiContainer[0];
@@ -107,11 +102,6 @@ namespace Zenject
             installer.InstallBindings();
         }
 
-        public void Install<TInstaller>() where TInstaller : Installer
-        {
-            Instantiate<TInstaller>().InstallBindings();
-        }
-
         /// <summary>
         /// What a context does once its installers ran: injects the queued objects, resolves NonLazy bindings, then
         /// calls Initialize() on the IInitializable objects bound in this container.
@@ -151,11 +141,6 @@ namespace Zenject
             return ResolveId(contractType, null);
         }
 
-        public TContract ResolveId<TContract>(object identifier)
-        {
-            return (TContract)ResolveId(typeof(TContract), identifier);
-        }
-
         public object ResolveId(Type contractType, object identifier)
         {
             object result;
@@ -163,19 +148,6 @@ namespace Zenject
             {
                 throw new ZenjectException("Unable to resolve '" + Describe(contractType, identifier) + "'");
             }
-            return result;
-        }
-
-        public List<TContract> ResolveAll<TContract>()
-        {
-            return ResolveAll(typeof(TContract)).Cast<TContract>().ToList();
-        }
-
-        /// <summary>Every object bound to the type here and in the parent containers.</summary>
-        public IList ResolveAll(Type contractType)
-        {
-            List<object> result = new List<object>();
-            CollectAll(contractType, null, result, new HashSet<DiContainer>());
             return result;
         }
 
@@ -426,27 +398,6 @@ namespace Zenject
         }
 
         // ------------------------------------------------------------------ instantiating
-
-        public T Instantiate<T>()
-        {
-            return (T)Instantiate(typeof(T), null);
-        }
-
-        public T Instantiate<T>(IEnumerable<object> extraArgs)
-        {
-            return (T)Instantiate(typeof(T), extraArgs);
-        }
-
-        public object Instantiate(Type concreteType)
-        {
-            return Instantiate(concreteType, null);
-        }
-
-        /// <summary>Makes a new object through its constructor (parameters resolved), then injects it.</summary>
-        public object Instantiate(Type concreteType, IEnumerable<object> extraArgs)
-        {
-            return InstantiateExplicit(concreteType, extraArgs != null ? extraArgs.ToArray() : null);
-        }
 
         internal object InstantiateExplicit(Type concreteType, object[] extraArgs)
         {

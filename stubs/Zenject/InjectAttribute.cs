@@ -21,10 +21,6 @@ namespace Zenject
         public ZenjectException(string message) : base(message)
         {
         }
-
-        public ZenjectException(string message, Exception innerException) : base(message, innerException)
-        {
-        }
     }
 
     /// <summary>Bound objects with this interface get Initialize() once their context has installed everything.</summary>

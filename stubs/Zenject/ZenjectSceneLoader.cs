@@ -33,14 +33,6 @@ namespace Zenject
             SceneManager.LoadScene(sceneName, loadMode);
         }
 
-        public AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode loadMode = LoadSceneMode.Single,
-            Action<DiContainer> extraBindings = null, LoadSceneContainerMode containerMode = LoadSceneContainerMode.None,
-            Action<DiContainer> extraBindingsLate = null)
-        {
-            Prepare(sceneName, loadMode, extraBindings, containerMode, extraBindingsLate);
-            return SceneManager.LoadSceneAsync(sceneName, loadMode);
-        }
-
         /// <summary>Loads the scene additively (the scene appears at the start of the next frame).</summary>
         public void LoadSceneAdditive(string sceneName, LoadSceneContainerMode containerMode = LoadSceneContainerMode.None,
             Action<DiContainer> extraBindings = null)

@@ -1,4 +1,4 @@
-// Stand-in for iTween: ValueTo/MoveTo as a component on the target object that advances
+// Stand-in for iTween: ValueTo as a component on the target object that advances
 // each frame, sends "onstart"/"onupdate"/"oncomplete" to the target object's methods by name (SendMessage), and
 // removes itself when done.
 using System;
@@ -74,13 +74,6 @@ public partial class iTween : MonoBehaviour
         }
         Launch(target, args, Kind.Value, "value", "to");
     }
-
-    public static void MoveTo(GameObject target, Vector3 position, float time)
-    {
-        MoveTo(target, Hash("position", position, "time", time));
-    }
-
-    public static void MoveTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Move, "move", "to"); }
 
     private static void Launch(GameObject target, Hashtable args, Kind kind, string type, string method)
     {
@@ -330,7 +323,6 @@ public partial class iTween : MonoBehaviour
     public static int Count() { return FindObjectsOfType<iTween>().Length; }
     public static int Count(GameObject target) { return target == null ? 0 : target.GetComponents<iTween>().Length; }
 
-    public static void Pause(GameObject target) { if (target != null) foreach (iTween t in target.GetComponents<iTween>()) t.isPaused = true; }
     public static void Resume(GameObject target) { if (target != null) foreach (iTween t in target.GetComponents<iTween>()) t.isPaused = false; }
 
     private void Kill()

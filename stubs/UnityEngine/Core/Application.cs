@@ -83,9 +83,6 @@ namespace UnityEngine
             }
         }
 
-        public static bool isPlaying { get { return true; } }
-        public static bool isFocused { get { return true; } }
-
         // $GAME_VERSION, else 1.0.0.
         public static string version
         {
@@ -96,7 +93,6 @@ namespace UnityEngine
             }
         }
 
-        public static string identifier { get { return "com.lanvatia.bidwhist"; } }
         public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
         public static int targetFrameRate { get; set; } = -1;
 

@@ -15,7 +15,6 @@ namespace UnityEngine
 
     public abstract partial class PropertyAttribute : Attribute
     {
-        public int order { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
@@ -53,7 +52,6 @@ namespace UnityEngine
         public readonly int minLines;
         public readonly int maxLines;
         public TextAreaAttribute() { minLines = 3; maxLines = 3; }
-        public TextAreaAttribute(int minLines, int maxLines) { this.minLines = minLines; this.maxLines = maxLines; }
     }
 
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Class | AttributeTargets.Struct, Inherited = true, AllowMultiple = true)]
@@ -61,7 +59,6 @@ namespace UnityEngine
     {
         public readonly float height;
         public SpaceAttribute() { height = 8f; }
-        public SpaceAttribute(float height) { this.height = height; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -71,11 +68,6 @@ namespace UnityEngine
         public Type m_Type1;
         public Type m_Type2;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
-        {
-            m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3;
-        }
     }
 
     [AttributeUsage(AttributeTargets.Class, Inherited = false, AllowMultiple = false)]
@@ -95,9 +87,7 @@ namespace UnityEngine
     public sealed partial class AddComponentMenu : Attribute
     {
         public string componentMenu { get; private set; }
-        public int componentOrder { get; private set; }
         public AddComponentMenu(string menuName) { componentMenu = menuName; }
-        public AddComponentMenu(string menuName, int order) { componentMenu = menuName; componentOrder = order; }
     }
 
     [AttributeUsage(AttributeTargets.Class, Inherited = false, AllowMultiple = false)]
@@ -113,8 +103,6 @@ namespace UnityEngine
     {
         public readonly string menuItem;
         public ContextMenu(string itemName) { menuItem = itemName; }
-        public ContextMenu(string itemName, bool isValidateFunction) { menuItem = itemName; }
-        public ContextMenu(string itemName, bool isValidateFunction, int priority) { menuItem = itemName; }
     }
 }
 
@@ -126,7 +114,6 @@ namespace UnityEngine.Serialization
     {
         private readonly string m_oldName;
         public FormerlySerializedAsAttribute(string oldName) { m_oldName = oldName; }
-        public string oldName { get { return m_oldName; } }
     }
 }
 

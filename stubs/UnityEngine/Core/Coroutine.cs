@@ -214,7 +214,6 @@ namespace UnityEngine
 
         public bool isDone { get { return m_IsDone; } }
         public float progress { get; internal set; }
-        public int priority { get; set; }
         public bool allowSceneActivation { get; set; } = true;
 
         internal void SetDone()

@@ -25,12 +25,6 @@ namespace UnityEngine
             Lifecycle.RegisterGameObject(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            if (components == null) return;
-            foreach (Type t in components) AddComponent(t);
-        }
-
         internal override string GetNameInternal() { return m_Name; }
         internal override void SetNameInternal(string value) { m_Name = value ?? string.Empty; }
 
@@ -104,21 +98,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_Components)
-            {
-                if (!c.m_Destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
-            }
-            return null;
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null && (!(component is Object o) || o);
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> result = new List<T>();
@@ -135,24 +114,10 @@ namespace UnityEngine
             }
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> result = new List<Component>();
-            foreach (Component c in m_Components)
-            {
-                if (!c.m_Destroyed && type.IsInstanceOfType(c)) result.Add(c);
-            }
-            return result.ToArray();
-        }
-
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
         }
-
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
@@ -169,17 +134,10 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        public void GetComponentsInChildren<T>(List<T> results) { GetComponentsInChildren(false, results); }
-
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
         {
             results.Clear();
             foreach (Component c in Lifecycle.ComponentsInChildren(this, typeof(T), includeInactive)) results.Add((T)(object)c);
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            return new List<Component>(Lifecycle.ComponentsInChildren(this, type, includeInactive)).ToArray();
         }
 
         public T GetComponentInParent<T>() { return GetComponentInParent<T>(false); }
@@ -189,21 +147,10 @@ namespace UnityEngine
             return (T)(object)GetComponentInParent(typeof(T), includeInactive);
         }
 
-        public Component GetComponentInParent(Type type) { return GetComponentInParent(type, false); }
-
         public Component GetComponentInParent(Type type, bool includeInactive)
         {
             foreach (Component c in Lifecycle.ComponentsInParent(this, type, includeInactive)) return c;
             return null;
-        }
-
-        public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            List<T> result = new List<T>();
-            foreach (Component c in Lifecycle.ComponentsInParent(this, typeof(T), includeInactive)) result.Add((T)(object)c);
-            return result.ToArray();
         }
 
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
@@ -213,23 +160,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool received = Lifecycle.SendMessageTo(this, methodName, value);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-            }
-        }
-
-        public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
-
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            bool received = false;
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            {
-                received |= Lifecycle.SendMessageTo(t.gameObject, methodName, value);
-            }
             if (!received && options == SendMessageOptions.RequireReceiver)
             {
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");

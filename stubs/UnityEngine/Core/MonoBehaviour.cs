@@ -61,20 +61,6 @@ namespace UnityEngine
             }
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine == null) return;
-            if (m_Coroutines.Contains(routine)) routine.Stop();
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine c in m_Coroutines.ToArray())
-            {
-                if (c.m_MethodName == methodName) c.Stop();
-            }
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in m_Coroutines.ToArray()) c.Stop();
@@ -91,6 +77,5 @@ namespace UnityEngine
     {
         public UnityException() { }
         public UnityException(string message) : base(message) { }
-        public UnityException(string message, Exception innerException) : base(message, innerException) { }
     }
 }

@@ -86,11 +86,6 @@ namespace UnityEngine
             return (T)FindObjectOfType(typeof(T));
         }
 
-        public static T FindObjectOfType<T>(bool includeInactive) where T : Object
-        {
-            return (T)FindObjectOfType(typeof(T), includeInactive);
-        }
-
         public static Object FindObjectOfType(Type type) { return FindObjectOfType(type, false); }
 
         public static Object FindObjectOfType(Type type, bool includeInactive)

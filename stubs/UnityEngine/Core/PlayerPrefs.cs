@@ -80,7 +80,6 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value ?? string.Empty); }
 
         public static int GetInt(string key) { return GetInt(key, 0); }
@@ -91,18 +90,6 @@ namespace UnityEngine
             {
                 object v;
                 return Values.TryGetValue(key, out v) && v is int i ? i : defaultValue;
-            }
-        }
-
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            lock (s_Lock)
-            {
-                object v;
-                if (!Values.TryGetValue(key, out v)) return defaultValue;
-                return v is float f ? f : defaultValue;
             }
         }
 

@@ -13,13 +13,6 @@ namespace UnityEngine
             lock (s_Lock) s_Random = new System.Random(seed);
         }
 
-        [Obsolete("Deprecated. Use InitState() function or Random.state property instead.")]
-        public static int seed
-        {
-            get { return 0; }
-            set { InitState(value); }
-        }
-
         public static float value
         {
             get { lock (s_Lock) return (float)s_Random.NextDouble(); }

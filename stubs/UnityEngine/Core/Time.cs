@@ -20,12 +20,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get { return PlayerLoop.FrameStep; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
 
-        public static float timeScale
-        {
-            get { return s_TimeScale; }
-            set { s_TimeScale = value < 0f ? 0f : value; }
-        }
-
         internal static void Advance(float step)
         {
             s_Time += step * s_TimeScale;

@@ -12,16 +12,13 @@ namespace UnityEngine
         internal float m_Length;
 
         public float normalizedTime { get { return m_NormalizedTime; } }
-        public float length { get { return m_Length; } }
         public float speed { get { return 1f; } }
-        public bool loop { get { return false; } }
 
         public bool IsName(string name) { return m_Name != null && (m_Name == name || m_Name.EndsWith("." + name, StringComparison.Ordinal)); }
     }
 
     public partial class Animator : Behaviour
     {
-        private readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
         private readonly HashSet<string> m_Triggers = new HashSet<string>();
         private string m_State;
         private float m_NormalizedTime;
@@ -30,12 +27,6 @@ namespace UnityEngine
         public float speed { get; set; } = 1f;
 
         public void SetTrigger(string name) { m_Triggers.Add(name); }
-        public void SetTrigger(int id) { m_Triggers.Add(id.ToString()); }
-
-        public void SetFloat(string name, float value) { m_Parameters[name] = value; }
-        public void SetFloat(int id, float value) { m_Parameters[id.ToString()] = value; }
-        public float GetFloat(string name) { object v; return m_Parameters.TryGetValue(name, out v) && v is float f ? f : 0f; }
-        public float GetFloat(int id) { return GetFloat(id.ToString()); }
 
         public void Play(string stateName) { Play(stateName, -1, 0f); }
         public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
@@ -68,14 +59,11 @@ namespace UnityEngine
         private readonly List<AnimationClip> m_Clips = new List<AnimationClip>();
 
         public AnimationClip clip { get; set; }
-        public bool isPlaying { get { return false; } }
-        public WrapMode wrapMode { get; set; }
 
         public bool Play() { return clip != null; }
         public bool Play(string animation) { return true; }
         public void Stop() { }
         public void Stop(string name) { }
-        public bool IsPlaying(string name) { return false; }
         public System.Collections.IEnumerator GetEnumerator() { return m_Clips.GetEnumerator(); }
     }
 }

@@ -37,7 +37,6 @@ namespace UnityEngine
         }
 
         public static AssetBundle LoadFromFile(string path) { return LoadFromFile(path, 0u, 0ul); }
-        public static AssetBundle LoadFromFile(string path, uint crc) { return LoadFromFile(path, crc, 0ul); }
 
         public static AssetBundle LoadFromFile(string path, uint crc, ulong offset)
         {
@@ -67,11 +66,6 @@ namespace UnityEngine
             return Register(new AssetBundle(string.Empty, Encoding.UTF8.GetString(binary)));
         }
 
-        public static void UnloadAllAssetBundles(bool unloadAllObjects)
-        {
-            foreach (AssetBundle b in s_Loaded.ToArray()) b.Unload(unloadAllObjects);
-        }
-
         private static AssetBundle Register(AssetBundle bundle)
         {
             if (bundle.name.Length > 0 && s_Loaded.Any(b => b.name == bundle.name))
@@ -88,8 +82,6 @@ namespace UnityEngine
         {
             return m_Lines.Select(l => l.ToLowerInvariant()).ToArray();
         }
-
-        public bool Contains(string name) { return Find(name) != null; }
 
         private string Find(string assetName)
         {
@@ -112,8 +104,6 @@ namespace UnityEngine
             int i = line.IndexOfAny(new[] { ' ', '\t' });
             return i < 0 ? line : line.Substring(0, i);
         }
-
-        public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
 
         public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
 

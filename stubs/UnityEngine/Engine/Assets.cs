@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine asset types (Sprite, Texture, Texture2D, Material, Shader, TextAsset, Font,
+// Stand-in for UnityEngine asset types (Sprite, Texture, Texture2D, Material, Shader, TextAsset,
 // RuntimeAnimatorController, AnimationClip): blank placeholders that carry a name and plain values.
 using System;
 using System.Collections.Generic;
@@ -10,20 +10,12 @@ namespace UnityEngine
     {
         public virtual int width { get; set; } = 1;
         public virtual int height { get; set; } = 1;
-        public TextureWrapMode wrapMode { get; set; }
     }
-
-    public enum TextureWrapMode { Repeat = 0, Clamp = 1, Mirror = 2, MirrorOnce = 3 }
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 
     public partial class Texture2D : Texture
     {
         public Texture2D() : this(1, 1) { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
-
-        public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
     }
 
     public sealed partial class Sprite : Object
@@ -76,16 +68,11 @@ namespace UnityEngine
         public Shader shader { get; set; }
         public int renderQueue { get; set; }
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 
         public void SetFloat(string name, float value) { m_Floats[name] = value; }
-        public void SetInt(string name, int value) { m_Floats[name] = value; }
         public void SetColor(string name, Color value) { m_Colors[name] = value; }
-        public void SetTexture(string name, Texture value) { m_Textures[name] = value; }
         public float GetFloat(string name) { float v; return m_Floats.TryGetValue(name, out v) ? v : 0f; }
-        public int GetInt(string name) { return (int)GetFloat(name); }
         public Color GetColor(string name) { Color c; return m_Colors.TryGetValue(name, out c) ? c : Color.white; }
-        public Texture GetTexture(string name) { Texture t; return m_Textures.TryGetValue(name, out t) ? t : null; }
     }
 
     // A text file's contents; text assets from bundles are blank.
@@ -102,24 +89,9 @@ namespace UnityEngine
             m_Bytes = Encoding.UTF8.GetBytes(m_Text);
         }
 
-        // Stand-in only: a text asset holding raw bytes (for bundles read from files).
-        public TextAsset(byte[] bytes)
-        {
-            m_Bytes = bytes ?? new byte[0];
-            m_Text = Encoding.UTF8.GetString(m_Bytes);
-        }
-
         public string text { get { return m_Text; } }
         public byte[] bytes { get { return m_Bytes; } }
         public override string ToString() { return text; }
-    }
-
-    public partial class Font : Object
-    {
-        public Font() { }
-        public Font(string name) { this.name = name; }
-        public Material material { get; set; }
-        public int fontSize { get { return 14; } }
     }
 
     public partial class Motion : Object
@@ -128,11 +100,7 @@ namespace UnityEngine
 
     public sealed partial class AnimationClip : Motion
     {
-        public float length { get; set; } = 1f;
-        public WrapMode wrapMode { get; set; }
     }
-
-    public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
 
     public partial class RuntimeAnimatorController : Object
     {

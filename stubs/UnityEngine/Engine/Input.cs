@@ -10,24 +10,16 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public float deltaTime { get; set; }
         public TouchPhase phase { get; set; }
         public TouchType type { get; set; }
-        public float pressure { get; set; }
     }
 
     public static partial class Input
     {
         public static bool multiTouchEnabled { get; set; } = true;
         public static int touchCount { get { return 0; } }
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
 
         public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
-        public static bool GetButtonDown(string buttonName) { return false; }
-        public static float GetAxisRaw(string axisName) { return 0f; }
     }
 
     public partial struct Resolution

@@ -121,9 +121,6 @@ namespace UnityEngine
         public RenderMode renderMode { get; set; }
         public Camera worldCamera { get; set; }
         public float scaleFactor { get; set; } = 1f;
-        public int sortingOrder { get; set; }
-        public int sortingLayerID { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
     }
 
     public sealed partial class CanvasGroup : Behaviour
@@ -137,8 +134,6 @@ namespace UnityEngine
     public sealed partial class CanvasRenderer : Component
     {
         private Color m_Color = Color.white;
-        public void SetColor(Color color) { m_Color = color; }
-        public Color GetColor() { return m_Color; }
         public void SetAlpha(float alpha) { m_Color.a = alpha; }
         public void Clear() { }
     }

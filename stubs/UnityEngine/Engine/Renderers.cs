@@ -9,10 +9,7 @@ namespace UnityEngine
         private bool m_Enabled = true;
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-        public Material material { get; set; }
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public int sortingLayerID { get; set; }
         public Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
     }
 
@@ -53,8 +50,6 @@ namespace UnityEngine
         public static Camera current { get { return main; } }
 
         public float orthographicSize { get; set; } = 5f;
-        public float depth { get; set; }
-        public Color backgroundColor { get; set; } = Color.black;
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
         public int pixelWidth { get { return Screen.width; } }
         public int pixelHeight { get { return Screen.height; } }
@@ -90,7 +85,6 @@ namespace UnityEngine
     {
         private bool m_Playing;
 
-        public bool isPlaying { get { return m_Playing; } }
         public bool isPaused { get; private set; }
         public float time { get; set; }
 
@@ -98,12 +92,8 @@ namespace UnityEngine
         public void Play(bool withChildren) { m_Playing = true; isPaused = false; }
         public void Stop() { Stop(true); }
         public void Stop(bool withChildren) { m_Playing = false; }
-        public void Pause() { Pause(true); }
-        public void Pause(bool withChildren) { isPaused = true; }
         public void Clear() { Clear(true); }
         public void Clear(bool withChildren) { }
-        public bool IsAlive() { return m_Playing; }
-        public bool IsAlive(bool withChildren) { return m_Playing; }
     }
 
     public partial class Rigidbody : Component
@@ -113,19 +103,16 @@ namespace UnityEngine
         public float drag { get; set; }
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-        public void Sleep() { }
     }
 
     public partial class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
         public Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
     }
 
     public partial class Collider2D : Behaviour
     {
-        public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
         public Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
     }

@@ -25,7 +25,6 @@ namespace UnityEngine.EventSystems
         private bool m_SelectionGuard;
 
         [SerializeField] private GameObject m_FirstSelected;
-        [SerializeField] private bool m_sendNavigationEvents = true;
         [SerializeField] private int m_DragThreshold = 10;
 
         public static EventSystem current
@@ -44,8 +43,6 @@ namespace UnityEngine.EventSystems
 
         public int pixelDragThreshold { get { return m_DragThreshold; } set { m_DragThreshold = value; } }
         public GameObject lastSelectedGameObject { get; private set; }
-        public bool alreadySelecting { get { return m_SelectionGuard; } }
-        public bool isFocused { get { return true; } }
 
         public BaseInputModule currentInputModule
         {
@@ -100,9 +97,6 @@ namespace UnityEngine.EventSystems
                 m_SelectionGuard = false;
             }
         }
-
-        public bool IsPointerOverGameObject() { return false; }
-        public bool IsPointerOverGameObject(int pointerId) { return false; }
 
         // Stand-in only: does what a tap (touch down and up, not moving) on target does: pointer enter, down (up the
         // parents to the first handler), initialize-potential-drag, up, click (when the click handler is the one
@@ -198,24 +192,9 @@ namespace UnityEngine.EventSystems
     public abstract partial class BaseInputModule : UIBehaviour
     {
         protected EventSystem eventSystem { get { return GetComponent<EventSystem>(); } }
-        public BaseInput input { get { return BaseInput.Instance; } }
 
         public abstract void Process();
         public virtual bool IsPointerOverGameObject(int pointerId) { return false; }
-    }
-
-    // Stand-in for UnityEngine.EventSystems.BaseInput: no device.
-    public partial class BaseInput : UIBehaviour
-    {
-        internal static readonly BaseInput Instance = new BaseInput();
-        public virtual Vector2 mousePosition { get { return Vector2.zero; } }
-        public virtual int touchCount { get { return Input.touchCount; } }
-        public virtual Touch GetTouch(int index) { return Input.GetTouch(index); }
-        public virtual bool GetMouseButtonDown(int button) { return false; }
-        public virtual bool GetMouseButtonUp(int button) { return false; }
-        public virtual bool GetMouseButton(int button) { return false; }
-        public virtual float GetAxisRaw(string axisName) { return 0f; }
-        public virtual bool GetButtonDown(string buttonName) { return false; }
     }
 
     public abstract partial class PointerInputModule : BaseInputModule
@@ -262,15 +241,12 @@ namespace UnityEngine.EventSystems
 
     public partial class StandaloneInputModule : PointerInputModule
     {
-        public bool forceModuleActive { get; set; }
-
         public override void Process() { }
     }
 
     [Obsolete("TouchInputModule is no longer required as Touch Input is now handled in StandaloneInputModule.")]
     public partial class TouchInputModule : PointerInputModule
     {
-        public bool forceModuleActive { get; set; }
         public override void Process() { }
     }
 

@@ -1,5 +1,5 @@
 // Stand-in for the UnityEngine.EventSystems handler interfaces and event data (BaseEventData, PointerEventData,
-// AxisEventData, RaycastResult): plain data that ExecuteEvents hands to the handlers.
+// RaycastResult): plain data that ExecuteEvents hands to the handlers.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -13,19 +13,17 @@ namespace UnityEngine.EventSystems
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
     public interface IInitializePotentialDragHandler : IEventSystemHandler { void OnInitializePotentialDrag(PointerEventData eventData); }
-    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
-    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
-    public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
-    public interface IScrollHandler : IEventSystemHandler { void OnScroll(PointerEventData eventData); }
-    public interface IUpdateSelectedHandler : IEventSystemHandler { void OnUpdateSelected(BaseEventData eventData); }
+    public interface IBeginDragHandler : IEventSystemHandler { }
+    public interface IDragHandler : IEventSystemHandler { }
+    public interface IEndDragHandler : IEventSystemHandler { }
+    public interface IDropHandler : IEventSystemHandler { }
+    public interface IScrollHandler : IEventSystemHandler { }
+    public interface IUpdateSelectedHandler : IEventSystemHandler { }
     public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
     public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
-    public interface IMoveHandler : IEventSystemHandler { void OnMove(AxisEventData eventData); }
-    public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
-    public interface ICancelHandler : IEventSystemHandler { void OnCancel(BaseEventData eventData); }
-
-    public enum MoveDirection { Left = 0, Up = 1, Right = 2, Down = 3, None = 4 }
+    public interface IMoveHandler : IEventSystemHandler { }
+    public interface ISubmitHandler : IEventSystemHandler { }
+    public interface ICancelHandler : IEventSystemHandler { }
 
     public abstract partial class AbstractEventData
     {
@@ -39,15 +37,6 @@ namespace UnityEngine.EventSystems
         private readonly EventSystem m_EventSystem;
 
         public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
-
-        public BaseInputModule currentInputModule { get { return m_EventSystem != null ? m_EventSystem.currentInputModule : null; } }
-    }
-
-    public partial class AxisEventData : BaseEventData
-    {
-        public AxisEventData(EventSystem eventSystem) : base(eventSystem) { moveVector = Vector2.zero; moveDir = MoveDirection.None; }
-        public Vector2 moveVector { get; set; }
-        public MoveDirection moveDir { get; set; }
     }
 
     public partial struct RaycastResult
@@ -109,14 +98,12 @@ namespace UnityEngine.EventSystems
         public Vector2 delta { get; set; }
         public Vector2 pressPosition { get; set; }
         public Vector3 worldPosition { get; set; }
-        public Vector3 worldNormal { get; set; }
         public float clickTime { get; set; }
         public int clickCount { get; set; }
         public Vector2 scrollDelta { get; set; }
         public bool useDragThreshold { get; set; }
         public bool dragging { get; set; }
         public InputButton button { get; set; }
-        public float pressure { get; set; } = 1f;
 
         private GameObject m_PointerPress;
 

@@ -9,9 +9,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-    public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
     public enum PersistentListenerMode { EventDefined = 0, Void = 1, Object = 2, Int = 3, Float = 4, String = 5, Bool = 6 }
     public enum UnityEventCallState { Off = 0, EditorAndRuntime = 1, RuntimeOnly = 2 }
@@ -58,15 +55,6 @@ namespace UnityEngine.Events
         private List<Delegate> Calls { get { return m_Calls ?? (m_Calls = new List<Delegate>()); } }
 
         protected void AddCall(Delegate d) { if (d != null) Calls.Add(d); }
-
-        protected void RemoveCall(Delegate d)
-        {
-            List<Delegate> calls = Calls;
-            for (int i = calls.Count - 1; i >= 0; i--)
-            {
-                if (Equals(calls[i], d)) calls.RemoveAt(i);
-            }
-        }
 
         // Persistent listeners first, then the ones added in code, each in the order added.
         protected void InvokeAll(object[] args)
@@ -137,7 +125,6 @@ namespace UnityEngine.Events
     public partial class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { AddCall(call); }
-        public void RemoveListener(UnityAction call) { RemoveCall(call); }
         public void Invoke() { InvokeAll(new object[0]); }
     }
 
@@ -145,31 +132,24 @@ namespace UnityEngine.Events
     public partial class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
         public void Invoke(T0 arg0) { InvokeAll(new object[] { arg0 }); }
     }
 
     [Serializable]
     public partial class UnityEvent<T0, T1> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0, T1> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { RemoveCall(call); }
         public void Invoke(T0 arg0, T1 arg1) { InvokeAll(new object[] { arg0, arg1 }); }
     }
 
     [Serializable]
     public partial class UnityEvent<T0, T1, T2> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0, T1, T2> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0, T1, T2> call) { RemoveCall(call); }
         public void Invoke(T0 arg0, T1 arg1, T2 arg2) { InvokeAll(new object[] { arg0, arg1, arg2 }); }
     }
 
     [Serializable]
     public partial class UnityEvent<T0, T1, T2, T3> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0, T1, T2, T3> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0, T1, T2, T3> call) { RemoveCall(call); }
         public void Invoke(T0 arg0, T1 arg1, T2 arg2, T3 arg3) { InvokeAll(new object[] { arg0, arg1, arg2, arg3 }); }
     }
 }

@@ -9,17 +9,11 @@ namespace UnityEngine.Networking
     public partial class UnityWebRequest : IDisposable
     {
         public const string kHttpVerbGET = "GET";
-        public const string kHttpVerbDELETE = "DELETE";
-
-        public enum Result { InProgress = 0, Success = 1, ConnectionError = 2, ProtocolError = 3, DataProcessingError = 4 }
 
         private readonly Dictionary<string, string> m_Headers = new Dictionary<string, string>();
         private WebFetch m_Fetch;
 
         public UnityWebRequest() { method = kHttpVerbGET; }
-        public UnityWebRequest(string url) : this() { this.url = url; }
-        public UnityWebRequest(Uri uri) : this(uri.ToString()) { }
-        public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
 
         public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler)
         {
@@ -30,24 +24,12 @@ namespace UnityEngine.Networking
         }
 
         public string url { get; set; }
-        public Uri uri { get { return new Uri(url); } set { url = value.ToString(); } }
         public string method { get; set; }
         public DownloadHandler downloadHandler { get; set; }
         public UploadHandler uploadHandler { get; set; }
         public bool isDone { get { return m_Fetch != null && m_Fetch.IsDone; } }
         public float downloadProgress { get { return isDone ? 1f : 0f; } }
-        public float uploadProgress { get { return isDone ? 1f : 0f; } }
         public string error { get { return isDone ? m_Fetch.Error : null; } }
-
-        public Result result
-        {
-            get
-            {
-                if (!isDone) return Result.InProgress;
-                if (m_Fetch.Error == null) return Result.Success;
-                return m_Fetch.ResponseCode >= 400 && url != null && url.StartsWith("http", StringComparison.OrdinalIgnoreCase) ? Result.ProtocolError : Result.ConnectionError;
-            }
-        }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
@@ -57,9 +39,6 @@ namespace UnityEngine.Networking
             else PlayerLoop.FrameUpdate += WaitForIt(op);
             return op;
         }
-
-        [Obsolete("Use SendWebRequest.")]
-        public UnityWebRequestAsyncOperation Send() { return SendWebRequest(); }
 
         private Action WaitForIt(UnityWebRequestAsyncOperation op)
         {
@@ -85,13 +64,6 @@ namespace UnityEngine.Networking
         {
             return new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer(), null);
         }
-
-        public static UnityWebRequest Get(Uri uri) { return Get(uri.ToString()); }
-
-        public static UnityWebRequest Delete(string uri) { return new UnityWebRequest(uri, kHttpVerbDELETE); }
-
-        public static string EscapeURL(string s) { return WWW.EscapeURL(s); }
-        public static string UnEscapeURL(string s) { return WWW.UnEscapeURL(s); }
     }
 
     public partial class UnityWebRequestAsyncOperation : AsyncOperation

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.WWW (and WWWForm): fetches file:// URLs and plain paths from disk and http(s) on this
+// Stand-in for UnityEngine.WWW: fetches file:// URLs and plain paths from disk and http(s) on this
 // machine only; other hosts fail with an error.
 using System;
 using System.Collections.Generic;
@@ -12,10 +12,6 @@ namespace UnityEngine
 
         public WWW(string url) : this(url, null, null) { }
 
-        public WWW(string url, WWWForm form) : this(url, form != null ? form.data : null, form != null ? form.headers : null) { }
-
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
-
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             this.url = url;
@@ -24,8 +20,6 @@ namespace UnityEngine
 
         public string url { get; private set; }
         public bool isDone { get { return m_Fetch.IsDone; } }
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public float uploadProgress { get { return isDone ? 1f : 0f; } }
         public override bool keepWaiting { get { return !isDone; } }
 
         public string error
@@ -46,12 +40,6 @@ namespace UnityEngine
                 return b.Length == 0 ? string.Empty : Encoding.UTF8.GetString(b);
             }
         }
-
-        public Texture2D texture { get { return new Texture2D(); } }
-        public AudioClip GetAudioClip() { return new AudioClip { name = url }; }
-        public AudioClip GetAudioClip(bool threeD) { return GetAudioClip(); }
-        public AudioClip GetAudioClip(bool threeD, bool stream) { return GetAudioClip(); }
-        public AssetBundle assetBundle { get { return AssetBundle.LoadFromMemory(bytes); } }
 
         public void Dispose() { }
 
@@ -78,30 +66,6 @@ namespace UnityEngine
         {
             if (s == null) return null;
             return Uri.UnescapeDataString(s.Replace('+', ' '));
-        }
-    }
-
-    public partial class WWWForm
-    {
-        private readonly List<KeyValuePair<string, string>> m_Fields = new List<KeyValuePair<string, string>>();
-
-        public Dictionary<string, string> headers
-        {
-            get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
-        }
-
-        public byte[] data
-        {
-            get
-            {
-                StringBuilder sb = new StringBuilder();
-                foreach (KeyValuePair<string, string> kv in m_Fields)
-                {
-                    if (sb.Length > 0) sb.Append('&');
-                    sb.Append(WWW.EscapeURL(kv.Key)).Append('=').Append(WWW.EscapeURL(kv.Value));
-                }
-                return Encoding.UTF8.GetBytes(sb.ToString());
-            }
         }
     }
 }

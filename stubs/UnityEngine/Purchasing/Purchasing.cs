@@ -112,7 +112,6 @@ namespace UnityEngine.Purchasing
     public partial interface IStoreListener
     {
         void OnInitialized(IStoreController controller, IExtensionProvider extensions);
-        void OnInitializeFailed(InitializationFailureReason error);
         PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
         void OnPurchaseFailed(Product product, PurchaseFailureReason reason);
     }
@@ -120,9 +119,7 @@ namespace UnityEngine.Purchasing
     public partial interface IStoreController
     {
         ProductCollection products { get; }
-        void InitiatePurchase(Product product);
         void InitiatePurchase(string productId);
-        void ConfirmPendingPurchase(Product product);
     }
 
     public partial interface IStoreExtension
@@ -141,7 +138,6 @@ namespace UnityEngine.Purchasing
 
     public partial interface IGooglePlayStoreExtensions : IStoreExtension
     {
-        void RestoreTransactions(Action<bool> callback);
     }
 
     public partial interface IPurchasingModule
@@ -170,8 +166,6 @@ namespace UnityEngine.Purchasing
         {
             return new ConfigurationBuilder();
         }
-
-        public HashSet<ProductDefinition> products { get { return new HashSet<ProductDefinition>(m_Products); } }
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
@@ -267,11 +261,6 @@ namespace UnityEngine.Purchasing
             }
             Debug.Log("[Store] purchase of " + product.definition.id + ": not paid (PaymentDeclined)");
             m_Listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
-        }
-
-        public void ConfirmPendingPurchase(Product product)
-        {
-            Debug.Log("[Store] confirm pending purchase of " + (product != null ? product.definition.id : "(none)"));
         }
 
         public T GetExtension<T>() where T : IStoreExtension

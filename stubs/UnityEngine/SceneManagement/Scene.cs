@@ -30,8 +30,6 @@ namespace UnityEngine.SceneManagement
 
         public int handle { get { return m_Data != null ? m_Data.Handle : 0; } }
         public string name { get { return m_Data != null ? m_Data.Name : null; } }
-        public string path { get { return m_Data != null ? "Assets/Scenes/" + m_Data.Name + ".unity" : null; } }
-        public int buildIndex { get { return m_Data != null ? m_Data.BuildIndex : -1; } }
         public bool isLoaded { get { return m_Data != null && m_Data.IsLoaded; } }
 
         public bool IsValid() { return m_Data != null; }
@@ -39,12 +37,6 @@ namespace UnityEngine.SceneManagement
         public GameObject[] GetRootGameObjects()
         {
             return m_Data != null ? Lifecycle.RootsOf(m_Data).ToArray() : new GameObject[0];
-        }
-
-        public void GetRootGameObjects(List<GameObject> rootGameObjects)
-        {
-            rootGameObjects.Clear();
-            if (m_Data != null) rootGameObjects.AddRange(Lifecycle.RootsOf(m_Data));
         }
 
         public static bool operator ==(Scene lhs, Scene rhs) { return lhs.m_Data == rhs.m_Data; }
@@ -59,20 +51,6 @@ namespace UnityEngine.SceneManagement
     {
         Single = 0,
         Additive = 1
-    }
-
-    public enum LocalPhysicsMode
-    {
-        None = 0,
-        Physics2D = 1,
-        Physics3D = 2
-    }
-
-    public partial struct LoadSceneParameters
-    {
-        public LoadSceneMode loadSceneMode;
-        public LocalPhysicsMode localPhysicsMode;
-        public LoadSceneParameters(LoadSceneMode mode) { loadSceneMode = mode; localPhysicsMode = LocalPhysicsMode.None; }
     }
 
     public enum UnloadSceneOptions

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.SceneManagement.SceneManager: scenes are builder callbacks that the host registers by
-// name (Register, stand-in only); LoadScene/LoadSceneAsync run the builder at the start of the next frame.
+// name (Register, stand-in only); LoadScene runs the builder at the start of the next frame.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -59,29 +59,6 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(string sceneName, LoadSceneMode mode) { Enqueue(sceneName, mode); }
 
-        public static Scene LoadScene(string sceneName, LoadSceneParameters parameters)
-        {
-            Enqueue(sceneName, parameters.loadSceneMode);
-            return default(Scene);
-        }
-
-        public static void LoadScene(int sceneBuildIndex) { LoadScene(sceneBuildIndex, LoadSceneMode.Single); }
-
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { Enqueue(NameOf(sceneBuildIndex), mode); }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return Enqueue(sceneName, mode); }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneParameters parameters)
-        {
-            return Enqueue(sceneName, parameters.loadSceneMode);
-        }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single); }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) { return Enqueue(NameOf(sceneBuildIndex), mode); }
-
         public static AsyncOperation UnloadSceneAsync(string sceneName)
         {
             return UnloadSceneAsync(GetSceneByName(sceneName));
@@ -115,16 +92,6 @@ namespace UnityEngine.SceneManagement
         public static bool UnloadScene(string sceneName) { return UnloadSceneAsync(sceneName) != null; }
 
         // ------------------------------------------------------------ stand-in internals
-
-        private static string NameOf(int buildIndex)
-        {
-            if (buildIndex < 0 || buildIndex >= s_Registered.Count)
-            {
-                Debug.LogError("Cannot load scene: Invalid scene index " + buildIndex);
-                return null;
-            }
-            return s_Registered[buildIndex].Key;
-        }
 
         private static AsyncOperation Enqueue(string name, LoadSceneMode mode)
         {

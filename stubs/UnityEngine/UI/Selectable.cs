@@ -18,23 +18,6 @@ namespace UnityEngine.UI
         public Color disabledColor;
         public float colorMultiplier;
         public float fadeDuration;
-
-        public static ColorBlock defaultColorBlock
-        {
-            get
-            {
-                return new ColorBlock
-                {
-                    normalColor = Color.white,
-                    highlightedColor = new Color(0.96f, 0.96f, 0.96f, 1f),
-                    pressedColor = new Color(0.78f, 0.78f, 0.78f, 1f),
-                    selectedColor = new Color(0.96f, 0.96f, 0.96f, 1f),
-                    disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f),
-                    colorMultiplier = 1f,
-                    fadeDuration = 0.1f
-                };
-            }
-        }
     }
 
     [Serializable]
@@ -52,14 +35,9 @@ namespace UnityEngine.UI
 
     public partial class Selectable : UIBehaviour, IMoveHandler, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
     {
-        public enum Transition { None = 0, ColorTint = 1, SpriteSwap = 2, Animation = 3 }
-
         private static readonly List<Selectable> s_Selectables = new List<Selectable>();
 
         [SerializeField] private Navigation m_Navigation = Navigation.defaultNavigation;
-        [SerializeField] private Transition m_Transition = Transition.ColorTint;
-        [SerializeField] private ColorBlock m_Colors = ColorBlock.defaultColorBlock;
-        [SerializeField] private SpriteState m_SpriteState = new SpriteState();
         [SerializeField] private bool m_Interactable = true;
         [SerializeField] private Graphic m_TargetGraphic;
 
@@ -106,15 +84,6 @@ namespace UnityEngine.UI
             base.OnDisable();
         }
 
-        public virtual void Select()
-        {
-            EventSystem es = EventSystem.current;
-            if (es == null || es.alreadySelecting) return;
-            es.SetSelectedGameObject(gameObject);
-        }
-
-        public virtual void OnMove(AxisEventData eventData) { }
-
         public virtual void OnPointerDown(PointerEventData eventData)
         {
             if (eventData.button != PointerEventData.InputButton.Left) return;
@@ -154,8 +123,6 @@ namespace UnityEngine.UI
             if (eventData.button != PointerEventData.InputButton.Left) return;
             Press();
         }
-
-        public virtual void OnSubmit(BaseEventData eventData) { Press(); }
     }
 
     public partial class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
@@ -171,15 +138,6 @@ namespace UnityEngine.UI
         public ToggleEvent onValueChanged = new ToggleEvent();
 
         protected Toggle() { }
-
-        public ToggleGroup group
-        {
-            get { return m_Group; }
-            set
-            {
-                SetToggleGroup(value, true);
-            }
-        }
 
         public bool isOn
         {
@@ -247,8 +205,6 @@ namespace UnityEngine.UI
             if (eventData.button != PointerEventData.InputButton.Left) return;
             InternalToggle();
         }
-
-        public virtual void OnSubmit(BaseEventData eventData) { InternalToggle(); }
     }
 
     public partial class ToggleGroup : UIBehaviour
@@ -309,14 +265,9 @@ namespace UnityEngine.UI
 
     public partial class Slider : Selectable, IDragHandler, IInitializePotentialDragHandler
     {
-        public enum Direction { LeftToRight = 0, RightToLeft = 1, BottomToTop = 2, TopToBottom = 3 }
-
         [Serializable]
         public partial class SliderEvent : UnityEvent<float> { }
 
-        [SerializeField] private RectTransform m_FillRect;
-        [SerializeField] private RectTransform m_HandleRect;
-        [SerializeField] private Direction m_Direction = Direction.LeftToRight;
         [SerializeField] private float m_MinValue;
         [SerializeField] private float m_MaxValue = 1f;
         [SerializeField] private bool m_WholeNumbers;
@@ -325,8 +276,6 @@ namespace UnityEngine.UI
 
         protected Slider() { }
 
-        public RectTransform handleRect { get { return m_HandleRect; } set { m_HandleRect = value; } }
-        public Direction direction { get { return m_Direction; } set { m_Direction = value; } }
         public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value, true); } }
         public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value, true); } }
         public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
@@ -337,8 +286,6 @@ namespace UnityEngine.UI
             set { Set(value, true); }
         }
 
-        public virtual void SetValueWithoutNotify(float input) { Set(input, false); }
-
         protected virtual void Set(float input, bool sendCallback)
         {
             float newValue = Mathf.Clamp(input, Mathf.Min(m_MinValue, m_MaxValue), Mathf.Max(m_MinValue, m_MaxValue));
@@ -348,19 +295,14 @@ namespace UnityEngine.UI
             if (sendCallback) m_OnValueChanged.Invoke(newValue);
         }
 
-        public virtual void OnDrag(PointerEventData eventData) { }
         public virtual void OnInitializePotentialDrag(PointerEventData eventData) { eventData.useDragThreshold = false; }
     }
 
     public partial class Scrollbar : Selectable, IBeginDragHandler, IDragHandler, IInitializePotentialDragHandler
     {
-        public enum Direction { LeftToRight = 0, RightToLeft = 1, BottomToTop = 2, TopToBottom = 3 }
-
         [Serializable]
         public partial class ScrollEvent : UnityEvent<float> { }
 
-        [SerializeField] private RectTransform m_HandleRect;
-        [SerializeField] private Direction m_Direction = Direction.LeftToRight;
         [SerializeField] private float m_Value;
         [SerializeField] private float m_Size = 0.2f;
         [SerializeField] private int m_NumberOfSteps;
@@ -368,10 +310,7 @@ namespace UnityEngine.UI
 
         protected Scrollbar() { }
 
-        public RectTransform handleRect { get { return m_HandleRect; } set { m_HandleRect = value; } }
-        public Direction direction { get { return m_Direction; } set { m_Direction = value; } }
         public float size { get { return m_Size; } set { m_Size = Mathf.Clamp01(value); } }
-        public ScrollEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
         public float value
         {
@@ -384,8 +323,6 @@ namespace UnityEngine.UI
             set { Set(value, true); }
         }
 
-        public virtual void SetValueWithoutNotify(float input) { Set(input, false); }
-
         private void Set(float input, bool sendCallback)
         {
             float v = Mathf.Clamp01(input);
@@ -394,8 +331,6 @@ namespace UnityEngine.UI
             if (sendCallback) m_OnValueChanged.Invoke(value);
         }
 
-        public virtual void OnBeginDrag(PointerEventData eventData) { }
-        public virtual void OnDrag(PointerEventData eventData) { }
         public virtual void OnInitializePotentialDrag(PointerEventData eventData) { eventData.useDragThreshold = false; }
     }
 }
