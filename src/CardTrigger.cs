@@ -24,7 +24,7 @@ public class CardTrigger : MonoBehaviour {
         _sprite.enabled = sprite;
     }
 
-    public void SetEnable(bool collider, bool sprite)
+    public void SetEnable(bool collider, bool sprite = false)
     {
         _collider.enabled = collider;
         _sprite.enabled = sprite;

@@ -2,7 +2,6 @@ using Battlehub.RTSaveLoad2;
 using DG.Tweening;
 using HutongGames.PlayMaker;
 using Hearts.Config;
-using Hearts.Data;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -878,7 +877,7 @@ public class CardView : MonoBehaviour
     [ContextMenu("TestSetup")]
     public void TestSetUp()
     {
-        SetCard(new Card(15, new Suit(name = "big_joker"), string.Empty));
+        SetCard(new Card(15, new Suit("big_joker"), string.Empty));
     }
 
     /// <summary>
@@ -901,10 +900,10 @@ public class CardView : MonoBehaviour
         }
         var test = new List<Suit>()
         {
-            new Suit(name ="hearts"),
-            new Suit(name ="diamonds"),
-            new Suit(name ="clubs"),
-            new Suit(name ="spades")
+            new Suit("hearts"),
+            new Suit("diamonds"),
+            new Suit("clubs"),
+            new Suit("spades")
         };
 
         foreach (var suit in test)
@@ -932,10 +931,10 @@ public class CardView : MonoBehaviour
     {
         var test = new List<Suit>()
         {
-            new Suit(name ="hearts"),
-            new Suit(name ="diamonds"),
-            new Suit(name ="clubs"),
-            new Suit(name ="spades")
+            new Suit("hearts"),
+            new Suit("diamonds"),
+            new Suit("clubs"),
+            new Suit("spades")
         };
 
         foreach (var suit in test)

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using LanvaTia.TrickBasedCardGame;
-using Hearts.Demo;
 using DG.Tweening;
 using Hearts.Config;
 using Zenject;

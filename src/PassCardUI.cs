@@ -33,13 +33,13 @@ public class PassCardUI : UIWindowAnimation
 
     public override void PresentComplete()
     {
-        gameEventManager.Track(EventName.EVENT_APPEAR, windowName);
+        gameEventManager.Track(GameEvent.View.DialogEnter, windowName);
         base.PresentComplete();
     }
 
     public override void Close()
     {
-        gameEventManager.Track(EventName.EVENT_DISAPPEAR, windowName);
+        gameEventManager.Track(GameEvent.View.DialogExit, windowName);
         base.Close();
     }
 
@@ -62,7 +62,7 @@ public class PassCardUI : UIWindowAnimation
 
     public void OnShowToolTip()
     {
-        gameEventManager.Track(EventName.EVENT_TAP_TOOL_TIP, windowName);
+        gameEventManager.Track(GameEvent.Button.ToolTipDiscardCard, windowName);
         uiManager.PresentWindow(tooltipLayer);
     }
 

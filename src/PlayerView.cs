@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using HeartsCommonLib;
-using HeartsCommonLib.Profile;
 using UnityEngine;
 using UnityEngine.UI;
 using LanvaTia.App.Core.Data;
@@ -237,7 +235,7 @@ public class PlayerView : BasePlayerView
         for (int i = 0; i < _listFanView.Count; i++)
         {
             var crdOnSlot = slotPassCards.Select(s => s.cardView).ToList();
-            var enumCards = _listFanView[i].CardViews().Where(c => c != crdOnSlot.Contains(c) && !_listFanView[i].IsRestoring(c)).ToList();
+            var enumCards = _listFanView[i].CardViews().Where(c => !crdOnSlot.Contains(c) && !_listFanView[i].IsRestoring(c)).ToList();
 
             // Updates the pass button before the cards are retargeted, so its state always
             // reflects the slots as they are now.

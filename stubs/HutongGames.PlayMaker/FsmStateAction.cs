@@ -66,6 +66,12 @@ namespace HutongGames.PlayMaker
         {
         }
 
+        /// <summary>Runs the coroutine on the PlayMakerFSM that owns this action.</summary>
+        public Coroutine StartCoroutine(System.Collections.IEnumerator routine)
+        {
+            return fsm.Owner.StartCoroutine(routine);
+        }
+
         /// <summary>Called once, when the FSM starts (or first receives an event).</summary>
         public virtual void Awake()
         {

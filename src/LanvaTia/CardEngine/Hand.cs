@@ -9,6 +9,13 @@ namespace LanvaTia.CardEngine
     {
         private List<Card> m_Cards = new List<Card>();
 
+        public delegate void HandContentsChangedDelegate();
+
+        /// <summary>
+        /// Raised after each card added or removed and after Clear.
+        /// </summary>
+        public HandContentsChangedDelegate onHandContentsChanged;
+
         public int NumberOfCards
         {
             get { return m_Cards.Count; }
@@ -27,16 +34,28 @@ namespace LanvaTia.CardEngine
         public void AddCard(Card card)
         {
             m_Cards.Add(card);
+            Changed();
         }
 
         public bool RemoveCard(Card card)
         {
-            return m_Cards.Remove(card);
+            bool removed = m_Cards.Remove(card);
+            Changed();
+            return removed;
         }
 
         public void Clear()
         {
             m_Cards.Clear();
+            Changed();
+        }
+
+        private void Changed()
+        {
+            if (onHandContentsChanged != null)
+            {
+                onHandContentsChanged();
+            }
         }
     }
 }

@@ -6,7 +6,6 @@ using LanvaTia.TrickBasedCardGame;
 using LanvaTia.CardEngine;
 using SimpleWhist.Assets.Hearts.Contexts.MainGameScene;
 using LanvaTia.App.Core.Event;
-using SimpleWhist.Assets.Hearts.Core;
 
 namespace SimpleWhist.Assets.Hearts.Contexts.MainGameScene
 {
