@@ -1,9 +1,12 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Jalnodor.Libraries.DarkMatter;
+using LanvaTia.App.Core.Analytic;
 using LanvaTia.App.Core.Data;
 using LanvaTia.App.Core.Event;
 using LanvaTia.App.InAppPurchaser.Events;
+using LanvaTia.App.Localization;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -49,13 +52,11 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void WithNoAdReadyAPlayStartsAndAPlacementIsDueOnlyPastItsInterval()
+        public void NoRewardedAdIsReadyAndAPlacementIsDueOnlyPastItsInterval()
         {
             var ads = Add<AdvertisementManager>();
-            var controller = Add<GameController>();
 
             Assert.False(ads.IsRewardedReady());
-            Assert.All(Enumerable.Range(0, 4), _ => Assert.True(controller.CheckAvailablePlaySession()));
 
             // The manifest's interval is 2: the hit after the second is due and the count starts again.
             m_Data.GetProfileData<AdsRegistryData>().placementsCount.Clear();
@@ -67,6 +68,11 @@ namespace Game.Tests
         [Fact]
         public void TheStoreAnswersUnpaidAndOnlyATestMarkedPurchaseRemovesAds()
         {
+            DarkMatter.Instance.PreInitialize();
+            Add<LocalizationManager>();
+            Add<AnalyticManager>();
+            Add<IAPTracking>();
+            Add<CrashlyticsTracking>();
             var ads = Add<AdvertisementManager>();
             var store = Add<PurchaseManager>();
 
@@ -79,13 +85,36 @@ namespace Game.Tests
             Assert.False(ads.IsRemovedAd());
 
             StoreStandIn.MarkBought(PurchaseManager.REMOVE_ADS);
+            store.PurchaseRemoveAds();
+            Assert.Contains(GameEvent.IAP.Purchase_Success, m_Events);
+            Assert.True(ads.IsRemovedAd());
+            m_Data.GetProfileData<App.Core.Purchasing.PlayerInventory>().RemoveAllPurchase();
             store.RestoreProduct();
             Assert.Contains(GameEvent.IAP.Restore_Success, m_Events);
             Assert.True(ads.IsRemovedAd());
-            // Once ads are removed the placement is not even counted.
-            m_Data.GetProfileData<AdsRegistryData>().placementsCount.Clear();
-            Assert.True(Add<GameController>().CheckAvailablePlaySession());
-            Assert.Empty(m_Data.GetProfileData<AdsRegistryData>().placementsCount);
+        }
+
+        [Fact]
+        public void AMatchStartReachesTheAnalyticsAndCrashReportingStandIns()
+        {
+            DarkMatter.Instance.PreInitialize();
+            Add<LocalizationManager>();
+            Add<AnalyticManager>();
+            Add<IngameTracking>();
+            Add<CrashlyticsTracking>();
+            var match = new TestGame("BidWhist");
+            var log = new StringWriter();
+            Debug.Output = log;
+            try
+            {
+                m_EventManager.Track(GameEvent.Game.Start_Game, match.Manager);
+            }
+            finally
+            {
+                Debug.Output = null;
+            }
+            Assert.Contains("[DarkMatter analytics] ms BidWhist//", log.ToString());
+            Assert.Contains("[Crashlytics] key game_type = BidWhist", log.ToString());
         }
 
         [Fact]

@@ -114,6 +114,9 @@ namespace LanvaTia.App.Core{
         [SerializeField]
         UIWindow m_ErrorDialogWindow;
 
+        [SerializeField]
+        LanvaTia.Console.DebugConsole m_DebugConsole;
+
 		LoadingScreen m_LoadingScreen;
 
         /// <summary>
@@ -408,6 +411,7 @@ namespace LanvaTia.App.Core{
             m_Logger.LogMessage ("Bootstrap process complete.", string.Empty);
 
             _eventManager.Track(876624579, null);
+            _eventManager.Track(-52765251, null);
 
             // record launch time
             m_LastBootTime = DateTimeExtension.TimeSinceEpoch();
@@ -440,7 +444,7 @@ namespace LanvaTia.App.Core{
         }
 
         void ShowDebugConsole() {
-
+            m_DebugConsole.gameObject.SetActive(true);
         }
 
         /// <summary>
