@@ -3,6 +3,9 @@
 // is its file name. Loading a listed asset gives a blank placeholder of the type asked for; an unlisted name gives
 // null. A manifest bundle lists "AssetBundleManifest" and then one line per bundle:
 // "<bundle name> [hash (32 hex digits)] [dependency ...]" (the hash defaults to one computed from the name).
+// Another bundle's line may go on with the asset's script type and the assets of the bundle it refers to,
+// "<name> [ScriptType] [-> <asset> ...]": asked for as Object, its placeholder is of that script type, and a
+// ScriptableObject placeholder holds the assets it refers to in its serialized lists of objects.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -114,7 +117,7 @@ namespace UnityEngine
         // Lower-case names, as the engine gives them.
         public string[] GetAllAssetNames()
         {
-            return m_Lines.Select(l => l.ToLowerInvariant()).ToArray();
+            return m_Lines.Select(l => FirstWord(l).ToLowerInvariant()).ToArray();
         }
 
         public string[] GetAllScenePaths() { return new string[0]; }
@@ -163,9 +166,36 @@ namespace UnityEngine
             string key = entry + "|" + type.FullName;
             Object asset;
             if (m_Assets.TryGetValue(key, out asset) && asset) return asset;
-            asset = Placeholders.Make(type, name);
-            if (asset != null) m_Assets[key] = asset;
+            string[] words = m_Lines.First(l => FirstWord(l) == entry).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            int arrow = Array.IndexOf(words, "->");
+            bool typed = words.Length > 1 && arrow != 1;
+            asset = type == typeof(Object) && typed ? ScriptableObject.CreateInstance(words[1]) : Placeholders.Make(type, name);
+            if (asset == null) return null;
+            asset.name = name;
+            m_Assets[key] = asset;
+            if (arrow > 0 && asset is ScriptableObject) Refer(asset, words.Skip(arrow + 1));
             return asset;
+        }
+
+        private void Refer(Object asset, IEnumerable<string> names)
+        {
+            for (Type t = asset.GetType(); t != typeof(ScriptableObject); t = t.BaseType)
+            {
+                foreach (System.Reflection.FieldInfo f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
+                    | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                {
+                    Type ft = f.FieldType;
+                    if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) || !ft.IsGenericType || ft.GetGenericTypeDefinition() != typeof(List<>)
+                        || !typeof(Object).IsAssignableFrom(ft.GetGenericArguments()[0])) continue;
+                    System.Collections.IList list = (System.Collections.IList)(f.GetValue(asset) ?? Activator.CreateInstance(ft));
+                    foreach (string n in names)
+                    {
+                        Object o = LoadAsset(n, typeof(Object));
+                        if (ft.GetGenericArguments()[0].IsInstanceOfType(o)) list.Add(o);
+                    }
+                    f.SetValue(asset, list);
+                }
+            }
         }
 
         public AssetBundleRequest LoadAssetAsync(string name) { return new AssetBundleRequest(new[] { LoadAsset(name) }); }
