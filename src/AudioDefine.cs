@@ -10,7 +10,7 @@ public class AudioDefine
         {AudioKeys.FanviewShowup, "sfx_fanview_showup"},
         {AudioKeys.CardUpInHand, "sfx_card_up_in_hand"},
         {AudioKeys.PassCardUIOn, "sfx_pass_card_ui_on"},
-        {AudioKeys.PassCardOffTheTable, "sfx_pass_card_off_table"},
+        {AudioKeys.PassCardOffTheTable, "sfx_pass_card_off_the_table"},
         {AudioKeys.PlayerPlaysCard, "sfx_player_plays_card"},
         {AudioKeys.OpponentPlaysCard, "sfx_opponent_plays_card"},
         {AudioKeys.TrickComplete, "sfx_trick_complete"},

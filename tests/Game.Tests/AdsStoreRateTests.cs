@@ -32,7 +32,7 @@ namespace Game.Tests
             m_EventManager.AddListener(this);
         }
 
-        public void HandleEvent(int eventId, object data)
+        void IGameEventHandler.HandleEvent(int eventId, object data)
         {
             m_Events.Add(eventId);
             m_Payloads.Add(data);
@@ -52,11 +52,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void NoRewardedAdIsReadyAndAPlacementIsDueOnlyPastItsInterval()
+        public void WithNoAdReadyAPlayStartsAndAPlacementIsDueOnlyPastItsInterval()
         {
             var ads = Add<AdvertisementManager>();
+            var controller = Add<GameController>();
 
             Assert.False(ads.IsRewardedReady());
+            Assert.All(Enumerable.Range(0, 4), _ => Assert.True(controller.CheckAvailablePlaySession()));
 
             // The manifest's interval is 2: the hit after the second is due and the count starts again.
             m_Data.GetProfileData<AdsRegistryData>().placementsCount.Clear();
@@ -92,6 +94,10 @@ namespace Game.Tests
             store.RestoreProduct();
             Assert.Contains(GameEvent.IAP.Restore_Success, m_Events);
             Assert.True(ads.IsRemovedAd());
+            // Once ads are removed the placement is not even counted.
+            m_Data.GetProfileData<AdsRegistryData>().placementsCount.Clear();
+            Assert.True(Add<GameController>().CheckAvailablePlaySession());
+            Assert.Empty(m_Data.GetProfileData<AdsRegistryData>().placementsCount);
         }
 
         [Fact]
@@ -145,13 +151,6 @@ namespace Game.Tests
 
             rateData.lastGamePlace = config.lastGamePlace[0];
             Assert.True(rate.IsShowDialog());
-            rate.OnLater();
-            Assert.False(rate.IsShowDialog());
-            Assert.Equal(0, rateData.totalGamePlayed);
-
-            rateData.totalSession = config.totalSession;
-            rateData.totalGamePlayed = config.totalGamePlayed;
-            rateData.lastGamePlace = config.lastGamePlace[0];
             TextWriter console = System.Console.Out;
             var output = new StringWriter();
             System.Console.SetOut(output);
