@@ -117,11 +117,13 @@ namespace Host.Scenes
             gameView.playerView = playerView;
             gameView.aiViews = aiViews;
 
-            FanView fanView = Add<FanView>("Hand", playerView.gameObject);
-            fanView.prefabCell = cellPrefab;
+            // The hand comes after the kitty, so that a tap by name finds the hand's view of a kept
+            // kitty card rather than the kitty's, which is then out of sight.
             KittyView kitty = Add<KittyView>("Kitty", playerView.gameObject);
             kitty.prefabCell = cellPrefab;
             kitty.transform.localPosition = new Vector3(0, -8.5f, 0);
+            FanView fanView = Add<FanView>("Hand", playerView.gameObject);
+            fanView.prefabCell = cellPrefab;
             playerView.fanView = fanView;
             playerView.kitty = kitty;
             playerView.fsm = playerView.gameObject.AddComponent<PlayMakerFSM>();
@@ -470,7 +472,7 @@ namespace Host.Scenes
             Set(layer, "_listLabelScores", new List<TextMeshProUGUI> { TmpUi("Our score", go, string.Empty), TmpUi("Their score", go, string.Empty) });
             ScoreboardScrollView scroll = Add<ScoreboardScrollView>("Rounds", go);
             scroll._container = Add<RectTransform>("RoundRows", scroll.gameObject);
-            ScoreboardRowItem row = Add<ScoreboardRowItem>("Round");
+            ScoreboardRowItem row = Add<RectTransform>("Round").gameObject.AddComponent<ScoreboardRowItem>();
             Set(row, "_lbRound", TmpUi("Round", row.gameObject, string.Empty));
             Set(row, "_listLabelPlayerScores", new List<TextMeshProUGUI> { TmpUi("Us", row.gameObject, string.Empty), TmpUi("Them", row.gameObject, string.Empty) });
             row.gameObject.MarkAsAsset();

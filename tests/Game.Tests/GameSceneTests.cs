@@ -27,11 +27,11 @@ namespace Game.Tests
             m_Host.RunUntilIdle();
         }
 
-        bool Tap(string name)
+        void Tap(string name)
         {
             int before = m_Output.ToString().Length;
             m_Host.Execute("tap " + name);
-            return !m_Output.ToString().Substring(before).Contains("Nothing named");
+            Assert.DoesNotContain("Nothing named", m_Output.ToString().Substring(before));
         }
 
         /// <summary>
