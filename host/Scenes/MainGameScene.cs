@@ -59,6 +59,7 @@ namespace Host.Scenes
             GameController controller = game.AddComponent<GameController>();
             ISMCTSCardAI cardAI = game.AddComponent<ISMCTSCardAI>();
             Set(cardAI, "_runOnMainThread", true);
+            cardAI.mumberSimulationPerFrame = 1;
             Seat seat = game.AddComponent<Seat>();
             PlayCardAnim playCardAnim = game.AddComponent<PlayCardAnim>();
             PassCardAnim passCardAnim = game.AddComponent<PassCardAnim>();

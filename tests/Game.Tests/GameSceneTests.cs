@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using Host;
-using LanvaTia.App.Core;
 using UnityEngine;
 using Xunit;
 
@@ -16,22 +15,38 @@ namespace Game.Tests
         readonly StringWriter m_Output = new StringWriter();
         GameHost m_Host;
 
-        void StartGame()
+        /// <summary>
+        /// Starts the program, makes the game super fast (and Classic if asked) in the settings,
+        /// and taps Play.
+        /// </summary>
+        void StartGame(bool classic)
         {
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "scene-tests-" + Guid.NewGuid().ToString("N")));
-            UnityEngine.Random.InitState(7);
             m_Host = new GameHost(m_Output);
             m_Host.Start();
-            AppHub hub = UnityEngine.Object.FindObjectOfType<AppHub>();
-            hub.LoadContext(hub.contextDataList.Find(c => c.sceneName == Host.Scenes.MainGameScene.Name));
-            m_Host.RunUntilIdle();
+            Tap("Settings");
+            if (classic) Tap("GameType");
+            Tap("Speed");
+            Tap("Speed");
+            Tap("CloseSettings");
+            Tap("Play");
+        }
+
+        int Written
+        {
+            get { return m_Output.GetStringBuilder().Length; }
+        }
+
+        string Since(int position)
+        {
+            return m_Output.GetStringBuilder().ToString(position, Written - position);
         }
 
         void Tap(string name)
         {
-            int before = m_Output.ToString().Length;
+            int before = Written;
             m_Host.Execute("tap " + name);
-            Assert.DoesNotContain("Nothing named", m_Output.ToString().Substring(before));
+            Assert.DoesNotContain("Nothing named", Since(before));
         }
 
         /// <summary>
@@ -67,8 +82,9 @@ namespace Game.Tests
                     if (!refusedTried && unplayable != null)
                     {
                         refusedTried = true;
+                        int before = Written;
                         Tap(unplayable.name);
-                        Assert.Contains(unplayable.Card.UniqueID + " cannot be played now", m_Output.ToString());
+                        Assert.Contains(unplayable.Card.UniqueID + " cannot be played now", Since(before));
                         Assert.Equal(0, view.GameManager.activePlayerIndex);
                         Assert.Contains(unplayable, player.fanView.CardViews());
                     }
@@ -76,26 +92,31 @@ namespace Game.Tests
                 }
                 else
                 {
-                    int before = m_Output.ToString().Length;
+                    int before = Written;
                     m_Host.RunUntilIdle();
-                    idle = m_Output.ToString().Length == before ? idle + 1 : 0;
+                    idle = Written == before ? idle + 1 : 0;
                     Assert.True(idle < 3, "the match stands still");
                 }
             }
         }
 
-        [Fact]
-        public void BidWhistMatchByTapsReachesMatchComplete()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void MatchByTapsReachesMatchComplete(bool classic)
         {
             try
             {
-                StartGame();
+                StartGame(classic);
+                Assert.Equal(classic ? "Classic" : "BidWhist", UnityEngine.Object.FindObjectOfType<GameView>().GameManager.GameTypeId);
                 PlayToMatchEnd();
                 Assert.Contains("MatchComplete", m_Host.Screen.Windows);
+                Tap("Back to Menu");
+                Assert.Contains("Play: Play", m_Host.Screen.Texts);
             }
             finally
             {
-                File.WriteAllText("/tmp/scene-test.log", m_Output.ToString());
+                File.WriteAllText("/tmp/scene-test-" + classic + ".log", m_Output.ToString());
             }
         }
     }
