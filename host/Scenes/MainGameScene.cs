@@ -231,7 +231,7 @@ namespace Host.Scenes
             State(fsm, GameView.FSM_EVENT_END_GAME, new EndGameAction { gameView = gameView, windowMatchComplete = matchComplete });
             State(fsm, "SCOREBOARD", new ScoreboardAction { gameView = gameView, windowScoreBoard = scoreBoard });
             State(fsm, "REDEAL", new ReDealAction { fanView = fanView, selectTrumpLayer = trumpLayer });
-            State(fsm, "CHECK_TUTORIAL", new CallMethod(controller, "TutorialFinish"));
+            TutorialGate.Build(fsm, windows, controller);
             State(fsm, "SCORE_RESULT_PLAY_AGAIN", new CallMethod(gameView, "StartGame"));
             State(fsm, "SCORE_RESULT_BACK_MAIN_MENU", new CallMethod(contextSwitch, "BackToMenu"));
         }
