@@ -47,7 +47,8 @@ namespace Game.Tests
                 GameView view = UnityEngine.Object.FindObjectOfType<GameView>();
                 PlayerView player = view.playerView;
                 var windows = m_Host.Screen.Windows;
-                if (windows.Contains("BidLayer"))
+                if (windows.Contains("TutorialAsk")) Tap("Yes");
+                else if (windows.Contains("BidLayer"))
                 {
                     WhistBidLayer layer = UnityEngine.Object.FindObjectOfType<WhistBidLayer>();
                     Tap(layer.btnPass.interactable ? "Pass" : layer.bidButtons.First(b => b.button.interactable).button.name);
