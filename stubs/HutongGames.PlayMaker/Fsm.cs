@@ -69,6 +69,11 @@ namespace HutongGames.PlayMaker
             set { name = value; }
         }
 
+        public PlayMakerFSM Owner
+        {
+            get { return owner; }
+        }
+
         public GameObject GameObject
         {
             get { return owner != null ? owner.gameObject : null; }

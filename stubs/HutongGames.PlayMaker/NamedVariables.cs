@@ -112,6 +112,7 @@ namespace HutongGames.PlayMaker
         private int value;
 
         public FsmInt() { }
+        public FsmInt(string name) : base(name) { }
 
         public int Value { get { return value; } set { this.value = value; } }
         public override object RawValue { get { return value; } set { this.value = value == null ? 0 : Convert.ToInt32(value); } }

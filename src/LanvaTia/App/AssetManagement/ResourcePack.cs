@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace LanvaTia.App.AssetManagement
@@ -8,5 +10,12 @@ namespace LanvaTia.App.AssetManagement
     [CreateAssetMenu(fileName = "ResourcePack", menuName = "Configuration/ResourcePack")]
     public class ResourcePack : ScriptableObject
     {
+        [SerializeField]
+        private List<Object> m_Resources = new List<Object>();
+
+        public List<T> GetResourcesOfType<T>() where T : Object
+        {
+            return m_Resources.OfType<T>().ToList();
+        }
     }
 }

@@ -101,6 +101,14 @@ namespace LanvaTia.App.Localization
             return GetString(key.ToString());
         }
 
+        /// <summary>
+        /// A key of a group of strings, e.g. group "opponent" and key "rose" read "opponent_rose".
+        /// </summary>
+        public string GetString(string group, string key)
+        {
+            return GetString(group + "_" + key);
+        }
+
         public string GetString(EnumStringKeys key)
         {
             return GetString(key.ToString());
