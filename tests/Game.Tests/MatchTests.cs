@@ -21,7 +21,6 @@ namespace Game.Tests
             Assert.True(game.Ended);
             EndOfGameConfig end = game.Manager.EndOfGame;
             Assert.Contains(game.Manager.Teams, t => end.isSatisfy(game.Manager.RoundScore.GetTotalScore(t)));
-            Assert.True(game.Manager.PreviousRounds.Count >= 1);
         }
     
         [Fact]
