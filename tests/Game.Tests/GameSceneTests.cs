@@ -106,19 +106,12 @@ namespace Game.Tests
         [InlineData(true)]
         public void MatchByTapsReachesMatchComplete(bool classic)
         {
-            try
-            {
-                StartGame(classic);
-                Assert.Equal(classic ? "Classic" : "BidWhist", UnityEngine.Object.FindObjectOfType<GameView>().GameManager.GameTypeId);
-                PlayToMatchEnd();
-                Assert.Contains("MatchComplete", m_Host.Screen.Windows);
-                Tap("Back to Menu");
-                Assert.Contains("Play: Play", m_Host.Screen.Texts);
-            }
-            finally
-            {
-                File.WriteAllText("/tmp/scene-test-" + classic + ".log", m_Output.ToString());
-            }
+            StartGame(classic);
+            Assert.Equal(classic ? "Classic" : "BidWhist", UnityEngine.Object.FindObjectOfType<GameView>().GameManager.GameTypeId);
+            PlayToMatchEnd();
+            Assert.Contains("MatchComplete", m_Host.Screen.Windows);
+            Tap("Back to Menu");
+            Assert.Contains("Play: Play", m_Host.Screen.Texts);
         }
     }
 }
