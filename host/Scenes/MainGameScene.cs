@@ -229,7 +229,7 @@ namespace Host.Scenes
                 playerView = playerView, passCardAnim = passCardAnim, fanView = fanView, euchreEffect = euchred,
                 windowScoreBoard = scoreBoard, _gameView = gameView
             });
-            State(fsm, GameView.FSM_EVENT_END_GAME, new EndGameAction { gameView = gameView, windowMatchComplete = matchComplete });
+            State(fsm, GameView.FSM_EVENT_END_GAME, new EndGameAction { gameView = gameView, windowMatchComplete = matchComplete }, RateMeDialog.Build(windows));
             State(fsm, "SCOREBOARD", new ScoreboardAction { gameView = gameView, windowScoreBoard = scoreBoard });
             State(fsm, "REDEAL", new ReDealAction { fanView = fanView, selectTrumpLayer = trumpLayer });
             TutorialGate.Build(fsm, windows, controller);
@@ -238,9 +238,9 @@ namespace Host.Scenes
         }
 
         /// <summary>A state named by its event, entered from anywhere when the event is sent.</summary>
-        static void State(PlayMakerFSM fsm, string eventName, FsmStateAction action)
+        static void State(PlayMakerFSM fsm, string eventName, params FsmStateAction[] actions)
         {
-            fsm.AddState(eventName, action);
+            fsm.AddState(eventName, actions);
             fsm.Fsm.AddGlobalTransition(eventName, eventName);
         }
 

@@ -1,5 +1,6 @@
-// Stand-in for the Loom thread helper: RunAsync runs work on a pool thread, QueueOnMainThread runs
-// an action on the main thread at the next frame of UnityEngine.PlayerLoop.
+// Stand-in for the Loom thread helper: RunAsync runs work on a thread of its own, QueueOnMainThread
+// runs an action on the main thread at the next frame of UnityEngine.PlayerLoop. Frames here take no
+// real time, so a frame waits up to its own length of real time for running work, as a device's would.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -8,6 +9,8 @@ public static partial class Loom
 {
     private static readonly List<Action> s_Queued = new List<Action>();
 
+    private static int s_Running;
+
     static Loom()
     {
         UnityEngine.PlayerLoop.FrameUpdate += RunQueued;
@@ -15,7 +18,12 @@ public static partial class Loom
 
     public static void RunAsync(Action action)
     {
-        ThreadPool.QueueUserWorkItem(_ => action());
+        Interlocked.Increment(ref s_Running);
+        new Thread(() =>
+        {
+            try { action(); }
+            finally { Interlocked.Decrement(ref s_Running); }
+        }) { IsBackground = true }.Start();
     }
 
     public static void QueueOnMainThread(Action action)
@@ -28,6 +36,7 @@ public static partial class Loom
 
     private static void RunQueued()
     {
+        SpinWait.SpinUntil(() => Volatile.Read(ref s_Running) == 0, (int)(UnityEngine.PlayerLoop.FrameStep * 1000));
         Action[] actions;
         lock (s_Queued)
         {

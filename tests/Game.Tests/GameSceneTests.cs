@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Host;
+using LanvaTia.TrickBasedCardGame;
 using UnityEngine;
 using Xunit;
 
@@ -22,14 +23,25 @@ namespace Game.Tests
         void StartGame(bool classic)
         {
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "scene-tests-" + Guid.NewGuid().ToString("N")));
-            m_Host = new GameHost(m_Output);
-            m_Host.Start();
+            Restart();
             Tap("Settings");
             if (classic) Tap("GameType");
             Tap("Speed");
             Tap("Speed");
             Tap("CloseSettings");
             Tap("Play");
+        }
+
+        /// <summary>Starts the program again on the same data folder, as after a quit.</summary>
+        void Restart()
+        {
+            m_Host = new GameHost(m_Output);
+            m_Host.Start();
+        }
+
+        static CardGameManager Game
+        {
+            get { return UnityEngine.Object.FindObjectOfType<GameView>().GameManager; }
         }
 
         int Written
@@ -49,15 +61,20 @@ namespace Game.Tests
             Assert.DoesNotContain("Nothing named", Since(before));
         }
 
-        /// <summary>
-        /// Answers whatever the screen asks of the human seat until the match complete window is
-        /// up; the first card tapped in the match is one that may not be played.
-        /// </summary>
         void PlayToMatchEnd()
+        {
+            PlayUntil(() => m_Host.Screen.Windows.Contains("MatchComplete"));
+        }
+
+        /// <summary>
+        /// Answers whatever the screen asks of the human seat until done; the first card tapped
+        /// is one that may not be played.
+        /// </summary>
+        void PlayUntil(Func<bool> done)
         {
             bool refusedTried = false;
             int idle = 0;
-            for (int step = 0; step < 3000 && !m_Host.Screen.Windows.Contains("MatchComplete"); step++)
+            for (int step = 0; step < 3000 && !done(); step++)
             {
                 GameView view = UnityEngine.Object.FindObjectOfType<GameView>();
                 PlayerView player = view.playerView;
@@ -110,8 +127,52 @@ namespace Game.Tests
             Assert.Equal(classic ? "Classic" : "BidWhist", UnityEngine.Object.FindObjectOfType<GameView>().GameManager.GameTypeId);
             PlayToMatchEnd();
             Assert.Contains("MatchComplete", m_Host.Screen.Windows);
+            string type = classic ? "Classic" : "BidWhist";
+            Assert.Contains("[DarkMatter analytics] ms " + type, m_Output.ToString());
+            Assert.Contains("[DarkMatter analytics] cp tap", m_Output.ToString());
+            Assert.Contains("[DarkMatter analytics] me " + type + "/game_finish", m_Output.ToString());
             Tap("Back to Menu");
             Assert.Contains("Play: Play", m_Host.Screen.Texts);
+        }
+    
+        static bool SeatZeroToPlay()
+        {
+            return UnityEngine.Object.FindObjectOfType<GameView>().playerView.fanView.CardViews().Any(c => c.fsm.ActiveStateName == "Play");
+        }
+
+        /// <summary>
+        /// Seat 0's hand, the contract (with its trump), tricks won, scores and who led the trick,
+        /// as the match saved after the last trick holds them when seat 0 is to play.
+        /// </summary>
+        static string Standing()
+        {
+            CardGameManager game = Game;
+            Bid bid = game.BidManager.chosenBid;
+            return string.Join(" ", game.GetPlayerAtIndex(0).GetHand().GetCards().Select(c => c.UniqueID).OrderBy(id => id))
+                + " | " + game.BidManager.playerIndex + " " + bid.numberOfTricks + " " + bid.rankBid + " " + game.BidManager.subRank
+                + " " + (bid.rankBid == Bid.Rank.NO_TRUMP ? string.Empty : game.RoundData.TrumpSuit.name)
+                + " | " + string.Join(",", game.Players.Select(p => game.RoundData.GetNumberOfWonTricks(p)))
+                + " | " + string.Join(",", game.Teams.Select(t => game.RoundScore.GetTotalScore(t)))
+                + " | " + game.leadingPlayerIndex;
+        }
+
+        [Fact]
+        public void MatchQuitMidwayResumesWhereItStood()
+        {
+            StartGame(false);
+            PlayUntil(() => Game.GetPlayerAtIndex(0).GetHand().GetCards().Count <= 10 && SeatZeroToPlay());
+            string standing = Standing();
+            Assert.False(m_Host.Execute("quit"));
+
+            Restart();
+            Tap("Play");
+            PlayUntil(SeatZeroToPlay);
+            Assert.Equal(standing, Standing());
+            PlayToMatchEnd();
+            Tap("Back to Menu");
+            Tap("Play");
+            Assert.All(Game.Players, p => Assert.Equal(0, Game.RoundData.GetNumberOfWonTricks(p)));
+            Assert.All(Game.Teams, t => Assert.Equal(0, Game.RoundScore.GetTotalScore(t)));
         }
     }
 }
