@@ -94,7 +94,7 @@ namespace Game.Tests
                     CardView card = player.fanView.CardViews().Concat(player.kitty.CardViews()).FirstOrDefault(c => c.IsPlayable.Value && !player.slotPassCards.Any(s => s.cardView == c));
                     Tap(card != null ? card.name : "Discard");
                 }
-                else if (player.fanView.CardViews().Any(c => c.fsm.ActiveStateName == "Play"))
+                else if (SeatZeroToPlay())
                 {
                     CardView unplayable = player.fanView.CardViews().FirstOrDefault(c => !c.IsPlayable.Value && !player.slotPassCards.Any(s => s.cardView == c));
                     if (!refusedTried && unplayable != null)
@@ -124,7 +124,7 @@ namespace Game.Tests
         public void MatchByTapsReachesMatchComplete(bool classic)
         {
             StartGame(classic);
-            Assert.Equal(classic ? "Classic" : "BidWhist", UnityEngine.Object.FindObjectOfType<GameView>().GameManager.GameTypeId);
+            Assert.Equal(classic ? "Classic" : "BidWhist", Game.GameTypeId);
             PlayToMatchEnd();
             Assert.Contains("MatchComplete", m_Host.Screen.Windows);
             string type = classic ? "Classic" : "BidWhist";
