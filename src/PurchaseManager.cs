@@ -8,8 +8,8 @@ using UnityEngine.Purchasing;
 using Zenject;
 
 /// <summary>
-/// The store of the remove-ads product: buys and restores it, puts what is paid for in the
-/// player's inventory and tracks each step.
+/// The store of the remove-ads product: takes the store's purchases and restores, puts what is
+/// paid for in the player's inventory and tracks each step.
 /// </summary>
 public class PurchaseManager : AbstractGameSystem, IStoreListener
 {
@@ -29,12 +29,6 @@ public class PurchaseManager : AbstractGameSystem, IStoreListener
         ConfigurationBuilder builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
         builder.AddProduct(REMOVE_ADS, ProductType.NonConsumable);
         UnityPurchasing.Initialize(this, builder);
-    }
-
-    public void PurchaseRemoveAds()
-    {
-        _eventManager.Track(GameEvent.IAP.Begin_Purchase, new Dictionary<string, object> { { "productId", REMOVE_ADS } });
-        _controller.InitiatePurchase(REMOVE_ADS);
     }
 
     /// <summary>

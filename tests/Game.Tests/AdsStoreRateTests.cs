@@ -17,7 +17,6 @@ namespace Game.Tests
     public class AdsStoreRateTests : IGameEventHandler
     {
         private readonly List<int> m_Events = new List<int>();
-        private readonly List<object> m_Payloads = new List<object>();
         private readonly GameData m_Data;
         private readonly GameEventManager m_EventManager = new GameEventManager();
         private readonly DiContainer m_Container = new DiContainer();
@@ -35,7 +34,6 @@ namespace Game.Tests
         void IGameEventHandler.HandleEvent(int eventId, object data)
         {
             m_Events.Add(eventId);
-            m_Payloads.Add(data);
         }
 
         private T Add<T>() where T : MonoBehaviour
@@ -68,7 +66,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheStoreAnswersUnpaidAndOnlyATestMarkedPurchaseRemovesAds()
+        public void TheStoreRestoresNothingUnpaidAndATestMarkedPurchaseRemovesAds()
         {
             DarkMatter.Instance.PreInitialize();
             Add<LocalizationManager>();
@@ -78,19 +76,11 @@ namespace Game.Tests
             var ads = Add<AdvertisementManager>();
             var store = Add<PurchaseManager>();
 
-            store.PurchaseRemoveAds();
-            int failed = m_Events.IndexOf(GameEvent.IAP.Purchase_Failed);
-            Assert.True(failed >= 0);
-            Assert.Equal(PurchaseFailedReason.PaymentDeclined, ((Dictionary<string, object>)m_Payloads[failed])["reason"]);
             store.RestoreProduct();
             Assert.DoesNotContain(GameEvent.IAP.Restore_Success, m_Events);
             Assert.False(ads.IsRemovedAd());
 
             StoreStandIn.MarkBought(PurchaseManager.REMOVE_ADS);
-            store.PurchaseRemoveAds();
-            Assert.Contains(GameEvent.IAP.Purchase_Success, m_Events);
-            Assert.True(ads.IsRemovedAd());
-            m_Data.GetProfileData<App.Core.Purchasing.PlayerInventory>().RemoveAllPurchase();
             store.RestoreProduct();
             Assert.Contains(GameEvent.IAP.Restore_Success, m_Events);
             Assert.True(ads.IsRemovedAd());

@@ -1,8 +1,10 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using LanvaTia.CardEngine;
 using LanvaTia.TrickBasedCardGame;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -61,9 +63,13 @@ namespace Game.Tests
         public void TheGameLogHoldsEachRoundPlayed()
         {
             var game = new TestGame("BidWhist");
+            TestLogManager.AddLog("before the match\n");
             game.Manager.StartGame();
             game.Run();
 
+            // The AI's test log is saved at each round's end check and then starts afresh.
+            Assert.Equal("CheckForEndOfGame\n", File.ReadAllText(Path.Combine(Application.persistentDataPath, "TestLog.txt")));
+            Assert.Equal(0, TestLogManager.builder.Length);
             string log = game.Manager.GameLog.PrintLog();
             int rounds = game.Manager.RoundNumber;
             Assert.Equal(rounds, Regex.Matches(log, "-Round \\d+\n").Count);

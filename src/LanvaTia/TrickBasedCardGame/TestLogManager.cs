@@ -5,7 +5,8 @@ using UnityEngine;
 namespace LanvaTia.TrickBasedCardGame
 {
     /// <summary>
-    /// Collects the AI's decision log; AddLogAndSave writes what was collected to the data folder.
+    /// Collects the AI's decision log; AddLogAndSave writes what was collected to the data folder
+    /// and starts afresh.
     /// </summary>
     public static class TestLogManager
     {
@@ -21,6 +22,7 @@ namespace LanvaTia.TrickBasedCardGame
             AddLog(log + "\n");
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(Path.Combine(Application.persistentDataPath, "TestLog.txt"), builder.ToString());
+            builder.Clear();
         }
     }
 }

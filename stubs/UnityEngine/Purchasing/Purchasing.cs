@@ -1,6 +1,6 @@
-// Stand-in for Unity IAP (namespace UnityEngine.Purchasing): a store whose products are never paid for, so every
-// purchase fails with PaymentDeclined and a restore restores nothing. Only a test's own call
-// (StoreStandIn.MarkBought) makes a product bought: its purchase then succeeds.
+// Stand-in for Unity IAP (namespace UnityEngine.Purchasing): a store whose products are never paid for, so a
+// restore restores nothing. Only a test's own call (StoreStandIn.MarkBought) makes a product bought: it then
+// holds a receipt.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -92,20 +92,10 @@ namespace UnityEngine.Purchasing
         }
 
         public Product[] all { get { return m_Products.ToArray(); } }
-
-        public Product WithID(string id)
-        {
-            return m_Products.FirstOrDefault(p => p.definition.id == id);
-        }
     }
 
     public partial class PurchaseEventArgs
     {
-        internal PurchaseEventArgs(Product purchasedProduct)
-        {
-            this.purchasedProduct = purchasedProduct;
-        }
-
         public Product purchasedProduct { get; private set; }
     }
 
@@ -119,7 +109,6 @@ namespace UnityEngine.Purchasing
     public partial interface IStoreController
     {
         ProductCollection products { get; }
-        void InitiatePurchase(string productId);
     }
 
     public partial interface IStoreExtension
@@ -181,7 +170,7 @@ namespace UnityEngine.Purchasing
         /// <summary>The stand-in store initializes at once and tells the listener OnInitialized.</summary>
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
-            StoreStandIn store = new StoreStandIn(listener, builder.Definitions);
+            StoreStandIn store = new StoreStandIn(builder.Definitions);
             Debug.Log("[Store] initialized with " + builder.Definitions.Count + " product(s): "
                 + string.Join(", ", builder.Definitions.Select(d => d.id)));
             listener.OnInitialized(store, store);
@@ -189,27 +178,24 @@ namespace UnityEngine.Purchasing
     }
 
     /// <summary>
-    /// The stand-in store (controller and extensions). Every purchase fails as unpaid (PaymentDeclined) unless a test
-    /// called MarkBought for the product; a restore calls back with true and restores nothing.
+    /// The stand-in store (controller and extensions). No product holds a receipt unless a test called MarkBought
+    /// for it; a restore calls back with true.
     /// </summary>
     public sealed partial class StoreStandIn : IStoreController, IExtensionProvider, IAppleExtensions, IGooglePlayStoreExtensions
     {
         private static readonly HashSet<string> s_Bought = new HashSet<string>();
 
-        private readonly IStoreListener m_Listener;
         private readonly ProductCollection m_Products;
 
-        internal StoreStandIn(IStoreListener listener, List<ProductDefinition> definitions)
+        internal StoreStandIn(List<ProductDefinition> definitions)
         {
-            m_Listener = listener;
             m_Products = new ProductCollection(definitions.Select(d => new Product(d)).ToList());
         }
 
         private static bool s_ResetHooked;
 
         /// <summary>
-        /// Test-only: the product counts as paid for; its next purchases succeed (ProcessPurchase). PlayerLoop.Reset()
-        /// forgets the marks.
+        /// Test-only: the product counts as paid for (it holds a receipt). PlayerLoop.Reset() forgets the marks.
         /// </summary>
         public static void MarkBought(string productId)
         {
@@ -234,35 +220,6 @@ namespace UnityEngine.Purchasing
 
         public ProductCollection products { get { return m_Products; } }
 
-        public void InitiatePurchase(string productId)
-        {
-            Product product = m_Products.WithID(productId);
-            if (product == null)
-            {
-                Debug.Log("[Store] purchase of unknown product " + productId + ": ProductUnavailable");
-                m_Listener.OnPurchaseFailed(null, PurchaseFailureReason.ProductUnavailable);
-                return;
-            }
-            InitiatePurchase(product);
-        }
-
-        public void InitiatePurchase(Product product)
-        {
-            if (product == null)
-            {
-                m_Listener.OnPurchaseFailed(null, PurchaseFailureReason.ProductUnavailable);
-                return;
-            }
-            if (IsBought(product.definition.id))
-            {
-                Debug.Log("[Store] purchase of " + product.definition.id + ": paid (marked bought by the test)");
-                m_Listener.ProcessPurchase(new PurchaseEventArgs(product));
-                return;
-            }
-            Debug.Log("[Store] purchase of " + product.definition.id + ": not paid (PaymentDeclined)");
-            m_Listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
-        }
-
         public T GetExtension<T>() where T : IStoreExtension
         {
             return this is T extension ? extension : default(T);
@@ -270,7 +227,7 @@ namespace UnityEngine.Purchasing
 
         public void RestoreTransactions(Action<bool> callback)
         {
-            Debug.Log("[Store] restore: nothing to restore");
+            Debug.Log("[Store] restore");
             if (callback != null) callback(true);
         }
     }
