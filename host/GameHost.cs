@@ -44,11 +44,14 @@ namespace Host
             RunUntilIdle();
         }
 
-        /// <summary>Runs frames until the screen has stayed the same for IdleFrames frames, then prints it.</summary>
+        /// <summary>
+        /// Runs frames until the screen has stayed the same for IdleFrames frames and no match runs on
+        /// without the human seat, then prints it.
+        /// </summary>
         public void RunUntilIdle()
         {
             int quiet = 0;
-            for (int i = 0; i < MaxFrames && quiet < IdleFrames; i++)
+            for (int i = 0; i < MaxFrames && (quiet < IdleFrames || MainGameScene.RunsOn(Screen.Windows)); i++)
             {
                 PlayerLoop.Frame();
                 quiet = Screen.Update() ? 0 : quiet + 1;

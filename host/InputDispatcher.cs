@@ -64,6 +64,11 @@ namespace Host
                 m_Host.Output.WriteLine("Nothing named '" + name + "' is on the screen.");
                 return true;
             }
+            if (ScreenPrinter.IsOff(target))
+            {
+                m_Host.Output.WriteLine("'" + name + "' is off.");
+                return true;
+            }
             if (!EventSystem.SimulateTap(target))
             {
                 PlayMakerFSM fsm = target.GetComponent<PlayMakerFSM>();

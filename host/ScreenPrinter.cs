@@ -11,8 +11,9 @@ namespace Host
 {
     /// <summary>
     /// Tells what the screen shows: windows as they are presented and removed, and the texts of
-    /// the visible objects. An object is visible when it is active, not held in a container of
-    /// unpresented windows, and under no CanvasGroup faded out.
+    /// the visible objects (a button that can't be pressed marked off). An object is visible when it
+    /// is active, not scaled to nothing, not held in a container of unpresented windows, and under no
+    /// CanvasGroup faded out.
     /// </summary>
     public class ScreenPrinter
     {
@@ -48,7 +49,7 @@ namespace Host
                 Text text = go.GetComponent<Text>();
                 TMP_Text tmp = go.GetComponent<TMP_Text>();
                 string shown = text != null ? text.text : tmp != null ? tmp.text : null;
-                if (!string.IsNullOrEmpty(shown)) texts.Add(Path(go) + ": " + shown);
+                if (!string.IsNullOrEmpty(shown)) texts.Add(Path(go) + ": " + shown + (IsOff(go) ? " (off)" : string.Empty));
             }
             bool changed = !windows.SequenceEqual(m_Windows) || !texts.SequenceEqual(m_Texts);
             m_Windows = windows;
@@ -78,7 +79,7 @@ namespace Host
 
         static IEnumerable<GameObject> Visible(GameObject go)
         {
-            if (!go.activeSelf || go.GetComponent<UnpresentedWindowContainer>() != null) yield break;
+            if (!go.activeSelf || go.GetComponent<UnpresentedWindowContainer>() != null || go.transform.localScale == Vector3.zero) yield break;
             CanvasGroup group = go.GetComponent<CanvasGroup>();
             if (group != null && group.alpha <= 0f) yield break;
             yield return go;
@@ -86,6 +87,13 @@ namespace Host
             {
                 foreach (GameObject visible in Visible(child.gameObject)) yield return visible;
             }
+        }
+
+        /// <summary>True for a button that can't be pressed, or the label on one.</summary>
+        public static bool IsOff(GameObject go)
+        {
+            Button button = go.GetComponent<Button>() ?? (go.transform.parent != null ? go.transform.parent.GetComponent<Button>() : null);
+            return button != null && !button.interactable;
         }
 
         static string Path(GameObject go)

@@ -31,7 +31,7 @@ namespace Host.Scenes
         public const string Name = "MainGame";
 
         static readonly string[] Suits = { "spades", "hearts", "diamonds", "clubs", "joker" };
-        static readonly string[] SeatNames = { "You", "West", "Partner", "East" };
+        public static readonly string[] SeatNames = { "You", "West", "Partner", "East" };
 
         public static void Register()
         {
@@ -177,6 +177,8 @@ namespace Host.Scenes
             Button("Downtown", rankLayer.gameObject, "Downtown").onClick.AddListener(() => rankLayer.OnSelectType((int)Bid.Rank.DOWN_TOWN));
             PassCardUI passCardUI = Add<PassCardUI>("KittyLayer", canvas);
             Set(passCardUI, "animator", passCardUI.gameObject.AddComponent<Animator>());
+            passCardUI.gameObject.AddComponent<CanvasGroup>().alpha = 0f;
+            passCardUI.gameObject.AddComponent<ShownInState>().state = "SHOW";
             Button discard = Button("Discard", passCardUI.gameObject, "Discard");
             discard.gameObject.AddComponent<ButtonScaleVFX>();
             discard.onClick.AddListener(passCardUI.OnClickPassCard);
@@ -192,6 +194,7 @@ namespace Host.Scenes
 
             GameTable report = game.AddComponent<GameTable>();
             report.gameView = gameView;
+            report.lastTrickPanel = lastTrick.transform.Find("LastTrickPanel");
 
             // The game's graph.
             fsm.FsmName = "Game";
@@ -235,6 +238,19 @@ namespace Host.Scenes
             TutorialGate.Build(fsm, windows, controller);
             State(fsm, "SCORE_RESULT_PLAY_AGAIN", new CallMethod(gameView, "StartGame"));
             State(fsm, "SCORE_RESULT_BACK_MAIN_MENU", new CallMethod(contextSwitch, "BackToMenu"));
+        }
+
+        /// <summary>
+        /// True while a match runs on with nothing on the screen to answer: no window up but the
+        /// loading screen, no card of seat 0 to play, and no kitty layer for seat 0's discard. A
+        /// computer player, an animation or a timed step of the game is then still to come.
+        /// </summary>
+        public static bool RunsOn(IList<string> windows)
+        {
+            GameView view = Object.FindObjectOfType<GameView>();
+            if (view == null || windows.Any(w => w != "LoadingScreen")) return false;
+            return !view.playerView.fanView.CardViews().Any(c => c.fsm.ActiveStateName == "Play")
+                && !ScreenPrinter.VisibleObjects().Any(go => go.GetComponent<PassCardUI>() != null);
         }
 
         /// <summary>A state named by its event, entered from anywhere when the event is sent.</summary>
@@ -379,7 +395,9 @@ namespace Host.Scenes
             Set(trump, "imgBorder", Add<Image>("Border", trump.gameObject));
             Set(trump, "targetTransform", Add<RectTransform>("Target", trump.gameObject));
             Set(trump, "content", TmpUi("Contract", trump.gameObject, string.Empty));
-            Set(trump, "noTrumpText", TmpUi("NoTrump", trump.gameObject, "No Trump"));
+            TextMeshProUGUI noTrump = TmpUi("NoTrump", trump.gameObject, "No Trump");
+            noTrump.gameObject.SetActive(false);
+            Set(trump, "noTrumpText", noTrump);
             trump.gameObject.SetActive(false);
             return trump;
         }
@@ -391,11 +409,14 @@ namespace Host.Scenes
             GameObject panel = Obj("LastTrickPanel", layer.gameObject);
             panel.transform.localScale = Vector3.zero;
             Set(layer, "panelTF", panel.transform);
-            Set(layer, "btnLastTrickIcon", Add<Image>("LastTrickIcon", layer.gameObject));
+            Image icon = Add<Image>("LastTrickIcon", layer.gameObject);
+            icon.gameObject.AddComponent<Button>().onClick.AddListener(layer.ToggleTrickPanel);
+            Set(layer, "btnLastTrickIcon", icon);
             Set(layer, "collapsedSprite", Sprite("collapsed"));
             Set(layer, "expandedSprite", Sprite("expanded"));
             Set(layer, "groupNoTrick", Obj("NoTrick", panel));
             GameObject hasTrick = Obj("HasTrick", panel);
+            hasTrick.SetActive(false);
             Set(layer, "groupHasTrick", hasTrick);
             CardUGUITheme theme = Add<CardUGUITheme>("Theme", layer.gameObject);
             theme.rankRenders = Enumerable.Range(1, 15).Select(r => new CardView.RankRender { name = r.ToString(), rank = r, sprite = Sprite("rank" + r) }).ToList();
@@ -560,6 +581,17 @@ namespace Host.Scenes
         }
     }
 
+    /// <summary>Shows its object (CanvasGroup) only while its Animator is in the state that its animation shows it in.</summary>
+    public class ShownInState : MonoBehaviour
+    {
+        public string state;
+
+        void LateUpdate()
+        {
+            GetComponent<CanvasGroup>().alpha = GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state) ? 1f : 0f;
+        }
+    }
+
     /// <summary>Loads the main menu context again, as the menu button of the match end does.</summary>
     public class ContextSwitch : MonoBehaviour
     {
@@ -572,11 +604,13 @@ namespace Host.Scenes
 
     /// <summary>
     /// Prints what the table shows whenever it changes: the human's hand (and the kitty while it
-    /// is up), the bids, the trump and contract, the cards on the table and the tricks won.
+    /// is up), the bids, the trump and contract, the cards on the table, the tricks won, and the
+    /// last trick while its panel is open.
     /// </summary>
     public class GameTable : MonoBehaviour
     {
         public GameView gameView;
+        public Transform lastTrickPanel;
 
         string m_Shown = string.Empty;
 
@@ -598,10 +632,20 @@ namespace Host.Scenes
             lines.Add("table: " + string.Join(", ", game.Table.PlayArea.GetCards().Select(c => c.UniqueID)));
             lines.Add("tricks won: " + string.Join(", ", game.Players.Select(p => Seat(p) + " " + game.RoundData.GetNumberOfWonTricks(p))));
             lines.Add("turn: " + Seat(game.GetPlayerAtIndex(game.activePlayerIndex)));
+            if (lastTrickPanel.localScale != Vector3.zero) lines.Add("last trick: " + LastTrick());
             string shown = string.Join("\n", lines);
             if (shown == m_Shown) return;
             m_Shown = shown;
             Debug.Output.WriteLine("[table] " + shown.Replace("\n", "\n[table] "));
+        }
+
+        /// <summary>Each seat's card in the open panel (one slot a seat), and the seat whose card is highlighted.</summary>
+        string LastTrick()
+        {
+            List<CardViewUGUI> slots = lastTrickPanel.GetComponentsInChildren<CardViewUGUI>().ToList();
+            if (slots.Count == 0) return "none";
+            CardViewUGUI won = slots.First(s => s.hightLights[0].enabled);
+            return string.Join(", ", slots.Select((s, i) => MainGameScene.SeatNames[i] + " " + s.Card.UniqueID)) + " (won: " + MainGameScene.SeatNames[slots.IndexOf(won)] + ")";
         }
 
         /// <summary>The cards of the fan, less those laid in the discard slots.</summary>
@@ -612,7 +656,7 @@ namespace Host.Scenes
 
         static string Seat(TrickPlayer player)
         {
-            return new[] { "You", "West", "Partner", "East" }[player.GetIndex()];
+            return MainGameScene.SeatNames[player.GetIndex()];
         }
 
         static string Describe(Bid bid)

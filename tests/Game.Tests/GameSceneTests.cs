@@ -15,6 +15,7 @@ namespace Game.Tests
     {
         readonly StringWriter m_Output = new StringWriter();
         GameHost m_Host;
+        bool m_LastTrickTried;
 
         /// <summary>
         /// Starts the program, makes the game super fast (and Classic if asked) in the settings,
@@ -67,19 +68,28 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Answers whatever the screen asks of the human seat until done; the first card tapped
-        /// is one that may not be played.
+        /// Answers whatever the screen asks of the human seat until done, failing when the prompt
+        /// comes back with nothing asked. The first card tapped is one that may not be played; the
+        /// first button shown off is tapped too, and so, once a trick is done, is the last trick.
         /// </summary>
         void PlayUntil(Func<bool> done)
         {
-            bool refusedTried = false;
-            int idle = 0;
+            bool refusedTried = false, offTried = false;
             for (int step = 0; step < 3000 && !done(); step++)
             {
                 GameView view = UnityEngine.Object.FindObjectOfType<GameView>();
                 PlayerView player = view.playerView;
                 var windows = m_Host.Screen.Windows;
-                if (windows.Contains("TutorialAsk")) Tap("Yes");
+                string off = m_Host.Screen.Texts.FirstOrDefault(t => t.EndsWith(" (off)"));
+                if (!offTried && off != null)
+                {
+                    offTried = true;
+                    int before = Written;
+                    Tap(off.Substring(0, off.IndexOf(':')));
+                    Assert.Contains("is off.", Since(before));
+                    Assert.Contains(off, m_Host.Screen.Texts);
+                }
+                else if (windows.Contains("TutorialAsk")) Tap("Yes");
                 else if (windows.Contains("BidLayer"))
                 {
                     WhistBidLayer layer = UnityEngine.Object.FindObjectOfType<WhistBidLayer>();
@@ -89,7 +99,7 @@ namespace Game.Tests
                 else if (windows.Contains("RankLayer")) Tap("Uptown");
                 else if (windows.Contains("Explanation")) Tap("OK");
                 else if (windows.Contains("ScoreBoard")) Tap("Continue");
-                else if (player.kitty.transform.localPosition.y > -8f && view.GameManager.BidManager.playerIndex == 0)
+                else if (m_Host.Screen.Texts.Any(t => t.StartsWith("Discard: Discard")))
                 {
                     CardView card = player.fanView.CardViews().Concat(player.kitty.CardViews()).FirstOrDefault(c => c.IsPlayable.Value && !player.slotPassCards.Any(s => s.cardView == c));
                     Tap(card != null ? card.name : "Discard");
@@ -106,16 +116,31 @@ namespace Game.Tests
                         Assert.Equal(0, view.GameManager.activePlayerIndex);
                         Assert.Contains(unplayable, player.fanView.CardViews());
                     }
+                    else if (!m_LastTrickTried && view.GameManager.RoundData.trickNumber > 1)
+                    {
+                        m_LastTrickTried = true;
+                        LastTrickOpensAndCloses(view.GameManager.RoundData);
+                    }
                     Tap(player.fanView.CardViews().First(c => c.fsm.ActiveStateName == "Play").name);
                 }
-                else
-                {
-                    int before = Written;
-                    m_Host.RunUntilIdle();
-                    idle = Written == before ? idle + 1 : 0;
-                    Assert.True(idle < 3, "the match stands still");
-                }
+                else Assert.Fail("the prompt came back with nothing asked of the human seat");
             }
+        }
+
+        /// <summary>The last trick's icon shows each seat's card of the last trick and its winner, and hides them again.</summary>
+        void LastTrickOpensAndCloses(RoundData round)
+        {
+            int last = round.trickNumber - 2;
+            string[] seats = { "You", "West", "Partner", "East" };
+            string shown = "[table] last trick: " + string.Join(", ", round.TrickHistory[last].OrderBy(p => p.Key.GetIndex()).Select(p => seats[p.Key.GetIndex()] + " " + p.Value.UniqueID))
+                + " (won: " + seats[round.listWonTricks[last].GetIndex()] + ")";
+            int before = Written;
+            Tap("LastTrickIcon");
+            Assert.Contains(shown, Since(before));
+            before = Written;
+            Tap("LastTrickIcon");
+            Assert.DoesNotContain("last trick", Since(before));
+            Assert.DoesNotContain(m_Host.Screen.Texts, t => t.StartsWith("Rank:"));
         }
 
         [Theory]
@@ -131,6 +156,7 @@ namespace Game.Tests
             Assert.Contains("[DarkMatter analytics] ms " + type, m_Output.ToString());
             Assert.Contains("[DarkMatter analytics] cp tap", m_Output.ToString());
             Assert.Contains("[DarkMatter analytics] me " + type + "/game_finish", m_Output.ToString());
+            if (classic) Assert.DoesNotContain("NoTrump: No Trump", m_Output.ToString());
             Tap("Back to Menu");
             Assert.Contains("Play: Play", m_Host.Screen.Texts);
         }

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using Host;
 using HutongGames.PlayMaker;
-using LanvaTia.App.Core;
 using Xunit;
 
 namespace Game.Tests
@@ -16,15 +15,12 @@ namespace Game.Tests
         {
             m_Host = new GameHost(m_Output);
             m_Host.Start();
-            AppHub hub = UnityEngine.Object.FindObjectOfType<AppHub>();
-            hub.LoadContext(hub.contextDataList.Find(c => c.sceneName == Host.Scenes.MainGameScene.Name));
-            m_Host.RunUntilIdle();
+            Tap("Play");
         }
 
         void Tap(string name)
         {
             Assert.True(m_Host.Execute("tap " + name));
-            m_Host.RunUntilIdle();
         }
 
         /// <summary>

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Animator, Animation and StateMachineBehaviour: plain records of the parameters,
-// triggers and state asked for; nothing is animated.
+// Stand-in for UnityEngine.Animator, Animation and StateMachineBehaviour: plain records of the parameters
+// and state asked for (a trigger names the state it leads to); nothing is animated.
 using System;
 using System.Collections.Generic;
 
@@ -19,14 +19,14 @@ namespace UnityEngine
 
     public partial class Animator : Behaviour
     {
-        private readonly HashSet<string> m_Triggers = new HashSet<string>();
         private string m_State;
         private float m_NormalizedTime;
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; } = new RuntimeAnimatorController();
         public float speed { get; set; } = 1f;
 
-        public void SetTrigger(string name) { m_Triggers.Add(name); }
+        // A trigger takes the animator to the state of the same name.
+        public void SetTrigger(string name) { Play(name); }
 
         public void Play(string stateName) { Play(stateName, -1, 0f); }
         public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
