@@ -70,7 +70,8 @@ namespace Game.Tests
         /// <summary>
         /// Answers whatever the screen asks of the human seat until done, failing when the prompt
         /// comes back with nothing asked. The first card tapped is one that may not be played; the
-        /// first button shown off is tapped too, and so, once a trick is done, is the last trick.
+        /// first button shown off is tapped too, and so, once a trick is done, is the last trick (once
+        /// a test, since a resumed match shows no last trick until its next trick ends).
         /// </summary>
         void PlayUntil(Func<bool> done)
         {
@@ -131,7 +132,7 @@ namespace Game.Tests
         void LastTrickOpensAndCloses(RoundData round)
         {
             int last = round.trickNumber - 2;
-            string[] seats = { "You", "West", "Partner", "East" };
+            string[] seats = Host.Scenes.MainGameScene.SeatNames;
             string shown = "[table] last trick: " + string.Join(", ", round.TrickHistory[last].OrderBy(p => p.Key.GetIndex()).Select(p => seats[p.Key.GetIndex()] + " " + p.Value.UniqueID))
                 + " (won: " + seats[round.listWonTricks[last].GetIndex()] + ")";
             int before = Written;
