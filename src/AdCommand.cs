@@ -42,8 +42,8 @@ public class AdCommand : LanvaTia.Console.DebugConsoleCommand
                     // Only placements that already exist are updated; an unknown id is skipped
                     // without a message.
                     if (adsRegistryData.placementsCount.ContainsKey(placement)) {
-                        // This value is never saved to disk in this branch.
                         adsRegistryData.placementsCount[placement] = count;
+                        _gameData.SaveProfileData();
                     }
                     LogPlacementData(adsRegistryData);
                 }

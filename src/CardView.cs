@@ -359,7 +359,7 @@ public class CardView : MonoBehaviour
         var enableColor = enable ? Color.white : Color.gray;
         // Component-wise product, e.g. a red (1,0,0) suit becomes (0.5,0,0) when grey is
         // (0.5,0.5,0.5).
-        var iconRankColor = enable ? suitColor.color : suitColor.color * enableColor;
+        var iconRankColor = enable ? (Color)suitColor.color : suitColor.color * enableColor;
         ranks.ForEach(r => r.color = iconRankColor);
         suits.ForEach(s => s.color = enableColor);
         frontFaces.ForEach(f => f.color = enableColor);

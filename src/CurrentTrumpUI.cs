@@ -171,8 +171,8 @@ public class CurrentTrumpUI : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// SetContent snaps both texts back to their resting positions, so they are moved to the start
-	/// position again before the tweens run.
+	/// SetContent snaps the no-trump label back to its resting position, so it is moved to the
+	/// start position again before the tweens run.
 	/// </summary>
 	public void ShowSelectContentAnim(int numberTrick, Bid.Rank rank, Vector3 fromPosition)
 	{
@@ -181,6 +181,7 @@ public class CurrentTrumpUI : MonoBehaviour {
 		content.transform.position = fromPosition;
 		noTrumpText.transform.position = fromPosition;
 		SetContent(numberTrick, rank);
+		noTrumpText.transform.position = fromPosition;
 		
 		noTrumpText.transform.DOLocalMoveY(NOTRUMP_POS_Y, time * 1.5f);
 		noTrumpText.transform.DOLocalMoveX(0, time);

@@ -102,7 +102,7 @@ public class IngameTracking : MonoBehaviour, IGameEventHandler
         }
         string cardNumber = ConvertRankToString(card.Rank);
         //Joker suit is sometimes null
-        string suit = (card.Rank == 0) ? "Joker" : card.Suit.name;
+        string suit = (card.Rank == 14 || card.Rank == 15) ? "Joker" : card.Suit.name;
         // Empty strings keep the card value and suit in the same argument positions the other
         // events use.
         _analyticManager.SendAnalyticsEvent("dc", string.Empty, string.Empty, string.Empty, string.Empty, cardNumber, suit);

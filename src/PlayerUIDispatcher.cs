@@ -89,8 +89,7 @@ public class PlayerUIDispatcher : MonoBehaviour
 	}
 
 	/// <summary>
-	/// onCardsPassed and onPlayerAssignTeam are not removed here; the latter removes itself when it
-	/// fires.
+	/// onPlayerAssignTeam is not removed here; it removes itself when it fires.
 	/// </summary>
 	void OnDestroy()
 	{
@@ -101,6 +100,8 @@ public class PlayerUIDispatcher : MonoBehaviour
 			// Point
 			_trickPlayer.onCardPlayed -= OnPlayCard;
 			_trickPlayer.onTrickWon -= OnTrickWon;
+
+			_trickPlayer.onCardsPassed -= OnPlayerPassCard;
 
 			_trickPlayer.onBidSet -= OnBidSet;
 			_trickPlayer.onBidLoad -= OnBidLoad;

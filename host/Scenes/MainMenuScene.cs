@@ -117,7 +117,6 @@ namespace Host.Scenes
             SettingGameWinConditionToggle win = winCondition.gameObject.AddComponent<SettingGameWinConditionToggle>();
             TextMeshProUGUI condition = Add<TextMeshProUGUI>("Condition", winCondition.gameObject);
             Set(win, "lbConditionText", condition);
-            Set(win, "_conditionLabels", new List<TextMeshProUGUI> { condition });
             Set(win, "indicator", Indicator("WinConditionIndicator", panel));
             winCondition.onClick.AddListener(win.OnButtonPressed);
 

@@ -1,8 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using LanvaTia.CardEngine;
 using LanvaTia.TrickBasedCardGame;
 using LanvaTia.TrickBasedCardGame.Operations;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -173,6 +175,64 @@ namespace Game.Tests
                 value = 2
             });
             Assert.False(byRounds.IsEnding(m));
+        }
+
+        [Fact]
+        public void BidScoringWithoutBagsEndsAndChargesNoBagPenalty()
+        {
+            var game = new TestGame("BidWhist");
+            game.Manager.StartGame();
+            Team team = game.Manager.GetPlayerAtIndex(0).Team;
+            team.Bags = 3;
+            foreach (BagsConfig bags in new[] { new BagsConfig(), null })
+            {
+                var handler = new BiddingBasedScoreHandler(new ScoringConfig { bagsConfig = bags }, null);
+                Assert.True(Task.Run(() => handler.CalculateScoreForRound(team, game.Manager)).Wait(5000));
+            }
+            Assert.Equal(0, team.GetScore());
+            Assert.False(game.Manager.HasBagPenalty);
+        }
+
+        [Fact]
+        public void CardPointsOfEachTeammateAddToTheTeamScore()
+        {
+            var game = new TestGame("BidWhist");
+            game.Manager.StartGame();
+            Team team = game.Manager.GetPlayerAtIndex(0).Team;
+            team.AddScore(5);
+            List<Card> kitty = game.Manager.Table.Deck.GetCards();
+            var config = new ScoringConfig { scoreForCardsInWonTricks = { { kitty[0].UniqueID, 4 }, { kitty[1].UniqueID, 3 } } };
+            game.Manager.GetPlayerAtIndex(0).GetWonTricksPile().AddCard(kitty[0], game.Manager.GetPlayerAtIndex(0).cardPlayer);
+            game.Manager.GetPlayerAtIndex(2).GetWonTricksPile().AddCard(kitty[1], game.Manager.GetPlayerAtIndex(2).cardPlayer);
+#pragma warning disable CS0618
+            new SpecificCardScoreHandler(config).CalculateScoreForRound(team, game.Manager);
+#pragma warning restore CS0618
+            Assert.Equal(12, team.GetScore());
+        }
+
+        [Fact]
+        public void AFreeBidMayClaimEveryTrickOfTheHand()
+        {
+            var game = new TestGame("Classic");
+            game.Manager.StartGame();
+            GameTypeConfig config = game.Manager.GameTypeConfig;
+            var bidder = new FreeBidBidder(config.biddingConfig, config.cardPlayingConfig, "Classic");
+            List<Bid> bids = bidder.GetViableBids(game.Manager, game.Manager.GetPlayerAtIndex(0));
+            Assert.Equal(13, bids.Max(b => b.numberOfTricks));
+        }
+
+        [Fact]
+        public void PlayTimeCountsFromTheStartOfTheMatchAndAStateWithoutOperationsFindsNone()
+        {
+            for (int i = 0; i < 300; i++)
+            {
+                PlayerLoop.Frame();
+            }
+            var game = new TestGame("BidWhist");
+            game.Manager.StartGame();
+            Assert.Equal(0f, game.Manager.TimeDuration());
+
+            Assert.Null(new CardGameState().GetOperation<RequestBid>());
         }
     }
 }

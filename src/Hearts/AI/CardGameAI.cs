@@ -275,8 +275,9 @@ namespace Hearts.AI
             if (canPass)
             {
                 // When passing is allowed, only candidates worth at least 8 tricks stay. If none
-                // do, _chosenBid keeps its earlier value.
+                // do, no candidate is kept and the AI passes.
                 listBidModelFinal = listBidModelFinal.FindAll(p => p.NumberBid >= 8);
+                _chosenBid = null;
                 log = " +++ sort available bid\n";
                 foreach (var bid in listBidModelFinal)
                 {
@@ -1202,6 +1203,7 @@ namespace Hearts.AI
                 // "tactical" stat: How much does the player value setting up voids
                 float valueOfCardFromTactical = 0f;
                 float desireToVoidSuit = CalculateDesireToVoidSuit(availablePlays[i]);
+                valueOfCardFromTactical = desireToVoidSuit;
                 valueOfCardFromTactical *= m_Tactical;
 
                 // The average of the three weighted stats, each multiplied by its model weight.
@@ -2181,7 +2183,7 @@ namespace Hearts.AI
                 {
                     m_NumberOfHeartsTakenByPlayerShootingTheMoon = numHeartsFound;
                 }
-                else if(numHeartsFound >= m_ThresholdToSwitchToShootingTheMoon)
+                else if(!m_ShootingTheMoon && numHeartsFound >= m_ThresholdToSwitchToShootingTheMoon)
                 {
                     if(onDecidedToShootTheMoon != null)
                         onDecidedToShootTheMoon(this);

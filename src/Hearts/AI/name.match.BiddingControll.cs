@@ -162,8 +162,8 @@ namespace Hearts.AI{
 
 
 		/// <summary>
-		/// A trump always beats a non-trump; otherwise the stronger value wins, and equal values
-		/// count as not bigger.
+		/// A trump always beats a non-trump, and card2 of another plain suit never beats card1;
+		/// otherwise the stronger value wins, and equal values count as not bigger.
 		/// </summary>
 		private bool IsCardBigger(Card card1, Card card2, string trumpSuit, CardGameManager cardGameManager)
 		{
@@ -179,6 +179,9 @@ namespace Hearts.AI{
 			}else if (card2.Suit.name.Equals(trumpSuit))
 			{
 				return false;
+			}else if (card1.Suit.name != card2.Suit.name && !SuitChecker.IsJokerSuit(card2.Suit.name))
+			{
+				return true;
 			}else if (card1Value > card2Value)
 			{
 				 return true;

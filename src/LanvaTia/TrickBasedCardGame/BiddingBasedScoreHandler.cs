@@ -118,8 +118,9 @@ namespace LanvaTia.TrickBasedCardGame
             int teamBags = team.Bags;
             teamBags += bagScoreChange;
 
-            // The flag is set only outside simulations, but the penalty below is applied in both.
-            if(!manager.IsSimulation &&  teamBags >= m_BagConfig.bagAmountForPenalty)
+            // The flag is set only outside simulations, but the penalty below is applied in both;
+            // neither applies without bags.
+            if(!manager.IsSimulation && m_BagConfig != null && m_BagConfig.bagsEnabled && teamBags >= m_BagConfig.bagAmountForPenalty)
             {
                 manager.HasBagPenalty = true;
             }
@@ -127,7 +128,7 @@ namespace LanvaTia.TrickBasedCardGame
             // Each full block of bagAmountForPenalty bags costs one penalty and the remainder
             // carries over. Example: 8 held + 5 new with a limit of 10 gives one penalty and
             // leaves 3 bags.
-            while(teamBags >= m_BagConfig.bagAmountForPenalty)
+            while(m_BagConfig != null && m_BagConfig.bagsEnabled && teamBags >= m_BagConfig.bagAmountForPenalty)
             {
                 teamBags -= m_BagConfig.bagAmountForPenalty;
                 team.AddScore(m_BagConfig.scoreChangeForPenalty, Team.ScoreType.TRICK_WON);

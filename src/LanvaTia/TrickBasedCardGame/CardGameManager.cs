@@ -1063,6 +1063,11 @@ namespace LanvaTia.TrickBasedCardGame
         public void StartGame()
         {
             m_GameLogManager.CreateNewGame();
+            // Play time counts from the start of this game; simulations keep no play time.
+            if (!IsSimulation)
+            {
+                m_TimeTracked = Time.time;
+            }
             // Start runs no operations; it only gives ChangeState a current state before setup.
             m_NextState = m_StartState;
             this.Request();

@@ -55,8 +55,7 @@ namespace LanvaTia.TrickBasedCardGame
 
         public T GetOperation<T>() where T: CardGameOperation
         {
-            // Throws if the state has no operations, even though a match is searched for after.
-            CardGameOperation op = m_Operations[0]; 
+            CardGameOperation op = m_Operations.Length > 0 ? m_Operations[0] : null; 
             foreach(CardGameOperation o in m_Operations)
             {
                 if(o is T)

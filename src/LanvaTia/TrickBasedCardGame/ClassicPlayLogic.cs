@@ -207,9 +207,10 @@ namespace LanvaTia.TrickBasedCardGame
 
                 //This card is a card the DealLogic wants to enforce as playable through the use of
                 //CustomCardPlayability overrides.
-                if (m_CustomCardPlayability.ContainsKey(card2.UniqueID))
+                if (m_CustomCardPlayability.ContainsKey(card2.UniqueID) && m_CustomCardPlayability[card2.UniqueID])
                 {
                     _playableCards.Add(card2);
+                    continue;
                 }
 
                 //There are card(s) the leader MUST lead, and this card is not the correct card to lead

@@ -164,10 +164,12 @@ namespace LanvaTia.TrickBasedCardGame
                 if (trumpSuit != null && m_EvaluatorConfig.trumpBasedValueChanges != null && m_EvaluatorConfig.trumpBasedValueChanges.ContainsKey(manager.RoundData.TrumpSuit.name) && m_EvaluatorConfig.trumpBasedValueChanges[manager.RoundData.TrumpSuit.name].ContainsKey(t_Card.UniqueID))
                     t_CardSuit = trumpSuit;
 
-                // Custom-playable cards are added here and may be added a second time by the
-                // checks below.
-                if (m_CustomCardPlayability.ContainsKey(t_Card.UniqueID))
+                // A card set always playable is added here once and skips the checks below.
+                if (m_CustomCardPlayability.ContainsKey(t_Card.UniqueID) && m_CustomCardPlayability[t_Card.UniqueID])
+                {
                     _playableCards.Add(t_Card);
+                    continue;
+                }
 
                 // When a specific card must lead this trick, every other card is skipped.
                 if (cards.Count == 0 && m_Config.specificLeadingCards.ContainsKey(manager.RoundData.trickNumber) && t_Card.UniqueID != m_Config.specificLeadingCards[manager.RoundData.trickNumber])
@@ -252,8 +254,8 @@ namespace LanvaTia.TrickBasedCardGame
         }
 
         /// <summary>
-        /// The first setting for a card wins until ClearCustomPlayabilities; only the presence of
-        /// the key is checked later, not the stored value.
+        /// The first setting for a card wins until ClearCustomPlayabilities; a card set to false
+        /// follows the usual rules.
         /// </summary>
         public override void SetCustomPlayabilityOfCard(string uniqueId, bool alwaysPlayable)
         {

@@ -62,7 +62,7 @@ namespace LanvaTia.TrickBasedCardGame
 				t_viableBids.Add(Bid.NilBid());
 
 			// Normal bids
-			for (int i = 1; i < manager.GameTypeConfig.cardPlayingConfig.numberOfCardsInHand; i++)
+			for (int i = 1; i <= manager.GameTypeConfig.cardPlayingConfig.numberOfCardsInHand; i++)
 			{
 				if (i > minValue)
 					continue;
@@ -94,7 +94,7 @@ namespace LanvaTia.TrickBasedCardGame
 					t_viableBids.Add(Bid.NilBid());
 
 				// Normal bids
-				for (int i = 1; i < manager.GameTypeConfig.cardPlayingConfig.numberOfCardsInHand; i++)
+				for (int i = 1; i <= manager.GameTypeConfig.cardPlayingConfig.numberOfCardsInHand; i++)
 				{
 					if (i > minValue)
 						continue;

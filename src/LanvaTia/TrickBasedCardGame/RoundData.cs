@@ -213,6 +213,7 @@ namespace LanvaTia.TrickBasedCardGame
             destinationRoundData.numberOfWonTricks.Clear();
             destinationRoundData.playersBids.Clear();
             destinationRoundData.TrickHistory.Clear();
+            destinationRoundData.listWonTricks.Clear();
 
 	        destinationRoundData.SetDealer(sourceRoundData.GetDealer());
 	        
@@ -227,6 +228,10 @@ namespace LanvaTia.TrickBasedCardGame
             {
                 destinationRoundData.numberOfWonTricks.Add(destinationCardGame.GetPlayerAtIndex(wonTricks.Key.GetIndex()),
                     wonTricks.Value);
+            }
+            foreach (TrickPlayer winner in sourceRoundData.listWonTricks)
+            {
+                destinationRoundData.listWonTricks.Add(destinationCardGame.GetPlayerAtIndex(winner.GetIndex()));
             }
             for (int i = 0; i < sourceRoundData.TrickHistory.Count; i++)
             {

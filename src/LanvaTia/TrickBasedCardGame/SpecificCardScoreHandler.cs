@@ -97,11 +97,10 @@ namespace LanvaTia.TrickBasedCardGame
                     }
                 }
 
-                // This adds the difference between the new value and the current score, so the
-                // team score is replaced by this player's value, not added to.
+                // Each player's points are added to the team score.
                 int teamScore = team.GetScore();
 
-                team.AddScore(increaseInRoundScore - teamScore, Team.ScoreType.TRICK_WON);
+                team.AddScore(increaseInRoundScore, Team.ScoreType.TRICK_WON);
             }
         }
     }

@@ -164,9 +164,10 @@ namespace LanvaTia.TrickBasedCardGame
                 }
 
                 // Check if card has been singled out as playable for specific reasons (i.e. Benny)
-                if (m_CustomCardPlayability.ContainsKey(currentCard.UniqueID))
+                if (m_CustomCardPlayability.ContainsKey(currentCard.UniqueID) && m_CustomCardPlayability[currentCard.UniqueID])
                 {
                     playableCards.Add(currentCard);
+                    continue;
                 }
 
                 // Only when leading: if this trick has a required leading card, every other card

@@ -98,8 +98,10 @@ namespace LanvaTia.Widget
 		{
 			if (removeCompleteCallback != null)
 			{
-				// The callback stays subscribed, so it also runs on every later removal.
-				OnRemoveComplete += removeCompleteCallback;
+				// The callback runs once, when this removal completes.
+				UIWindowEvent once = null;
+				once = () => { OnRemoveComplete -= once; removeCompleteCallback(); };
+				OnRemoveComplete += once;
 			}
 			
 			

@@ -150,7 +150,7 @@ namespace HutongGames.PlayMaker.Actions
             var vec = point - startPoint;
             var angle = Vector2.Angle(vec, Vector2.up);
             var dot = Vector2.Dot(vec, Vector2.up);
-            return !(angle > dragConeAngle.Value || dot < 0);
+            return !(angle > swipeAngle.Value || dot < 0);
         }
 
         private void OnPointExit(BaseEventData data)

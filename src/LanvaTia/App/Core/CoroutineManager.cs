@@ -111,9 +111,13 @@ namespace LanvaTia.App.Core
             {
                 foreach (KeyValuePair<CoroutineScope, List<ManagedCoroutine>> kvp in m_Routines)
                 {
-                    kvp.Value.ForEach(routine => routine.FixedUpdate(Time.fixedDeltaTime));
-                    // Finished routines are removed only after the whole list has been updated, so
-                    // ForEach never sees the list change under it.
+                    // Walks the routines present at the start by index, so a routine that starts
+                    // another or clears the scope does not break the walk; finished routines are
+                    // removed only after the whole list has been updated.
+                    for (int i = 0, count = kvp.Value.Count; i < count && i < kvp.Value.Count; i++)
+                    {
+                        kvp.Value[i].FixedUpdate(Time.fixedDeltaTime);
+                    }
                     kvp.Value.RemoveAll(routine => routine.IsDone);
                 }
             }
@@ -127,7 +131,10 @@ namespace LanvaTia.App.Core
                 {
                     // End-of-frame ticks use Time.deltaTime, while fixed ticks use
                     // Time.fixedDeltaTime.
-                    kvp.Value.ForEach(routine => routine.EndFrameUpdate(Time.deltaTime));
+                    for (int i = 0, count = kvp.Value.Count; i < count && i < kvp.Value.Count; i++)
+                    {
+                        kvp.Value[i].EndFrameUpdate(Time.deltaTime);
+                    }
                     kvp.Value.RemoveAll(routine => routine.IsDone);
                 }
             }

@@ -116,10 +116,8 @@ namespace LanvaTia.TrickBasedCardGame.AI
                             for (int k = 0; k < suitSearchPlayer.GetHand().NumberOfCards; ++k)
                             {
                                 Card oppositionCard = suitSearchPlayer.GetHand().GetCardAtIndex(k);
-                                // This test reads the dictionary with a simulation player while
-                                // its keys are real players, so it depends on how the two are
-                                // related.
-                                if((m_VoidedSuits.ContainsKey(simulationPlayer) && !m_VoidedSuits[simulationPlayer].Contains(card.Suit.name)))
+                                // The swapped-in card must be of a suit this player may hold.
+                                if(!IsSimulationPlayerVoidedInSuit(simulationPlayer, oppositionCard.Suit, realCardGame))
                                 {
                                     simulationPlayer.GetHand().GetCards()[i] = oppositionCard;
                                     suitSearchPlayer.GetHand().GetCards()[k] = card;
@@ -175,9 +173,9 @@ namespace LanvaTia.TrickBasedCardGame.AI
                     continue;
                 }
 
-                // Each opponent gets as many cards as they really hold, drawn from the top of the
-                // deck.
-                for (int i = 0; i < realCardGame.Players[aiPlayer.GetIndex()].GetHand().NumberOfCards; i++)
+                // Each opponent is filled up to as many cards as they really hold, drawn from the
+                // top of the deck.
+                for (int i = aiPlayer.GetHand().NumberOfCards; i < realCardGame.Players[aiPlayer.GetIndex()].GetHand().NumberOfCards; i++)
                 {
                     Card randomCard = simulationGame.Table.Deck.DrawTopCard();
                     aiPlayer.GetHand().AddCard(randomCard);

@@ -74,14 +74,14 @@ namespace LanvaTia.TrickBasedCardGame.AI
 					if (playableCards[i].Suit == cardToBeat.Suit ||  playableCards[i].Suit == trumpSuit )
 					{
 							
-						if (StrengthOfCardRank(playableCards[i]) > StrengthOfCardRank(champCard))
+						if (StrengthOfCard(playableCards[i], trumpSuit) > StrengthOfCard(champCard, trumpSuit))
 						{
 							mustUseSpades = true;
 							currentCardBeats = true;
 						}
 					}
 
-					if (cardToPlay == null || (currentCardBeats && StrengthOfCardRank(playableCards[i]) < StrengthOfCardRank(cardToPlay)))
+					if (currentCardBeats && (cardToPlay == null || StrengthOfCardRank(playableCards[i]) < StrengthOfCardRank(cardToPlay)))
 					{
 						cardToPlay = playableCards[i];
 					}

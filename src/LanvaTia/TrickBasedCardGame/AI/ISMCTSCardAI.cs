@@ -43,8 +43,8 @@ namespace LanvaTia.TrickBasedCardGame.AI
         private Node rootNode;
         private Node activeNode;
         /// <summary>
-        /// Fixed at four seats; StartSimulation walks every slot, so fewer players leave null
-        /// entries.
+        /// Fixed at four seats; with fewer players the slots past the last seat stay null and are
+        /// not walked.
         /// </summary>
         private UCBController[] m_VirtualControllers = new UCBController[4];
 
@@ -195,7 +195,8 @@ namespace LanvaTia.TrickBasedCardGame.AI
         private IEnumerator Count()
         {
             
-            while (true)
+            // Ends once the search stops, so each Fire keeps a single counter.
+            while (_isRunning)
             {
                 int lastSimulationCount = _totalSimulation;
                 float lastTime = Time.realtimeSinceStartup;
@@ -272,9 +273,10 @@ namespace LanvaTia.TrickBasedCardGame.AI
                         {
                             StartSimulation();
                         }
-                        catch(Exception)
+                        catch(Exception e)
                         {
                             Loom.QueueOnMainThread(() => {
+                                Debug.LogException(e);
                             });
                             break;
                         }
@@ -324,11 +326,11 @@ namespace LanvaTia.TrickBasedCardGame.AI
                     }
                 }
                 simulationArgument.Fill(m_SimulationCardGame);
-            }
-            for (int i = 0; i < m_VirtualControllers.Length; i++)
-            {
-                m_VirtualControllers[i].activeNode = activeNode;
-                m_VirtualControllers[i].rootNode = rootNode;
+                for (int i = 0; i < m_SimulationCardGame.Players.Count; i++)
+                {
+                    m_VirtualControllers[i].activeNode = activeNode;
+                    m_VirtualControllers[i].rootNode = rootNode;
+                }
             }
             m_SimulationCardGame.StartGame();
 
@@ -417,7 +419,7 @@ namespace LanvaTia.TrickBasedCardGame.AI
                 Debug.Break();
             }
 
-            for (int i = 0; i < m_VirtualControllers.Length; i++)
+            for (int i = 0; i < m_SimulationCardGame.Players.Count; i++)
             {
                 m_VirtualControllers[i].activeNode = activeNode;
             }
@@ -430,7 +432,7 @@ namespace LanvaTia.TrickBasedCardGame.AI
         private void RealPlayerPlayedCard(TrickPlayer player, Card card)
         {
             nextCard = card;
-            for (int i = 0; i < m_VirtualControllers.Length; i++)
+            for (int i = 0; i < m_SimulationCardGame.Players.Count; i++)
             {
                 m_VirtualControllers[i].nextCard = card;
             }

@@ -88,18 +88,16 @@ namespace LanvaTia.TrickBasedCardGame.AI
 					if (playableCards[i].Suit == cardToBeat.Suit ||  playableCards[i].Suit.name == "spades" )
 					{
 							
-						// Only ranks are compared here, so a low spade cannot top a high card of
-						// the led suit.
-						if (StrengthOfCardRank(playableCards[i]) > StrengthOfCardRank(champCard))
+						if (StrengthOfCard(playableCards[i]) > StrengthOfCard(champCard))
 						{
 							mustUseSpades = true;
 							currentCardBeats = true;
 						}
 					}
 
-					// Among cards that win, keeps the lowest; until one wins, the first card stays
-					// selected.
-					if (cardToPlay == null || (currentCardBeats && StrengthOfCardRank(playableCards[i]) < StrengthOfCardRank(cardToPlay)))
+					// Among cards that win, keeps the lowest; with none, the lowest card is played
+					// below.
+					if (currentCardBeats && (cardToPlay == null || StrengthOfCardRank(playableCards[i]) < StrengthOfCardRank(cardToPlay)))
 					{
 						cardToPlay = playableCards[i];
 					}

@@ -48,13 +48,13 @@ namespace Jalnodor.Libraries.DarkMatter.Ads
       get {
         return _enabled;
       }
-      // Setting this starts initialization the first time, but only once PreInitialize has set the
+      // Enabling starts initialization the first time, but only once PreInitialize has set the
       // instance.
       set {
         _enabled = value;
         
         //init on first enable
-        if(_instance != null && !_instance.initialized) {
+        if(value && _instance != null && !_instance.initialized) {
           _instance.Initialize();
         }
       }
@@ -82,8 +82,7 @@ namespace Jalnodor.Libraries.DarkMatter.Ads
         _instance = this;
       }
 
-      // Assigning through the property runs its setter; the instance is not yet initialized here,
-      // so the setter calls Initialize straight away and needs the manifest to be present.
+      // Assigning false through the property does not start initialization.
       enabled = false;
       initialized = false;
       listener = null;

@@ -178,6 +178,7 @@ namespace LanvaTia.App.Core.AssetManagement
                 // waiting.
                 CheckAndUnloadExistingBuiltinBundle(bundleName);
                 bundle = AssetBundle.LoadFromMemory(www.bytes);
+                www.Dispose();
             }
             else
             {
@@ -199,6 +200,7 @@ namespace LanvaTia.App.Core.AssetManagement
                 WWW www = new WWW(filePath);
                 yield return www;
                 bundle = AssetBundle.LoadFromMemory(www.bytes);
+                www.Dispose();
             }
             else
             {
@@ -724,7 +726,7 @@ namespace LanvaTia.App.Core.AssetManagement
 
         /// <summary>
         /// Loads only when nothing is loaded yet. Already loaded bundles are not reloaded after a
-        /// replace.
+        /// replace, but the local manifest is read again.
         /// </summary>
         private void CheckLoadAssetBundles()
         {
@@ -732,6 +734,10 @@ namespace LanvaTia.App.Core.AssetManagement
             {
                 LoadLocalBundleManifest();
                 LoadLocalAssetBundles();
+            }
+            else
+            {
+                LoadLocalBundleManifest();
             }
         }
 

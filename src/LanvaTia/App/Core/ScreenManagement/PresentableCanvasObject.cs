@@ -16,6 +16,12 @@ namespace LanvaTia.App.Core.ScreenManagement
 		{
 			set
 			{
+				// A window moved to another container leaves the old one, so that container's
+				// destruction no longer destroys it.
+				if (m_OriginalCanvas != null)
+				{
+					m_OriginalCanvas.onDestroy -= OriginalCanvasDestroyed;
+				}
 				m_OriginalCanvas = value;
 
 

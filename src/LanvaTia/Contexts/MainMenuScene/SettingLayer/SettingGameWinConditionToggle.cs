@@ -67,15 +67,6 @@ namespace LanvaTia.Contexts.MainMenuScene.SettingLayer
 
       listConditionText = new List<string>();
 
-      // With no labels the method returns before the text list and indicator are filled, and it
-      // also leaves the first-open flag set.
-      if (_conditionLabels == null) {
-        return;
-      }
-      if (_conditionLabels.Count == 0) {
-        return;
-      }
-
       indicator.Setup(_endOfGameConfigs.Count);
       for (var i = 0; i < _endOfGameConfigs.Count; i++) {
         listConditionText.Add(GetWinConditionContent(_endOfGameConfigs[i]));  
