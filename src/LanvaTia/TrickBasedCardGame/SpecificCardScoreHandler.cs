@@ -98,8 +98,6 @@ namespace LanvaTia.TrickBasedCardGame
                 }
 
                 // Each player's points are added to the team score.
-                int teamScore = team.GetScore();
-
                 team.AddScore(increaseInRoundScore, Team.ScoreType.TRICK_WON);
             }
         }

@@ -730,14 +730,10 @@ namespace LanvaTia.App.Core.AssetManagement
         /// </summary>
         private void CheckLoadAssetBundles()
         {
+            LoadLocalBundleManifest();
             if (_loadedAssetBundles.Count == 0)
             {
-                LoadLocalBundleManifest();
                 LoadLocalAssetBundles();
-            }
-            else
-            {
-                LoadLocalBundleManifest();
             }
         }
 
