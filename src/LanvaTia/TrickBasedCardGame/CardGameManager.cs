@@ -38,7 +38,7 @@ namespace LanvaTia.TrickBasedCardGame
         public int leadingPlayerIndex;
         public int activePlayerIndex;
         private AbstractCardEvaluator m_CardEvaluator;
-        private AbstractScoreManager m_ScoreHandler;
+        private AbstractScoreManager m_ScoreManager;
         private AbstractDealer m_Dealer;
         private AbstractPlayLogic m_PlayLogic;
         private AbstractCardPasser m_CardPasser;
@@ -234,7 +234,7 @@ namespace LanvaTia.TrickBasedCardGame
         {
             get
             {
-                return m_ScoreHandler;
+                return m_ScoreManager;
             }
         }
 
@@ -509,7 +509,7 @@ namespace LanvaTia.TrickBasedCardGame
             }
 
             //set up
-            m_ScoreHandler = new DefaultScoreManager(GameTypeConfig.scoringConfig);
+            m_ScoreManager = new DefaultScoreManager(GameTypeConfig.scoringConfig);
             m_CardPasser = new DefaultCardPasser(GameTypeConfig.passingConfig);
 
             // The bidding flag picks the whole rule family: bidding uses Whist dealer, logic,
@@ -520,7 +520,7 @@ namespace LanvaTia.TrickBasedCardGame
                 m_Dealer = new DefaultDealer(GameTypeConfig.cardPlayingConfig);
                 m_PlayLogic = new WhistPlayLogic(GameTypeConfig.cardPlayingConfig, GameTypeConfig.cardEvaluator);
                 m_CardEvaluator = new WhistCardEvaluator();
-                m_ScoreHandler.AddScoreHandler(new WhistBidScoreHandler(GameTypeConfig.scoringConfig));
+                m_ScoreManager.AddScoreHandler(new WhistBidScoreHandler(GameTypeConfig.scoringConfig));
                 m_Bidder = new WhistBidBidder(GameTypeConfig.biddingConfig, GameTypeConfig.cardPlayingConfig);
             }
             else
@@ -531,7 +531,7 @@ namespace LanvaTia.TrickBasedCardGame
                 m_Dealer = new ClassicDealer(GameTypeConfig.cardPlayingConfig);
                 m_CardEvaluator = new DefaultCardEvaluator(GameTypeConfig.cardEvaluator);
                 m_PlayLogic = new ClassicPlayLogic(GameTypeConfig.cardPlayingConfig, GameTypeConfig.cardEvaluator);
-                m_ScoreHandler.AddScoreHandler(new ClassicScoreHandler(GameTypeConfig.scoringConfig));
+                m_ScoreManager.AddScoreHandler(new ClassicScoreHandler(GameTypeConfig.scoringConfig));
             }
 
             m_StartState = new CardGameState(
@@ -553,7 +553,7 @@ namespace LanvaTia.TrickBasedCardGame
 
             m_RoundCompleteState = new CardGameState(
                  new CardGameOperation[] {
-                            new CalculateScoreForRound(m_ScoreHandler),
+                            new CalculateScoreForRound(m_ScoreManager),
                             new ReturnAllCardsToDeck(m_Dealer)
                  });
 
@@ -598,7 +598,7 @@ namespace LanvaTia.TrickBasedCardGame
                   new CardGameOperation[] {
                             new WinningPlayerCapturesTrick(m_CardEvaluator,info),
                             new SetLeadingPlayer(m_PlayLogic,info),
-                            new CalculateScoreForTrick(m_ScoreHandler),
+                            new CalculateScoreForTrick(m_ScoreManager),
                             new CleanupEarnedTrickPile()
                   });
 

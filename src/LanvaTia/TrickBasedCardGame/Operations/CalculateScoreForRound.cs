@@ -7,16 +7,16 @@ namespace LanvaTia.TrickBasedCardGame.Operations
     /// </summary>
     public class CalculateScoreForRound : CardGameOperation
     {
-        private AbstractScoreManager m_ScoreHandler;
+        private AbstractScoreManager m_ScoreManager;
 
-        public CalculateScoreForRound(AbstractScoreManager scoreHandler)
+        public CalculateScoreForRound(AbstractScoreManager scoreManager)
         {
-            m_ScoreHandler = scoreHandler;
+            m_ScoreManager = scoreManager;
         }
 
         public override void Handle(CardGameManager manager)
         {
-            m_ScoreHandler.CalculateScoreForRound(manager);
+            m_ScoreManager.CalculateScoreForRound(manager);
             if (!manager.IsSimulation)
             {
                 foreach (TrickPlayer player in manager.Players)

@@ -7,16 +7,16 @@ namespace LanvaTia.TrickBasedCardGame.Operations
     /// </summary>
     public class CalculateScoreForTrick : CardGameOperation
     {
-        private AbstractScoreManager m_ScoreHandler;
+        private AbstractScoreManager m_ScoreManager;
 
-        public CalculateScoreForTrick(AbstractScoreManager scoreHandler)
+        public CalculateScoreForTrick(AbstractScoreManager scoreManager)
         {
-            m_ScoreHandler = scoreHandler;
+            m_ScoreManager = scoreManager;
         }
 
         public override void Handle(CardGameManager manager)
         {
-            m_ScoreHandler.CalculateScoreForTrick(manager);
+            m_ScoreManager.CalculateScoreForTrick(manager);
             Complete();
         }
     }
