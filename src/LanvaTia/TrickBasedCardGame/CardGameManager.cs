@@ -697,13 +697,13 @@ namespace LanvaTia.TrickBasedCardGame
         /// </summary>
         public void SetEnemyIDs(List<string> enemys)
         {
-            foreach (TrickPlayer kp in Players)
+            foreach (TrickPlayer player in Players)
             {
-                if (kp.GetIndex() == 0)
+                if (player.GetIndex() == 0)
                 {
                     continue;
                 }
-                kp.EnemyID = enemys[kp.GetIndex() - 1];
+                player.EnemyID = enemys[player.GetIndex() - 1];
             }
         }
 
@@ -1016,10 +1016,10 @@ namespace LanvaTia.TrickBasedCardGame
 
             //save all rounds data
             saveData.previousRounds.Clear();
-            foreach (RoundData hand in m_PreviousRounds)
+            foreach (RoundData round in m_PreviousRounds)
             {
                 RoundSaveData roundSaveData = new RoundSaveData();
-                hand.PrepareToSave(roundSaveData);
+                round.PrepareToSave(roundSaveData);
                 saveData.previousRounds.Add(roundSaveData);
             }
 
@@ -1046,12 +1046,12 @@ namespace LanvaTia.TrickBasedCardGame
             // Shuffles first, then pulls each listed card to the top and draws it, so only the
             // listed cards are forced while the rest stay random.
             Table.Deck.Shuffle();
-            TrickPlayer trick = GetPlayerAtIndex(index);
+            TrickPlayer player = GetPlayerAtIndex(index);
             for (int i = 0; i < cardIds.Length; i++)
             {
                 Table.Deck.MoveCardToTopOfDeck(cardIds[i]);
                 Card card = Table.Deck.DrawTopCard();
-                GetPlayerAtIndex(trick.GetIndex()).GetHand().AddCard(card);
+                GetPlayerAtIndex(player.GetIndex()).GetHand().AddCard(card);
             }
         }
 
