@@ -473,8 +473,7 @@ namespace LanvaTia.TrickBasedCardGame
             m_EndOfGameConfigs = new List<EndOfGameConfig>();
             m_EndOfGameConfigs.Add(endOfGameConfig);
 
-            CardGameData gameData = cardGameData;
-            m_CardEngineConfig = gameData.cardEngine;
+            m_CardEngineConfig = cardGameData.cardEngine;
             Initialize();
         }
 
@@ -803,8 +802,7 @@ namespace LanvaTia.TrickBasedCardGame
         {
             TrickBasedCardGameSaveData saveData = gameData.GetProfileData<TrickBasedCardGameSaveData>();
             // When no game is active this gives an empty id rather than the stale type.
-            string gameTypeId = saveData.activeGame ? saveData.gameType : string.Empty;
-            return gameTypeId;
+            return saveData.activeGame ? saveData.gameType : string.Empty;
         }
 
         public void LoadFromSaveData()
@@ -1214,8 +1212,7 @@ namespace LanvaTia.TrickBasedCardGame
 
         public string GetStringScoring()
         {
-            string scoring = this.BidManager.chosenBid.numberOfTricks.ToString() + "_" + ConvertRankToString();
-            return scoring;
+            return this.BidManager.chosenBid.numberOfTricks.ToString() + "_" + ConvertRankToString();
         }
 
         public CardEvaluatorConfig GetCurrentCardEvaluator()
@@ -1258,8 +1255,7 @@ namespace LanvaTia.TrickBasedCardGame
             // A rank of 0 means the highest total score; ties keep seat order, because
             // OrderByDescending is stable.
             List<Team> ranks = teams.OrderByDescending(p => RoundScore.GetTotalScore(p)).ToList<Team>();
-            int index = ranks.IndexOf(player.Team);
-            return index;
+            return ranks.IndexOf(player.Team);
         }
 
     }

@@ -55,7 +55,6 @@ namespace LanvaTia.TrickBasedCardGame
 
         public T GetOperation<T>() where T: CardGameOperation
         {
-            CardGameOperation op = m_Operations.Length > 0 ? m_Operations[0] : null; 
             foreach(CardGameOperation o in m_Operations)
             {
                 if(o is T)

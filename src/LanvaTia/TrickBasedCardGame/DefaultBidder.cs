@@ -20,9 +20,7 @@ namespace LanvaTia.TrickBasedCardGame
 
         public BiddingConfig.BiddingStyle GetBiddingStyle()
         {
-            BiddingConfig.BiddingStyle biddingStyle = m_BiddingConfig.biddingStyle;
-
-            return biddingStyle;
+            return m_BiddingConfig.biddingStyle;
         }
 
         /// <summary>

@@ -80,8 +80,7 @@ namespace LanvaTia.TrickBasedCardGame
 			TrickPlayer t_player2 = biddingPlayer.Team.GetPartnerForPlayer(biddingPlayer);
 			if (t_player2 == null)
 			{
-				t_viableBids = GetDefaultBid(manager, biddingPlayer);
-				return t_viableBids;
+				return GetDefaultBid(manager, biddingPlayer);
 			}
 
 			// check partner's bid

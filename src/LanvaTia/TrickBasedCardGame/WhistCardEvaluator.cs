@@ -43,7 +43,6 @@ namespace LanvaTia.TrickBasedCardGame
         {
             List<Card> cards = manager.Table.PlayArea.GetCards();
             Suit leadingSuit = cards[0].Suit;
-            int winnerIndex = -1;
             int cardIndex = -1;
             // The -2 seed is below any strength from the config, so the first card, which is
             // always of the leading suit, replaces it.
@@ -92,9 +91,8 @@ namespace LanvaTia.TrickBasedCardGame
             // Maps the winning card back to its card player, then to its TrickPlayer. cardIndex
             // stays -1 only if no card is ever chosen.
             TrickPlayer trickPlayer = manager.GetTrickPlayerForCardPlayer(manager.Table.PlayArea.GetPlayerForCard(cards[cardIndex]));
-            winnerIndex = trickPlayer.GetIndex();
 
-            return winnerIndex;
+            return trickPlayer.GetIndex();
         }
 
         /// <summary>
