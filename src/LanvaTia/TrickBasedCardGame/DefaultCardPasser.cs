@@ -26,14 +26,14 @@ namespace LanvaTia.TrickBasedCardGame
 			return GetCurrentPassingStyle(manager.RoundNumber);
 		}
 
-	    CardPassingConfig.CardPassingStyle GetCurrentPassingStyle(int trickNumber)
+	    CardPassingConfig.CardPassingStyle GetCurrentPassingStyle(int roundNumber)
 		{
 			CardPassingConfig.CardPassingStyle t_PassingStyle = m_Config.cardPassingStyle;
 			if (m_Config.passingEnabled == true && t_PassingStyle == CardPassingConfig.CardPassingStyle.ALTERNATING)
 			{
 				// Rounds 1, 2, 3, 4 map to LEFT, RIGHT, ACROSS, KEEP and then repeat; e.g. round 6
 				// gives (6 - 1) % 4 = 1, RIGHT.
-				switch ((trickNumber - 1) % 4)
+				switch ((roundNumber - 1) % 4)
 				{
 					case (0):
 						t_PassingStyle = CardPassingConfig.CardPassingStyle.LEFT;
