@@ -44,15 +44,15 @@ namespace LanvaTia.TrickBasedCardGame
 		{
 			List<Bid> t_viableBids = new List<Bid>();
 
-			TrickPlayer t_player2 = biddingPlayer.Team.GetPartnerForPlayer(biddingPlayer);
+			TrickPlayer t_Partner = biddingPlayer.Team.GetPartnerForPlayer(biddingPlayer);
 			// A partnership may bid at most 13 tricks together, so the partner's bid lowers this
 			// player's cap; e.g. partner bid 5 leaves 8.
 			int minValue = 13;
 
-			if (t_player2 != null)
+			if (t_Partner != null)
 			{
-				if (manager.RoundData.GetBidForPlayer(t_player2) != null)
-					minValue -= manager.RoundData.GetBidForPlayer(t_player2).numberOfTricks;
+				if (manager.RoundData.GetBidForPlayer(t_Partner) != null)
+					minValue -= manager.RoundData.GetBidForPlayer(t_Partner).numberOfTricks;
 			}
 
 			// blind / nil bids
@@ -77,15 +77,15 @@ namespace LanvaTia.TrickBasedCardGame
 		{
 			List<Bid> t_viableBids = new List<Bid>();
 
-			TrickPlayer t_player2 = biddingPlayer.Team.GetPartnerForPlayer(biddingPlayer);
-			if (t_player2 == null)
+			TrickPlayer t_Partner = biddingPlayer.Team.GetPartnerForPlayer(biddingPlayer);
+			if (t_Partner == null)
 			{
 				return GetDefaultBid(manager, biddingPlayer);
 			}
 
 			// check partner's bid
-			Bid t_Bid2 = manager.RoundData.GetBidForPlayer(t_player2);
-			if (t_Bid2 == null)
+			Bid t_PartnerBid = manager.RoundData.GetBidForPlayer(t_Partner);
+			if (t_PartnerBid == null)
 			{
 				int minValue = 13;
 
