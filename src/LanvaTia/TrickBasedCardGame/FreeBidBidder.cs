@@ -47,12 +47,12 @@ namespace LanvaTia.TrickBasedCardGame
 			TrickPlayer t_Partner = biddingPlayer.Team.GetPartnerForPlayer(biddingPlayer);
 			// A partnership may bid at most 13 tricks together, so the partner's bid lowers this
 			// player's cap; e.g. partner bid 5 leaves 8.
-			int minValue = 13;
+			int maxValue = 13;
 
 			if (t_Partner != null)
 			{
 				if (manager.RoundData.GetBidForPlayer(t_Partner) != null)
-					minValue -= manager.RoundData.GetBidForPlayer(t_Partner).numberOfTricks;
+					maxValue -= manager.RoundData.GetBidForPlayer(t_Partner).numberOfTricks;
 			}
 
 			// blind / nil bids
@@ -64,7 +64,7 @@ namespace LanvaTia.TrickBasedCardGame
 			// Normal bids
 			for (int i = 1; i <= manager.GameTypeConfig.cardPlayingConfig.numberOfCardsInHand; i++)
 			{
-				if (i > minValue)
+				if (i > maxValue)
 					continue;
 
 				t_viableBids.Add(Bid.TricksBid(i));
@@ -87,7 +87,7 @@ namespace LanvaTia.TrickBasedCardGame
 			Bid t_PartnerBid = manager.RoundData.GetBidForPlayer(t_Partner);
 			if (t_PartnerBid == null)
 			{
-				int minValue = 13;
+				int maxValue = 13;
 
 				if (m_BiddingConfig.nilBidAllowed == true)
 					t_viableBids.Add(Bid.NilBid());
@@ -95,7 +95,7 @@ namespace LanvaTia.TrickBasedCardGame
 				// Normal bids
 				for (int i = 1; i <= manager.GameTypeConfig.cardPlayingConfig.numberOfCardsInHand; i++)
 				{
-					if (i > minValue)
+					if (i > maxValue)
 						continue;
 
 					t_viableBids.Add(Bid.TricksBid(i));
