@@ -75,7 +75,7 @@ namespace LanvaTia.TrickBasedCardGame
 				t_mustChoosePassing = true;
 			}
 
-			bool t_dealer = AddNormalBidForCanadianLoner(manager, biddingPlayer);
+			bool t_AddNormalBid = AddNormalBidForCanadianLoner(manager, biddingPlayer);
 
 			// add possible suit bids
 			for (int i = 0; i < t_suits.Count; i++)
@@ -91,7 +91,7 @@ namespace LanvaTia.TrickBasedCardGame
 
 				// Suit bids are withheld from the dealer's partner in Canadian loner; lone bids
 				// are always added.
-				if (t_dealer)
+				if (t_AddNormalBid)
 				{
 					t_viableBids.Add(Bid.SuitBid(t_suits[i]));
 				}
@@ -100,13 +100,13 @@ namespace LanvaTia.TrickBasedCardGame
 				t_viableBids.Add(Bid.SuitLoneBid(t_suits[i]));
 			}
 
-            string _str0 = " -------------------------------";
-            _str0 += "Biding Index: " + biddingPlayer.GetIndex();
+            string t_BidsLog = " -------------------------------";
+            t_BidsLog += "Biding Index: " + biddingPlayer.GetIndex();
             foreach (Bid _bid in t_viableBids)
             {
-                _str0 += "\n Bid: " + _bid.ToString();
+                t_BidsLog += "\n Bid: " + _bid.ToString();
             }
-            _str0 += "\n -------------------------------";
+            t_BidsLog += "\n -------------------------------";
 
 			return t_viableBids;
 		}
