@@ -191,37 +191,37 @@ namespace LanvaTia.TrickBasedCardGame
                 }
             }
 
-            Card card2;
+            Card handCard;
             for (int cardIndex = 0; cardIndex < player.GetHand().NumberOfCards; ++cardIndex)
             {
-                card2 = player.GetHand().GetCards()[cardIndex];
-                Suit candidateCardSuit = card2.Suit;
+                handCard = player.GetHand().GetCards()[cardIndex];
+                Suit candidateCardSuit = handCard.Suit;
 
                 if (trumpSuit != null 
                     && m_EvaluatorConfig.trumpBasedValueChanges != null
                     && m_EvaluatorConfig.trumpBasedValueChanges.ContainsKey(manager.RoundData.TrumpSuit.name) 
-                    && m_EvaluatorConfig.trumpBasedValueChanges[manager.RoundData.TrumpSuit.name].ContainsKey(card2.UniqueID))
+                    && m_EvaluatorConfig.trumpBasedValueChanges[manager.RoundData.TrumpSuit.name].ContainsKey(handCard.UniqueID))
                 {
                     candidateCardSuit = trumpSuit;
                 }
 
                 //This card is a card the DealLogic wants to enforce as playable through the use of
                 //CustomCardPlayability overrides.
-                if (m_CustomCardPlayability.ContainsKey(card2.UniqueID) && m_CustomCardPlayability[card2.UniqueID])
+                if (m_CustomCardPlayability.ContainsKey(handCard.UniqueID) && m_CustomCardPlayability[handCard.UniqueID])
                 {
-                    _playableCards.Add(card2);
+                    _playableCards.Add(handCard);
                     continue;
                 }
 
                 //There are card(s) the leader MUST lead, and this card is not the correct card to lead
                 if (leadingCards.Count == 0 && m_Config.specificLeadingCards.ContainsKey(manager.RoundData.trickNumber) &&
-                   card2.UniqueID != m_Config.specificLeadingCards[manager.RoundData.trickNumber])
+                   handCard.UniqueID != m_Config.specificLeadingCards[manager.RoundData.trickNumber])
                 {
                     continue;
                 }
 
                 //This is a trick related restriction, and it has a card that cannot be played at this trick
-                if(hasTrickRestrictions && hasUnrestrictedCard && cardsToRestrict.Contains(card2.UniqueID))
+                if(hasTrickRestrictions && hasUnrestrictedCard && cardsToRestrict.Contains(handCard.UniqueID))
                 {
                     continue;
                 }
@@ -231,7 +231,7 @@ namespace LanvaTia.TrickBasedCardGame
                     // Cards whose suit is named "none" are always allowed while following suit.
                     if (candidateCardSuit == mustFollowSuitSuit || candidateCardSuit.name == "none")
                     {
-                        _playableCards.Add(card2);
+                        _playableCards.Add(handCard);
                     }
                 }
                 else if (manager.Table.PlayArea.NumberOfCards == 0 &&
@@ -243,11 +243,11 @@ namespace LanvaTia.TrickBasedCardGame
                         continue;
                     }
 
-                    _playableCards.Add(card2);
+                    _playableCards.Add(handCard);
                 }
                 else
                 {
-                    _playableCards.Add(card2);
+                    _playableCards.Add(handCard);
                 }
             }
 
