@@ -17,17 +17,17 @@ namespace LanvaTia.TrickBasedCardGame.Operations
         /// </summary>
         public override CardGameState GetNextState(CardGameManager manager)
         {
-            var numPlayerCheck = manager.Players.Count;
+            var numActivePlayers = manager.Players.Count;
             
             foreach (var player in manager.Players)
             {
                 if (!player.Active)
                 {
-                    numPlayerCheck--;
+                    numActivePlayers--;
                 }
             }
 
-            if (manager.Table.PlayArea.NumberOfCards >= numPlayerCheck)
+            if (manager.Table.PlayArea.NumberOfCards >= numActivePlayers)
             {
                 return m_TrickComplete;
             }
