@@ -170,7 +170,7 @@ namespace LanvaTia.TrickBasedCardGame
 
             // singleNilScore holds only the last nil result found, so with two nil bidders only
             // one of them is reported here.
-            team.UpdatePerTrick(bagScoreChange, scorePenalty, singleNilScore);
+            team.UpdatePerRound(bagScoreChange, scorePenalty, singleNilScore);
         }
     }
 }

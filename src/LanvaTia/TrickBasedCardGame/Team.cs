@@ -190,7 +190,7 @@ namespace LanvaTia.TrickBasedCardGame
             get { return m_RoundBonus; }
         }
 
-        public void ResetDataPerTrick()
+        public void ResetDataPerRound()
         {
             m_RoundBags = 0;
             m_RoundScorePenalty = 0;
@@ -201,7 +201,7 @@ namespace LanvaTia.TrickBasedCardGame
         /// Holds the last round's bags, penalty and nil result for display. RoundBonus has no
         /// setter, so this method is the only way to set it.
         /// </summary>
-        public void UpdatePerTrick(int roundBags, int roundScorePenalty, int roundBonus)
+        public void UpdatePerRound(int roundBags, int roundScorePenalty, int roundBonus)
         {
             m_RoundBags = roundBags;
             m_RoundScorePenalty = roundScorePenalty;
