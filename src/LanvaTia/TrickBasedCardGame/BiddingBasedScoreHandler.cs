@@ -49,7 +49,7 @@ namespace LanvaTia.TrickBasedCardGame
             int scorePenalty = 0;
             int bagScoreChange = 0;
             int bonus = 0;
-            int playerBid = 0;
+            int teamBid = 0;
             bool hasBidTricks = false;
             int numberOfTricksWonOver = 0;
 
@@ -63,7 +63,7 @@ namespace LanvaTia.TrickBasedCardGame
                     if(bid.tricks)
                     {
                         bonus += m_Config.scoresForBid[bid.numberOfTricks];
-                        playerBid += bid.numberOfTricks;
+                        teamBid += bid.numberOfTricks;
                         hasBidTricks = true;
                     }
                     
@@ -143,21 +143,21 @@ namespace LanvaTia.TrickBasedCardGame
                 // the team bid.
                 int totalNumberOfTricksWon = numberOfWonTricks - numberOfTricksWonOver;
 
-                bool hasMadeBid = totalNumberOfTricksWon >= playerBid;
+                bool hasMadeBid = totalNumberOfTricksWon >= teamBid;
 
                 // The bonus is applied only if the summed team bid itself has an entry in
                 // scoresForBid.
-                if(m_Config.scoresForBid != null && m_Config.scoresForBid.ContainsKey(playerBid))
+                if(m_Config.scoresForBid != null && m_Config.scoresForBid.ContainsKey(teamBid))
                 {
                     if(hasMadeBid)
                     {
                         team.AddScore(bonus, Team.ScoreType.TRICK_WON);
 
-                        if(totalNumberOfTricksWon > playerBid)
+                        if(totalNumberOfTricksWon > teamBid)
                         {
                             // Each trick over the team bid earns scorePerOverbidTrick. Example: 9
                             // won on a bid of 7 at 1 point each adds 2.
-                            int overBidScore = m_Config.scorePerOverbidTrick * (totalNumberOfTricksWon - playerBid);
+                            int overBidScore = m_Config.scorePerOverbidTrick * (totalNumberOfTricksWon - teamBid);
                             team.AddScore(overBidScore, Team.ScoreType.TRICK_WON);
                         }
                     }
