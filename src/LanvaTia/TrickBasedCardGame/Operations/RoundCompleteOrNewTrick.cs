@@ -74,10 +74,10 @@ namespace LanvaTia.TrickBasedCardGame.Operations
             Team teamBid = manager.GetPlayerAtIndex(manager.BidManager.playerIndex).Team;
             // Takes the first team that is not the bidder's team; with more than two teams the
             // rest are not checked.
-            Team teamLead = manager.Teams.Find(p => !ReferenceEquals(p, teamBid));
+            Team teamOther = manager.Teams.Find(p => !ReferenceEquals(p, teamBid));
             int numberOfTricksBid = manager.BidManager.chosenBid.numberOfTricks;
 
-            if(teamLead.TotalNumberWonTrick > MAX_TRICK - numberOfTricksBid)
+            if(teamOther.TotalNumberWonTrick > MAX_TRICK - numberOfTricksBid)
             {
                 return true;
             }
