@@ -65,7 +65,7 @@ namespace LanvaTia.TrickBasedCardGame.Operations
         /// </summary>
         private void PlayerPassedCards(TrickPlayer player, List<Card> cards)
         {
-            if (cards.Count != 1)
+            if (cards.Count != numberOfCardsToSwap)
             {
                 return;
             }
