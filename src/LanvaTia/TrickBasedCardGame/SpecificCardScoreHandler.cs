@@ -28,7 +28,6 @@ namespace LanvaTia.TrickBasedCardGame
                 int increaseInRoundScore = 0;
                 Pile wonTricksPile = player.GetWonTricksPile();
                 List<Card> wonCards = wonTricksPile.GetCards();
-                int index = manager.Players.IndexOf(player);
 
                 int scoreForCardsPieces = 0;
                 int scoreForSetsGoodPieces = 0;

@@ -30,8 +30,6 @@ namespace LanvaTia.TrickBasedCardGame
                 List<Card> wonCards = wonTricksPile.GetCards();
                 List<Card> justEarned = player.GetEarnedTrickPile();
 
-                int index = manager.Players.IndexOf(player);
-
                 int scoreForCardsPieces = 0;
                 int scoreForSetsGoodPieces = 0;
                 int scoreForCardsOpponents = 0;
