@@ -198,11 +198,11 @@ namespace LanvaTia.App.Core{
             {
                 if (has)
                 {
-                    _eventManager.Track(1483911489, "initial online");
+                    _eventManager.Track(GameEvent.Bootstrap.ConnectionStatusChange, "initial online");
                 }
                 else
                 {
-                    _eventManager.Track(1483911489, "initial offline");
+                    _eventManager.Track(GameEvent.Bootstrap.ConnectionStatusChange, "initial offline");
                 }
             };
 
@@ -210,11 +210,11 @@ namespace LanvaTia.App.Core{
             {
                 if (has)
                 {
-                    _eventManager.Track(1483911489, "switch online");
+                    _eventManager.Track(GameEvent.Bootstrap.ConnectionStatusChange, "switch online");
                 }
                 else
                 {
-                    _eventManager.Track(1483911489, "switch offline");
+                    _eventManager.Track(GameEvent.Bootstrap.ConnectionStatusChange, "switch offline");
                 }
             };
             StartCoroutine(CheckConnection(connectedInitialCb, connectedChangedCb));
@@ -410,8 +410,8 @@ namespace LanvaTia.App.Core{
 
             m_Logger.LogMessage ("Bootstrap process complete.", string.Empty);
 
-            _eventManager.Track(876624579, null);
-            _eventManager.Track(-52765251, null);
+            _eventManager.Track(GameEvent.Bootstrap.DarkMatterBootComplete, null);
+            _eventManager.Track(GameEvent.Session.New_Session, null);
 
             // record launch time
             m_LastBootTime = DateTimeExtension.TimeSinceEpoch();
@@ -486,7 +486,7 @@ namespace LanvaTia.App.Core{
             state.manifestLoaderState.isDone = true;
             state.manifestLoaderState.haveNewData = manifestChanged;
 
-            _eventManager.Track(-56225333, null);
+            _eventManager.Track(GameEvent.Bootstrap.ManifestAsyncLoadComplete, null);
         }
 
         void OnAssetLoadFromServerDone(bool isSuccess, bool isNewAssetBundle)
@@ -497,7 +497,7 @@ namespace LanvaTia.App.Core{
             state.assetLoaderState.isDone = true;
             state.assetLoaderState.haveNewData = isNewAssetBundle;
 
-            _eventManager.Track(-108213044, null);
+            _eventManager.Track(GameEvent.Bootstrap.AssetAsyncLoadComplete, null);
         }
 
         void ShowLoadingScreen()
