@@ -46,11 +46,10 @@ namespace LanvaTia.App.Core.Bootstrapping {
 
         public void HandleEvent(int eventId, object data) {
             switch (eventId) {
-                // These ids match the asset and manifest completion events tracked in AppHub; the
-                // third comes from elsewhere.
-                case -108213044:
-                case -56225333:
-                case 665670433: 
+                // The completion events of the asset, manifest and localization loaders.
+                case GameEvent.Bootstrap.AssetAsyncLoadComplete:
+                case GameEvent.Bootstrap.ManifestAsyncLoadComplete:
+                case GameEvent.Bootstrap.LocalizationAsyncLoadComplete: 
                     if (IsNeedReboot()) {
                         GetComponent<PlayMakerFSM>().SendEvent(FSM_EVENT_SHOW_REBOOT_POPUP);
                     }
