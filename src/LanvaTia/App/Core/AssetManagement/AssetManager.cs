@@ -379,8 +379,7 @@ namespace LanvaTia.App.Core.AssetManagement
             List<DownloadingAssetBundle> downloadingBundles = new List<DownloadingAssetBundle>();
             foreach (var bundleName in updatedBundles)
             {
-                DownloadingAssetBundle downloading = new DownloadingAssetBundle(bundleName);
-                downloadingBundles.Add(downloading);
+                downloadingBundles.Add(new DownloadingAssetBundle(bundleName));
             }
             return downloadingBundles;
         }
@@ -660,16 +659,14 @@ namespace LanvaTia.App.Core.AssetManagement
             string filePath = GetBundlePath(bundleName);
             if (File.Exists(filePath))
             {
-                AssetBundle bundle = AssetBundle.LoadFromFile(filePath);
-                return bundle;
+                return AssetBundle.LoadFromFile(filePath);
             }
             return null;
         }
 
         private string GetBundlePath(string bundleName)
         {
-            string filePath = Path.Combine(GetBundleDirectoryPath(), bundleName);
-            return filePath;
+            return Path.Combine(GetBundleDirectoryPath(), bundleName);
         }
 
         private string GetBundleUrl(string bundleName)
@@ -684,8 +681,7 @@ namespace LanvaTia.App.Core.AssetManagement
 
         private string GetTemporaryDirectoryPath()
         {
-            string tempDirPath = Application.persistentDataPath + "/" + ASSET_BUNDLE_DIRECTORY_TEMP_NAME;
-            return tempDirPath;
+            return Application.persistentDataPath + "/" + ASSET_BUNDLE_DIRECTORY_TEMP_NAME;
         }
 
         /// <summary>
