@@ -748,9 +748,9 @@ namespace LanvaTia.App.Core.AssetManagement
             foreach (var variant in activeVariants)
             {
                 bool found = false;
-                foreach (var manifestBundleNames in _loadedAssetBundles)
+                foreach (var loadedBundle in _loadedAssetBundles)
                 {
-                    if (manifestBundleNames.name.Contains(variant))
+                    if (loadedBundle.name.Contains(variant))
                     {
                         found = true;
                     }
