@@ -283,8 +283,7 @@ namespace LanvaTia.App.Core{
 
         IEnumerator LoadLocalizationData()
         {
-            var deviceLocation = "DefaultLocalizationData.json";
-            string filePath = Path.Combine(Application.streamingAssetsPath, deviceLocation);
+            string filePath = Path.Combine(Application.streamingAssetsPath, "DefaultLocalizationData.json");
             string content;
 
             // Paths with a scheme, such as streaming assets inside an Android package, cannot be
@@ -550,8 +549,7 @@ namespace LanvaTia.App.Core{
                 // The scene name is captured now because the coroutine runs after both fields are
                 // cleared below.
                 if (m_CurrentContextData != null) {
-                    var fun = UnloadSceneAtEndOfFrameYeild(m_CurrentContextData.sceneName);
-                    StartCoroutine( fun );
+                    StartCoroutine(UnloadSceneAtEndOfFrameYeild(m_CurrentContextData.sceneName));
                 }
                 
                 m_CurrentContextData = null;
