@@ -9,9 +9,9 @@ namespace LanvaTia.Console
         public override void Execute(string[] args)
         {
             // This PlayMaker global must exist, or GetFsmBool gives nothing to set.
-            FsmBool isFirstTimePlayBenny = FsmVariables.GlobalVariables.GetFsmBool("isPlayTutorialBefore");
+            FsmBool isPlayTutorialBefore = FsmVariables.GlobalVariables.GetFsmBool("isPlayTutorialBefore");
             // Setting it to false makes the flow treat the tutorial as never played.
-            isFirstTimePlayBenny.Value = false;
+            isPlayTutorialBefore.Value = false;
         }
 
         public override string HelpInfo()
