@@ -12,13 +12,13 @@ namespace LanvaTia.Console
         public override void Execute(string[] args)
         {
             // Depends on the PlayMaker global "GameMgr" holding a CardGameManager; otherwise
-            // cardGml is null and the next lines throw.
-            CardGameManager cardGml = HutongGames.PlayMaker.FsmVariables.GlobalVariables.GetFsmObject("GameMgr").Value as CardGameManager;
+            // cardGameManager is null and the next lines throw.
+            CardGameManager cardGameManager = HutongGames.PlayMaker.FsmVariables.GlobalVariables.GetFsmObject("GameMgr").Value as CardGameManager;
             
             string emailAddress = "qa-team@studio.example";
             // Subject and body are URL-escaped so they survive inside the mailto link.
             string subject = WWW.EscapeURL("Debug Game Log");
-            string body = WWW.EscapeURL(cardGml.GameLog.PrintLog());
+            string body = WWW.EscapeURL(cardGameManager.GameLog.PrintLog());
             Application.OpenURL(string.Format("mailto:{0}?subject={1}&body={2}", emailAddress, subject, body));
         }
 

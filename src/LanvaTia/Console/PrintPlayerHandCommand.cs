@@ -12,13 +12,13 @@ namespace LanvaTia.Console
         {
             // Needs the PlayMaker global "GameMgr" to hold a CardGameManager, or the player loop
             // throws.
-            CardGameManager cardGml = HutongGames.PlayMaker.FsmVariables.GlobalVariables.GetFsmObject("GameMgr").Value as CardGameManager;
+            CardGameManager cardGameManager = HutongGames.PlayMaker.FsmVariables.GlobalVariables.GetFsmObject("GameMgr").Value as CardGameManager;
 
             if (args.Length > 0)
             {
                 if (args[0].Equals("all"))
                 {
-                    foreach (TrickPlayer player in cardGml.Players)
+                    foreach (TrickPlayer player in cardGameManager.Players)
                     {
                         PrintPlayer(player.GetIndex());
                     }
@@ -42,9 +42,9 @@ namespace LanvaTia.Console
 
         protected void PrintPlayer(int index)
         {
-            CardGameManager cardGml = HutongGames.PlayMaker.FsmVariables.GlobalVariables.GetFsmObject("GameMgr").Value as CardGameManager;
+            CardGameManager cardGameManager = HutongGames.PlayMaker.FsmVariables.GlobalVariables.GetFsmObject("GameMgr").Value as CardGameManager;
 
-            TrickPlayer player = cardGml.GetPlayerAtIndex(index);
+            TrickPlayer player = cardGameManager.GetPlayerAtIndex(index);
             if (player != null)
             {
                 // Logs a string like "Player 0's hand : (a)-(b)".
