@@ -113,19 +113,19 @@ namespace LanvaTia.Console
             RectTransform rectTrans = obj.transform as RectTransform;
             bool hasArgs = args.Length > 1;
             bool isImageOnly = false;
-            bool isChildCountOnly = false;
+            bool isChildNamesOnly = false;
             // With only a name, the basic print runs; an unknown second argument prints nothing.
-            bool isFullPrint = !hasArgs;
+            bool isBasicPrint = !hasArgs;
             if(hasArgs)
             {
                 // "all" switches on all three sections.
                 bool isFullOption = args[1] == "all";
                 isImageOnly = args[1] == "image" || isFullOption;
-                isChildCountOnly = args[1] == "cnames" || isFullOption;
-                isFullPrint = args[1] == "basic" || isFullOption;
+                isChildNamesOnly = args[1] == "cnames" || isFullOption;
+                isBasicPrint = args[1] == "basic" || isFullOption;
             }
             
-            if(isFullPrint)
+            if(isBasicPrint)
             {
                 PrintTransform(trans);
                 // A plain Transform gives null here, and PrintRectTransform returns early.
@@ -138,7 +138,7 @@ namespace LanvaTia.Console
                 PrintImageComponent(obj);
             }
 
-            if(isChildCountOnly)
+            if(isChildNamesOnly)
             {
                 PrintChildNames(obj);
             }
