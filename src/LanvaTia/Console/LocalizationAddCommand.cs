@@ -15,8 +15,7 @@ namespace LanvaTia.Console
             if(args.Length >= 1)
             {
                 // Parses the number, which throws on bad input.
-                var character = int.Parse(args[0]);
-                _localizationManager.AddedCharacters = character;
+                _localizationManager.AddedCharacters = int.Parse(args[0]);
             }
         }
 
