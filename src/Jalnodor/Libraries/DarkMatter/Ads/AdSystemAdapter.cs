@@ -198,20 +198,20 @@ namespace Jalnodor.Libraries.DarkMatter.Ads
 
         // Missing keys become empty strings. A value that is present but not a string becomes null
         // through the "as" cast.
-        string n = eventData.ContainsKey(AdSystemAdapterAnalyticsKeys.key_name) ? eventData[AdSystemAdapterAnalyticsKeys.key_name] as string : string.Empty;
+        string name = eventData.ContainsKey(AdSystemAdapterAnalyticsKeys.key_name) ? eventData[AdSystemAdapterAnalyticsKeys.key_name] as string : string.Empty;
         string st1 = eventData.ContainsKey(AdSystemAdapterAnalyticsKeys.key_category) ? eventData[AdSystemAdapterAnalyticsKeys.key_category] as string : string.Empty;
         string st2 = eventData.ContainsKey(AdSystemAdapterAnalyticsKeys.key_subcat1)  ? eventData[AdSystemAdapterAnalyticsKeys.key_subcat1] as string : string.Empty;
         string st3 = eventData.ContainsKey(AdSystemAdapterAnalyticsKeys.key_subcat2)   ? eventData[AdSystemAdapterAnalyticsKeys.key_subcat2] as string : string.Empty;
-        string v = eventData.ContainsKey(AdSystemAdapterAnalyticsKeys.key_value)     ? eventData[AdSystemAdapterAnalyticsKeys.key_value] as string : string.Empty;
-        string[] cp = eventData.ContainsKey(AdSystemAdapterAnalyticsKeys.key_customParams)  ? eventData[AdSystemAdapterAnalyticsKeys.key_customParams] as string[] : null;
+        string value = eventData.ContainsKey(AdSystemAdapterAnalyticsKeys.key_value)     ? eventData[AdSystemAdapterAnalyticsKeys.key_value] as string : string.Empty;
+        string[] customParams = eventData.ContainsKey(AdSystemAdapterAnalyticsKeys.key_customParams)  ? eventData[AdSystemAdapterAnalyticsKeys.key_customParams] as string[] : null;
 
         //send to analytics
         if(DarkMatter.Instance.analytics != null) {
-          DarkMatter.Instance.analytics.SendAnalyticsEvent(n, st1, st2, st3, v, cp);
+          DarkMatter.Instance.analytics.SendAnalyticsEvent(name, st1, st2, st3, value, customParams);
         }
 
         if(analyticsListener != null) {
-          analyticsListener.SendAnalyticsEvent(n, st1, st2, st3, v, cp);
+          analyticsListener.SendAnalyticsEvent(name, st1, st2, st3, value, customParams);
         }
       }//for each events
     }
