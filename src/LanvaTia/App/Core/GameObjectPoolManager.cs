@@ -73,7 +73,7 @@ namespace LanvaTia.App.Core
         {
             // Awake on the instance has already run here, so injected fields are still null inside
             // Awake.
-            GameObject loObjectElement = (GameObject)Instantiate(m_PrefabType);
+            GameObject loObjectElement = Instantiate(m_PrefabType);
 
             if(m_UseInjection)
             {
