@@ -138,11 +138,11 @@ public class GameView : MonoBehaviour
         foreach (var aiView in aiViews)
 		{
 
-			var tp = _game.GetPlayerAtIndex(aiViews.IndexOf(aiView) + 1);
-			var ai2 = new CardGameAI(_game, tp, ai);
-			aiView.SetPlayer(tp, ai2, _game);
+			var player = _game.GetPlayerAtIndex(aiViews.IndexOf(aiView) + 1);
+			var playerAI = new CardGameAI(_game, player, ai);
+			aiView.SetPlayer(player, playerAI, _game);
 			aiView.GameType = _game.GameTypeId;
-			aiView.uiView.SetPlayer(tp);	
+			aiView.uiView.SetPlayer(player);	
 		}
 	}
 
