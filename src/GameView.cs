@@ -152,8 +152,8 @@ public class GameView : MonoBehaviour
 		//Preload resource
 		var packs = _game.Players.Where(p => !string.IsNullOrEmpty(p.EnemyID)).Select(p =>
 		{
-			var enemyID = opponents.opponentCharacters.FirstOrDefault(c => c.id.Equals(p.EnemyID));
-			return enemyID.packName;
+			var opponent = opponents.opponentCharacters.FirstOrDefault(c => c.id.Equals(p.EnemyID));
+			return opponent.packName;
 		}).Distinct();
 
 		foreach (var pack in packs)
