@@ -257,8 +257,7 @@ public class CardView : MonoBehaviour
     /// </summary>
     public void Broken(GameData gameData, AudioManager audioManager, MainSuitScaleAnimation.EventOnAnimationDone onDone)
     {
-        var prefabBrokenHeart = prefabHeartBrokenAnim;
-        BrokenHeartAnimation broken = Instantiate(prefabBrokenHeart);
+        BrokenHeartAnimation broken = Instantiate(prefabHeartBrokenAnim);
         broken.transform.SetParent(transform, false);
         broken.OnAnimationDone += onDone;
         broken.StartAnimation(gameObject, suits[0].gameObject, gameData, audioManager);
@@ -269,7 +268,6 @@ public class CardView : MonoBehaviour
     /// </summary>
     public void MainSuitScale(GameData gameData, AudioManager audioManager, MainSuitScaleAnimation.EventOnAnimationDone onDone)
     {
-        var prefabQueenAnim = this.prefabQueenAnim;
         var queenAnim = Instantiate(prefabQueenAnim);
         queenAnim.transform.SetParent(transform, false);
         queenAnim.OnAnimationDone += onDone;
