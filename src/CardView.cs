@@ -896,7 +896,7 @@ public class CardView : MonoBehaviour
                 name = i.ToString()
             });
         }
-        var test = new List<Suit>()
+        var suitsInOrder = new List<Suit>()
         {
             new Suit("hearts"),
             new Suit("diamonds"),
@@ -904,7 +904,7 @@ public class CardView : MonoBehaviour
             new Suit("spades")
         };
 
-        foreach (var suit in test)
+        foreach (var suit in suitsInOrder)
         {
             suitRenders.Add(new SuitRender()
             {
@@ -927,7 +927,7 @@ public class CardView : MonoBehaviour
     [ContextMenu("UpdateParam")]
     public void UpdateParam()
     {
-        var test = new List<Suit>()
+        var suitsInOrder = new List<Suit>()
         {
             new Suit("hearts"),
             new Suit("diamonds"),
@@ -935,9 +935,9 @@ public class CardView : MonoBehaviour
             new Suit("spades")
         };
 
-        foreach (var suit in test)
+        foreach (var suit in suitsInOrder)
         {
-            var index = test.IndexOf(suit);
+            var index = suitsInOrder.IndexOf(suit);
             suitRenders[index].suit = suit;
             suitColors[index].suit = suit;
         }
