@@ -51,8 +51,7 @@ public class IngameTracking : MonoBehaviour, IGameEventHandler
             case GameEvent.Game.End_Round:
                 // A null or non-CardGameManager payload becomes null here and fails inside
                 // TrackEndRound, not at this cast.
-                CardGameManager gameManager2 = data as CardGameManager;
-                TrackEndRound(gameManager2);
+                TrackEndRound(data as CardGameManager);
                 break;
             case GameEvent.Game.Show_Round_Result:
                 break;
@@ -61,8 +60,7 @@ public class IngameTracking : MonoBehaviour, IGameEventHandler
                 TrackCardPlay(data);
                 break;
             case GameEvent.Game.Trick_Complete:
-                CardGameManager gameManager = data as CardGameManager;
-                TrackEndTrick(gameManager);
+                TrackEndTrick(data as CardGameManager);
                 break;
             case GameEvent.Game.Bag_Penalty_Deducted:
                 TrackBagPenalty(data as CardGameManager);
