@@ -156,7 +156,7 @@ public class PlayerUIDispatcher : MonoBehaviour
 	{
 		// The view is cached under a fixed key with a maximum lifetime so the moon effect can find
 		// the shooter's view later.
-		_gameData.MemCached.Set("ShootTheMoonPlayerView", _playerUIView, (long)int.MaxValue);
+		_gameData.MemCached.Set("ShootTheMoonPlayerView", _playerUIView, int.MaxValue);
 	}
 
 	void OnScoreChanged(int score, Team.ScoreType type)
