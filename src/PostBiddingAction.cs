@@ -65,9 +65,9 @@ public class PostBiddingAction : BaseGameAction
             // The discard dialog opens only through the input request, so PassCardEnter runs when
             // the player is asked to pass cards.
             RequiredInput (TrickPlayer.InputType.PASS_CARDS, PassCardEnter);
-            var dealerPlayer = Game.GetPlayerAtIndex (Game.BidManager.playerIndex);
-            if (dealerPlayer != null) {
-                dealerPlayer.ShowBubbleChat ("Discarding cards...");
+            var bidWinner = Game.GetPlayerAtIndex (Game.BidManager.playerIndex);
+            if (bidWinner != null) {
+                bidWinner.ShowBubbleChat ("Discarding cards...");
             }
         } else {
             AddLastCard ();
