@@ -44,8 +44,7 @@ public class PostBiddingAction : BaseGameAction
         {
             // Null when the post-bidding state carries no passing operation, which selects the
             // last-card path in OnStateEnter.
-            WhistPassing operation = Game.PostBiddingState.GetOperation<WhistPassing> ();
-            return operation;
+            return Game.PostBiddingState.GetOperation<WhistPassing> ();
         }
     }
 
