@@ -121,14 +121,14 @@ public class PlayCardAnim : MonoBehaviour
                 {
                     // Depth offset grows with list position (0.1, 0.2, ...) so stacked cards keep
                     // a stable draw order instead of z-fighting.
-                    var _offset = Vector3.forward * (_seat.players.IndexOf(ps) + 1) * 0.1f;
-                    var _random = Vector3.forward *  UnityEngine.Random.Range(10 , 30);
-                    var _targetTransform = posColCard + _offset;
+                    var offset = Vector3.forward * (_seat.players.IndexOf(ps) + 1) * 0.1f;
+                    var randomRotation = Vector3.forward *  UnityEngine.Random.Range(10 , 30);
+                    var targetPosition = posColCard + offset;
                     
                     // move cards to a midpoint between seat and card position
-                    ps.CardView.transform.DOMove(_targetTransform, collectCard).SetEase(Ease.Linear);
+                    ps.CardView.transform.DOMove(targetPosition, collectCard).SetEase(Ease.Linear);
                     // add random rotation
-                    ps.CardView.transform.DORotate(_random, collectCard , RotateMode.Fast);
+                    ps.CardView.transform.DORotate(randomRotation, collectCard , RotateMode.Fast);
                 }
             }
 
@@ -139,10 +139,10 @@ public class PlayCardAnim : MonoBehaviour
                     
                     // The winner's card sits at offset zero; the others keep their own stack
                     // offset so the pile stays layered at the seat.
-                    var _offset = fps.player != player ? Vector3.forward * (_seat.players.IndexOf(fps) + 1) * 0.1f : Vector3.zero;
-                    var _transformDest = playerSeat.seat.position + _offset;
+                    var offset = fps.player != player ? Vector3.forward * (_seat.players.IndexOf(fps) + 1) * 0.1f : Vector3.zero;
+                    var destination = playerSeat.seat.position + offset;
 
-                    fps.CardView.transform.DOMove(_transformDest, moveToSeat).SetEase(_ease);
+                    fps.CardView.transform.DOMove(destination, moveToSeat).SetEase(_ease);
                 }
 
                 // Waits the same duration as the move tweens instead of chaining on one of them,
