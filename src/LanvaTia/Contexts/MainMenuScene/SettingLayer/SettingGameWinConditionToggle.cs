@@ -115,7 +115,7 @@ namespace LanvaTia.Contexts.MainMenuScene.SettingLayer
       }
     }
 
-    private void UpdateGameWinCondition(int winCondition) {
+    private void UpdateGameWinCondition(int configIndex) {
       // Reloads the configs before indexing, so both the old and new index must be valid against
       // the current list.
       _cardGameData = _gameData.GetGlobalData<CardGameData>();
@@ -124,11 +124,11 @@ namespace LanvaTia.Contexts.MainMenuScene.SettingLayer
       if (!_bFistOpen) {
         // Track click on Toggle
         _eventManager.Track(GameEvent.Button.Setting_Win_Condition, new Dictionary<string, object>() {
-          {"oldValue", _endOfGameConfigs[_gameSetting.endOfGameConfigIndex]}, {"newValue", _endOfGameConfigs[winCondition]}
+          {"oldValue", _endOfGameConfigs[_gameSetting.endOfGameConfigIndex]}, {"newValue", _endOfGameConfigs[configIndex]}
         });
       }
       
-      _gameSetting.endOfGameConfigIndex = winCondition;
+      _gameSetting.endOfGameConfigIndex = configIndex;
       _gameData.SaveGlobalData();
     }
 
