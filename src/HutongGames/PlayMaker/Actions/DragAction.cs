@@ -93,8 +93,7 @@ namespace HutongGames.PlayMaker.Actions
             var point = EventTriggerAction.PointOfTouch(Go, data);
             touchPointer.Value = point;
 
-            var go = Go;
-            var t = go.transform;
+            var t = Go.transform;
             // anchorOffset grows from zero while the anchor tween runs, sliding the card toward
             // the anchor point.
             t.position = point + (Vector3)offset + (Vector3) anchorOffset;

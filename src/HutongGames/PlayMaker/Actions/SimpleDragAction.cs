@@ -50,8 +50,7 @@ namespace HutongGames.PlayMaker.Actions
             var point = EventTriggerAction.PointOfTouch(Go, data);
             touchPointer.Value = point;
 
-            var go = Go;
-            var t = go.transform;
+            var t = Go.transform;
             t.position = point + (Vector3)offset;
             // Local z is reset to zero so the object stays in its parent's plane.
             t.localPosition = new Vector3(t.localPosition.x, t.localPosition.y, 0f);
