@@ -155,11 +155,11 @@ namespace HutongGames.PlayMaker.Actions
                 return;
 
             _anchorTweeners.Clear(false);
-            var go = Go.transform.position + anchor.Value.transform.localPosition;
+            var anchorPosition = Go.transform.position + anchor.Value.transform.localPosition;
             var src = Vector2.zero;
             // Offset that carries the anchor to the touch point plus anchorPoint, measured from
             // the card's start position.
-            var dest = startPoint - (Vector2)go + anchorPoint.Value;
+            var dest = startPoint - (Vector2)anchorPosition + anchorPoint.Value;
 
             var time = anchorTime.Value;
             _anchorTweeners.Add(
