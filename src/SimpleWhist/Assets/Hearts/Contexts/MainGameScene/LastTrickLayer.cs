@@ -134,10 +134,10 @@ public class LastTrickLayer : MonoBehaviour
 		if (hasWonTrick) {
 			// Index of the last completed trick: for trickNumber 3 it is 3 - 1 - 1 = 1, the second
 			// trick.
-			int roundIndex = trickNumber - TRICK_NUMBER_START_VALUE - TRICK_NUMBER_START_VALUE; // Still calculating from an index 0
+			int trickIndex = trickNumber - TRICK_NUMBER_START_VALUE - TRICK_NUMBER_START_VALUE; // Still calculating from an index 0
 			var players = gm.Players;
-			TrickPlayer winner = wonTrickList[roundIndex];
-			Dictionary< TrickPlayer, Card > trickHistory = trickHistoryList[roundIndex];
+			TrickPlayer winner = wonTrickList[trickIndex];
+			Dictionary< TrickPlayer, Card > trickHistory = trickHistoryList[trickIndex];
 
 			// The view needs one slot per player; on a mismatch it returns and leaves the panel
 			// showing whatever it had before.
