@@ -44,14 +44,14 @@ public class BubbleChatbox : MonoBehaviour
         // Timings come from the speed preset the player picked, so a faster game speed shortens
         // both the pop-in and how long the bubble stays.
         var settingData = _gameData.GetGlobalData<GameSettingData>();
-        var speedConfig = _gameData.GetGlobalData<AnimationConfig>();
-        float timeAnim = speedConfig.speedAnim[settingData.gameSpeed].aiBubbleTime.timeAnim;
-        float lifeTimeAnim = speedConfig.speedAnim[settingData.gameSpeed].aiBubbleTime.lifeTimePassCard;
+        var animationConfig = _gameData.GetGlobalData<AnimationConfig>();
+        float timeAnim = animationConfig.speedAnim[settingData.gameSpeed].aiBubbleTime.timeAnim;
+        float lifeTimeAnim = animationConfig.speedAnim[settingData.gameSpeed].aiBubbleTime.lifeTimePassCard;
         // Setup has already run, so an active image here means the content matched a suit name and
         // the bubble gets the longer suit-choice lifetime.
         if (image.gameObject.activeSelf)
         {
-            lifeTimeAnim = speedConfig.speedAnim[settingData.gameSpeed].aiBubbleTime.lifeTimeOrderUp;
+            lifeTimeAnim = animationConfig.speedAnim[settingData.gameSpeed].aiBubbleTime.lifeTimeOrderUp;
         }
 
         transform.DOScale(1f, timeAnim);
@@ -76,8 +76,8 @@ public class BubbleChatbox : MonoBehaviour
     public void Hide()
     {
         var settingData = _gameData.GetGlobalData<GameSettingData>();
-        var speedConfig = _gameData.GetGlobalData<AnimationConfig>();
-        float timeAnim = speedConfig.speedAnim[settingData.gameSpeed].aiBubbleTime.timeAnim;
+        var animationConfig = _gameData.GetGlobalData<AnimationConfig>();
+        float timeAnim = animationConfig.speedAnim[settingData.gameSpeed].aiBubbleTime.timeAnim;
 
         transform.DOScale(0f, timeAnim); 
     }
