@@ -90,9 +90,9 @@ public class RoundCompleteAction : BaseGameAction
             Team team = Game.Teams[i];
             if (team.teamType == Team.TeamType.DEFENDER)
             {
-                List<TrickPlayer> teamScores = Game.RoundData.listWonTricks;
+                List<TrickPlayer> trickWinners = Game.RoundData.listWonTricks;
                 int totalTrickScoreOfTeam = 0;
-                foreach (var player in teamScores)
+                foreach (var player in trickWinners)
                 {
                     if(player.Team == team)
                     {
