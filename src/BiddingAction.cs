@@ -76,9 +76,9 @@ public class BiddingAction : BaseGameAction
         if (!trumpLayer.IsShowing)
         {
             uiManager.PresentWindow(trumpLayer);
-            _gameEventManager.Track(1785190918, "trump selection dialog");
+            _gameEventManager.Track(GameEvent.View.DialogEnter, "trump selection dialog");
             trumpLayer.onClose = delegate () {
-                _gameEventManager.Track(-80951248, "trump selection dialog");
+                _gameEventManager.Track(GameEvent.View.DialogExit, "trump selection dialog");
             };
         }
     }

@@ -28,13 +28,13 @@ public class MatchComplete : UIWindowAnimation
 
 	public override void PresentComplete ()
 	{
-		gameEventManager.Track( 1785190918, windowName );
+		gameEventManager.Track( GameEvent.View.DialogEnter, windowName );
 		base.PresentComplete ();
 	}
 	
 	public override void Close ()
 	{
-		gameEventManager.Track(-80951248, windowName);
+		gameEventManager.Track(GameEvent.View.DialogExit, windowName);
 		base.Close ();
 	}
 

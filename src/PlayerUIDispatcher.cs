@@ -231,7 +231,7 @@ public class PlayerUIDispatcher : MonoBehaviour
 		if (player.GetIndex() == 0)
 		{
 			var card = cards[0];
-			_gameEventManager.Track(-936477585, card);
+			_gameEventManager.Track(GameEvent.Game.Discard_Card, card);
 		}
 	}
 }

@@ -184,7 +184,7 @@ public class PostBiddingAction : BaseGameAction
         data.totalTrumpSuitCardInPartnership = numOfTrumsuitCards;
         data.trumpSuit = trumpsuitBidMade;
 
-        _gameEventManager.Track (1842256091, data);
+        _gameEventManager.Track (GameEvent.Game.Bidding_Complete, data);
     }
 
     private int GetNumTrumpSuitCardInPartnership(Suit trumpSuit)
@@ -232,7 +232,7 @@ public class PostBiddingAction : BaseGameAction
             playerView.BeginPassCard ();
         });
         sequence.Play ();
-        _gameEventManager.Track (1785190918, "discard card dialog");
+        _gameEventManager.Track (GameEvent.View.DialogEnter, "discard card dialog");
     }
 
     private void OnClickPassCard ()
@@ -262,6 +262,6 @@ public class PostBiddingAction : BaseGameAction
         sequence.AppendInterval (1f);
         sequence.AppendCallback (passCardAnim.ResetAnim);
         sequence.OnComplete (FinishState);
-        _gameEventManager.Track (-80951248, "discard card dialog");
+        _gameEventManager.Track (GameEvent.View.DialogExit, "discard card dialog");
     }
 }

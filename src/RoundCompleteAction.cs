@@ -53,7 +53,7 @@ public class RoundCompleteAction : BaseGameAction
 
     public void OnStateComplete ()
     {
-        _gameEventManager.Track (1626817548, _gameView.GameManager);
+        _gameEventManager.Track (GameEvent.Game.End_Round, _gameView.GameManager);
         Game.RoundCompleteState.onComplete -= OnStateComplete;
         // Assumes the next state after round completion is always CheckForEndOfGame; the cast
         // throws otherwise.

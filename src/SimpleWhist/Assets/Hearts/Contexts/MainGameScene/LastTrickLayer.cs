@@ -79,7 +79,7 @@ public class LastTrickLayer : MonoBehaviour
 		{
 			isExpanded = true;
 			btnLastTrickIcon.sprite = expandedSprite;
-			gameEventManager.Track(1838340293, isExpanded);
+			gameEventManager.Track(GameEvent.Button.Last_Trick_Indicator_Toggled, isExpanded);
 
 			panelTF.DOScale(Vector3.one, animationDuration)
 				.SetEase(easeType)
@@ -93,7 +93,7 @@ public class LastTrickLayer : MonoBehaviour
 		{
 			isExpanded = false;
 			btnLastTrickIcon.sprite = collapsedSprite;
-			gameEventManager.Track(1838340293, isExpanded);
+			gameEventManager.Track(GameEvent.Button.Last_Trick_Indicator_Toggled, isExpanded);
 			
 			// The panel scales to zero when hidden; minimumScale is not used here.
 			panelTF.DOScale(Vector3.zero, animationDuration)
