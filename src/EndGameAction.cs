@@ -31,7 +31,7 @@ public class EndGameAction : BaseGameAction {
     public UIWindow windowMatchComplete;
 
     public override void OnStateEnter() {
-        _eventManager.Track(1991799220, Game);
+        _eventManager.Track(GameEvent.Game.End_Game, Game);
 
         // Sorted by each player's team total, so partners sit next to each other in the order.
         var teams = Game.Players.OrderByDescending(p => Game.RoundScore.GetTotalScore(p.Team)).ToList();

@@ -31,6 +31,6 @@ public class StartAction : BaseGameAction
     public override void OnStateFinish()
     {
         // Reports the game start once this step is left.
-        _eventManager.Track(-2092832947, Game);
+        _eventManager.Track(GameEvent.Game.Start_Game, Game);
     }
 }
