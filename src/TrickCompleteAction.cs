@@ -20,8 +20,7 @@ public class TrickCompleteAction : BaseGameAction
     {
         get
         {
-            WinningPlayerCapturesTrick operation = Game.TrickCompleteState.GetOperation<WinningPlayerCapturesTrick> ();
-            return operation;
+            return Game.TrickCompleteState.GetOperation<WinningPlayerCapturesTrick> ();
         }
     }
 
