@@ -24,7 +24,7 @@ public class CheckEndFastAction : BaseGameAction
             FinishState();
         };
 
-        LanvaTia.TrickBasedCardGame.Team wonTeam = _myPlayer.TrickPlayer.Team;
+        LanvaTia.TrickBasedCardGame.Team myTeam = _myPlayer.TrickPlayer.Team;
         LanvaTia.TrickBasedCardGame.Team teamBid = Game.GetPlayerAtIndex(Game.BidManager.playerIndex).Team;
         // Assumes exactly two teams and picks the one that did not win the bid.
         LanvaTia.TrickBasedCardGame.Team enemyTeam = Game.Teams.Find(p => p != teamBid);
@@ -32,7 +32,7 @@ public class CheckEndFastAction : BaseGameAction
         int numberTrickBid = Game.BidManager.chosenBid.numberOfTricks;
 
         // Example: bid 8 of 13 tricks, defenders at 6. Since 6 > 5, the bid can no longer be made.
-        bool isMakeIt = wonTeam != teamBid && enemyTeam.TotalNumberWonTrick > MAX_TRICK - numberTrickBid;
+        bool isMakeIt = myTeam != teamBid && enemyTeam.TotalNumberWonTrick > MAX_TRICK - numberTrickBid;
 
         _explanationLayer.UpdateData(isMakeIt, enemyTeam.TotalNumberWonTrick);
         uiManager.PresentWindow(_explanationLayer);
