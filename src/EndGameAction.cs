@@ -34,10 +34,10 @@ public class EndGameAction : BaseGameAction {
         _eventManager.Track(GameEvent.Game.End_Game, Game);
 
         // Sorted by each player's team total, so partners sit next to each other in the order.
-        var teams = Game.Players.OrderByDescending(p => Game.RoundScore.GetTotalScore(p.Team)).ToList();
+        var playersByScore = Game.Players.OrderByDescending(p => Game.RoundScore.GetTotalScore(p.Team)).ToList();
 
         var player = Game.Players.FirstOrDefault(p => p.GetIndex() == 0);
-        var lostIndex = teams.IndexOf(player);
+        var lostIndex = playersByScore.IndexOf(player);
 
         // Placing third or fourth among four players counts as a loss, and first or second counts
         // as a win.
