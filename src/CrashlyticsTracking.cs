@@ -60,17 +60,17 @@ public class CrashlyticsTracking : MonoBehaviour, IGameEventHandler
         {
             try
             {
-                CardGameManager _data = (CardGameManager)data;
-                if (!ReferenceEquals(_data, null))
+                CardGameManager gameManager = (CardGameManager)data;
+                if (!ReferenceEquals(gameManager, null))
                 {
-                    float timeDuration = _data.TimeDuration();
-                    string gameType = _data.GameTypeId;
-                    int gameRound = _data.RoundNumber;
-                    string winCondition = GetWinConditionContent(_data.EndOfGame);
-                    string aiDifficult = ((BaseDifficulty)_data.Difficult).ToString();
+                    float timeDuration = gameManager.TimeDuration();
+                    string gameType = gameManager.GameTypeId;
+                    int gameRound = gameManager.RoundNumber;
+                    string winCondition = GetWinConditionContent(gameManager.EndOfGame);
+                    string aiDifficult = ((BaseDifficulty)gameManager.Difficult).ToString();
                     GameSpeed gameSpeed = _gameData.GetGlobalData<GameSettingData>().gameSpeed;
-                    List<int> listScore = getListTotalScore(_data);
-                    List<int> listRank = getListRank(_data);
+                    List<int> listScore = getListTotalScore(gameManager);
+                    List<int> listRank = getListRank(gameManager);
                     string scoreContent = "Score=";
                     foreach (int score in listScore)
                     {
@@ -206,53 +206,53 @@ public class CrashlyticsTracking : MonoBehaviour, IGameEventHandler
 
     private void LogStartGame(int eventId, object data)
     {
-        CardGameManager _data = (CardGameManager)data;
-        float timeDuration = _data.TimeDuration();
-        string gameType = _data.GameTypeId;
-        int gameRound = _data.RoundNumber;
-        string winCondition = GetWinConditionContent(_data.EndOfGame);
-        string aiDifficult = ((BaseDifficulty)_data.Difficult).ToString();
+        CardGameManager gameManager = (CardGameManager)data;
+        float timeDuration = gameManager.TimeDuration();
+        string gameType = gameManager.GameTypeId;
+        int gameRound = gameManager.RoundNumber;
+        string winCondition = GetWinConditionContent(gameManager.EndOfGame);
+        string aiDifficult = ((BaseDifficulty)gameManager.Difficult).ToString();
         GameSpeed gameSpeed = _gameData.GetGlobalData<GameSettingData>().gameSpeed;
-        List<int> listScore = getListTotalScore(_data);
-        List<int> listRank = getListRank(_data);
+        List<int> listScore = getListTotalScore(gameManager);
+        List<int> listRank = getListRank(gameManager);
 
         Crashlytics.Log(FormatEvent(eventId, timeDuration, gameType, gameRound, winCondition, aiDifficult, gameSpeed, listScore, listRank));
     }
 
     private void LogEndGame(int eventId, object data, string reason)
     {
-        CardGameManager _data = (CardGameManager)data;
-        float timeDuration = _data.TimeDuration();
-        string gameType = _data.GameTypeId;
-        int gameRound = _data.RoundNumber;
-        string winCondition = GetWinConditionContent(_data.EndOfGame);
-        List<int> listScore = getListTotalScore(_data);
-        List<int> listRank = getListRank(_data);
+        CardGameManager gameManager = (CardGameManager)data;
+        float timeDuration = gameManager.TimeDuration();
+        string gameType = gameManager.GameTypeId;
+        int gameRound = gameManager.RoundNumber;
+        string winCondition = GetWinConditionContent(gameManager.EndOfGame);
+        List<int> listScore = getListTotalScore(gameManager);
+        List<int> listRank = getListRank(gameManager);
         Crashlytics.Log(FormatEvent(eventId, reason, timeDuration, gameType, gameRound, winCondition, listScore, listRank));
 
     }
 
     private void LogEndRound(int eventId, object data)
     {
-        CardGameManager _data = (CardGameManager)data;
-        float timeDuration = _data.TimeDuration();
-        string gameType = _data.GameTypeId;
-        int gameRound = _data.RoundNumber;
-        string winCondition = GetWinConditionContent(_data.EndOfGame);
-        List<int> listScore = getListTotalScore(_data);
-        List<int> listRank = getListRank(_data);
+        CardGameManager gameManager = (CardGameManager)data;
+        float timeDuration = gameManager.TimeDuration();
+        string gameType = gameManager.GameTypeId;
+        int gameRound = gameManager.RoundNumber;
+        string winCondition = GetWinConditionContent(gameManager.EndOfGame);
+        List<int> listScore = getListTotalScore(gameManager);
+        List<int> listRank = getListRank(gameManager);
         Crashlytics.Log(FormatEvent(eventId, timeDuration, gameType, gameRound, winCondition, listScore, listRank));
     }
 
     private void LogShootTheMoon(int eventId, object data)
     {
-        CardGameManager _data = (CardGameManager)data;
-        float timeDuration = _data.TimeDuration();
-        string gameType = _data.GameTypeId;
-        int gameRound = _data.RoundNumber;
-        string winCondition = GetWinConditionContent(_data.EndOfGame);
-        List<int> listScore = getListTotalScore(_data);
-        List<int> listRank = getListRank(_data);
+        CardGameManager gameManager = (CardGameManager)data;
+        float timeDuration = gameManager.TimeDuration();
+        string gameType = gameManager.GameTypeId;
+        int gameRound = gameManager.RoundNumber;
+        string winCondition = GetWinConditionContent(gameManager.EndOfGame);
+        List<int> listScore = getListTotalScore(gameManager);
+        List<int> listRank = getListRank(gameManager);
         Crashlytics.Log(FormatEvent(eventId, timeDuration, gameType, gameRound, winCondition, listScore, listRank));
     }
 
@@ -322,13 +322,13 @@ public class CrashlyticsTracking : MonoBehaviour, IGameEventHandler
                 break;
             // These keys stay set on later reports until the next Start_Game overwrites them.
             case GameEvent.Game.Start_Game:
-                CardGameManager _data = (CardGameManager)data;
+                CardGameManager gameManager = (CardGameManager)data;
 
-                string gameType = _data.GameTypeId;
-                string winCondition = GetWinConditionContent(_data.EndOfGame);
-                string aiDifficult = ((BaseDifficulty)_data.Difficult).ToString();
+                string gameType = gameManager.GameTypeId;
+                string winCondition = GetWinConditionContent(gameManager.EndOfGame);
+                string aiDifficult = ((BaseDifficulty)gameManager.Difficult).ToString();
                 string gameSpeed = _gameData.GetGlobalData<GameSettingData>().gameSpeed.ToString();
-                Crashlytics.SetKeyValue("game_round", _data.RoundNumber.ToString());
+                Crashlytics.SetKeyValue("game_round", gameManager.RoundNumber.ToString());
                 Crashlytics.SetKeyValue("game_type", gameType);
                 Crashlytics.SetKeyValue("win_condition", winCondition);
                 Crashlytics.SetKeyValue("ai_difficult", aiDifficult);
