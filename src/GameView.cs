@@ -131,8 +131,8 @@ public class GameView : MonoBehaviour
 		var ai = listDiff.GetAI((CardGameAI.BaseDifficulty)_game.Difficult);
 
 		var settingData = _gameData.GetGlobalData<GameSettingData>();
-        var setting = _gameData.GetGlobalData<AnimationConfig>();
-        float timeThink = setting.speedAnim[settingData.gameSpeed].aiThinkTime.time.Random();
+        var animationConfig = _gameData.GetGlobalData<AnimationConfig>();
+        float timeThink = animationConfig.speedAnim[settingData.gameSpeed].aiThinkTime.time.Random();
 		var difficulty = listDiff.GetAI(settingData.gameDifficult);
 		
         foreach (var aiView in aiViews)
