@@ -257,8 +257,7 @@ public class CardView : MonoBehaviour
     /// </summary>
     public void Broken(GameData gameData, AudioManager audioManager, MainSuitScaleAnimation.EventOnAnimationDone onDone)
     {
-        var prefabBrokenHeart = prefabHeartBrokenAnim;
-        BrokenHeartAnimation broken = Instantiate(prefabBrokenHeart);
+        BrokenHeartAnimation broken = Instantiate(prefabHeartBrokenAnim);
         broken.transform.SetParent(transform, false);
         broken.OnAnimationDone += onDone;
         broken.StartAnimation(gameObject, suits[0].gameObject, gameData, audioManager);
@@ -269,7 +268,6 @@ public class CardView : MonoBehaviour
     /// </summary>
     public void MainSuitScale(GameData gameData, AudioManager audioManager, MainSuitScaleAnimation.EventOnAnimationDone onDone)
     {
-        var prefabQueenAnim = this.prefabQueenAnim;
         var queenAnim = Instantiate(prefabQueenAnim);
         queenAnim.transform.SetParent(transform, false);
         queenAnim.OnAnimationDone += onDone;
@@ -898,7 +896,7 @@ public class CardView : MonoBehaviour
                 name = i.ToString()
             });
         }
-        var test = new List<Suit>()
+        var suitsInOrder = new List<Suit>()
         {
             new Suit("hearts"),
             new Suit("diamonds"),
@@ -906,7 +904,7 @@ public class CardView : MonoBehaviour
             new Suit("spades")
         };
 
-        foreach (var suit in test)
+        foreach (var suit in suitsInOrder)
         {
             suitRenders.Add(new SuitRender()
             {
@@ -929,7 +927,7 @@ public class CardView : MonoBehaviour
     [ContextMenu("UpdateParam")]
     public void UpdateParam()
     {
-        var test = new List<Suit>()
+        var suitsInOrder = new List<Suit>()
         {
             new Suit("hearts"),
             new Suit("diamonds"),
@@ -937,9 +935,9 @@ public class CardView : MonoBehaviour
             new Suit("spades")
         };
 
-        foreach (var suit in test)
+        foreach (var suit in suitsInOrder)
         {
-            var index = test.IndexOf(suit);
+            var index = suitsInOrder.IndexOf(suit);
             suitRenders[index].suit = suit;
             suitColors[index].suit = suit;
         }

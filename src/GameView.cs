@@ -131,18 +131,18 @@ public class GameView : MonoBehaviour
 		var ai = listDiff.GetAI((CardGameAI.BaseDifficulty)_game.Difficult);
 
 		var settingData = _gameData.GetGlobalData<GameSettingData>();
-        var setting = _gameData.GetGlobalData<AnimationConfig>();
-        float timeThink = setting.speedAnim[settingData.gameSpeed].aiThinkTime.time.Random();
+        var animationConfig = _gameData.GetGlobalData<AnimationConfig>();
+        float timeThink = animationConfig.speedAnim[settingData.gameSpeed].aiThinkTime.time.Random();
 		var difficulty = listDiff.GetAI(settingData.gameDifficult);
 		
         foreach (var aiView in aiViews)
 		{
 
-			var tp = _game.GetPlayerAtIndex(aiViews.IndexOf(aiView) + 1);
-			var ai2 = new CardGameAI(_game, tp, ai);
-			aiView.SetPlayer(tp, ai2, _game);
+			var player = _game.GetPlayerAtIndex(aiViews.IndexOf(aiView) + 1);
+			var playerAI = new CardGameAI(_game, player, ai);
+			aiView.SetPlayer(player, playerAI, _game);
 			aiView.GameType = _game.GameTypeId;
-			aiView.uiView.SetPlayer(tp);	
+			aiView.uiView.SetPlayer(player);	
 		}
 	}
 
@@ -152,8 +152,8 @@ public class GameView : MonoBehaviour
 		//Preload resource
 		var packs = _game.Players.Where(p => !string.IsNullOrEmpty(p.EnemyID)).Select(p =>
 		{
-			var enemyID = opponents.opponentCharacters.FirstOrDefault(c => c.id.Equals(p.EnemyID));
-			return enemyID.packName;
+			var opponent = opponents.opponentCharacters.FirstOrDefault(c => c.id.Equals(p.EnemyID));
+			return opponent.packName;
 		}).Distinct();
 
 		foreach (var pack in packs)

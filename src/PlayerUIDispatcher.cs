@@ -156,7 +156,7 @@ public class PlayerUIDispatcher : MonoBehaviour
 	{
 		// The view is cached under a fixed key with a maximum lifetime so the moon effect can find
 		// the shooter's view later.
-		_gameData.MemCached.Set("ShootTheMoonPlayerView", _playerUIView, (long)int.MaxValue);
+		_gameData.MemCached.Set("ShootTheMoonPlayerView", _playerUIView, int.MaxValue);
 	}
 
 	void OnScoreChanged(int score, Team.ScoreType type)
@@ -231,7 +231,7 @@ public class PlayerUIDispatcher : MonoBehaviour
 		if (player.GetIndex() == 0)
 		{
 			var card = cards[0];
-			_gameEventManager.Track(-936477585, card);
+			_gameEventManager.Track(GameEvent.Game.Discard_Card, card);
 		}
 	}
 }

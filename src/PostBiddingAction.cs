@@ -44,8 +44,7 @@ public class PostBiddingAction : BaseGameAction
         {
             // Null when the post-bidding state carries no passing operation, which selects the
             // last-card path in OnStateEnter.
-            WhistPassing operation = Game.PostBiddingState.GetOperation<WhistPassing> ();
-            return operation;
+            return Game.PostBiddingState.GetOperation<WhistPassing> ();
         }
     }
 
@@ -65,9 +64,9 @@ public class PostBiddingAction : BaseGameAction
             // The discard dialog opens only through the input request, so PassCardEnter runs when
             // the player is asked to pass cards.
             RequiredInput (TrickPlayer.InputType.PASS_CARDS, PassCardEnter);
-            var dealerPlayer = Game.GetPlayerAtIndex (Game.BidManager.playerIndex);
-            if (dealerPlayer != null) {
-                dealerPlayer.ShowBubbleChat ("Discarding cards...");
+            var bidWinner = Game.GetPlayerAtIndex (Game.BidManager.playerIndex);
+            if (bidWinner != null) {
+                bidWinner.ShowBubbleChat ("Discarding cards...");
             }
         } else {
             AddLastCard ();
@@ -185,7 +184,7 @@ public class PostBiddingAction : BaseGameAction
         data.totalTrumpSuitCardInPartnership = numOfTrumsuitCards;
         data.trumpSuit = trumpsuitBidMade;
 
-        _gameEventManager.Track (1842256091, data);
+        _gameEventManager.Track (GameEvent.Game.Bidding_Complete, data);
     }
 
     private int GetNumTrumpSuitCardInPartnership(Suit trumpSuit)
@@ -233,7 +232,7 @@ public class PostBiddingAction : BaseGameAction
             playerView.BeginPassCard ();
         });
         sequence.Play ();
-        _gameEventManager.Track (1785190918, "discard card dialog");
+        _gameEventManager.Track (GameEvent.View.DialogEnter, "discard card dialog");
     }
 
     private void OnClickPassCard ()
@@ -263,6 +262,6 @@ public class PostBiddingAction : BaseGameAction
         sequence.AppendInterval (1f);
         sequence.AppendCallback (passCardAnim.ResetAnim);
         sequence.OnComplete (FinishState);
-        _gameEventManager.Track (-80951248, "discard card dialog");
+        _gameEventManager.Track (GameEvent.View.DialogExit, "discard card dialog");
     }
 }

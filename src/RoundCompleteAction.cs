@@ -53,7 +53,7 @@ public class RoundCompleteAction : BaseGameAction
 
     public void OnStateComplete ()
     {
-        _gameEventManager.Track (1626817548, _gameView.GameManager);
+        _gameEventManager.Track (GameEvent.Game.End_Round, _gameView.GameManager);
         Game.RoundCompleteState.onComplete -= OnStateComplete;
         // Assumes the next state after round completion is always CheckForEndOfGame; the cast
         // throws otherwise.
@@ -90,9 +90,9 @@ public class RoundCompleteAction : BaseGameAction
             Team team = Game.Teams[i];
             if (team.teamType == Team.TeamType.DEFENDER)
             {
-                List<TrickPlayer> teamScores = Game.RoundData.listWonTricks;
+                List<TrickPlayer> trickWinners = Game.RoundData.listWonTricks;
                 int totalTrickScoreOfTeam = 0;
-                foreach (var player in teamScores)
+                foreach (var player in trickWinners)
                 {
                     if(player.Team == team)
                     {

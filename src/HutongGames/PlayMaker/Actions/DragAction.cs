@@ -93,8 +93,7 @@ namespace HutongGames.PlayMaker.Actions
             var point = EventTriggerAction.PointOfTouch(Go, data);
             touchPointer.Value = point;
 
-            var go = Go;
-            var t = go.transform;
+            var t = Go.transform;
             // anchorOffset grows from zero while the anchor tween runs, sliding the card toward
             // the anchor point.
             t.position = point + (Vector3)offset + (Vector3) anchorOffset;
@@ -156,11 +155,11 @@ namespace HutongGames.PlayMaker.Actions
                 return;
 
             _anchorTweeners.Clear(false);
-            var go = Go.transform.position + anchor.Value.transform.localPosition;
+            var anchorPosition = Go.transform.position + anchor.Value.transform.localPosition;
             var src = Vector2.zero;
             // Offset that carries the anchor to the touch point plus anchorPoint, measured from
             // the card's start position.
-            var dest = startPoint - (Vector2)go + anchorPoint.Value;
+            var dest = startPoint - (Vector2)anchorPosition + anchorPoint.Value;
 
             var time = anchorTime.Value;
             _anchorTweeners.Add(

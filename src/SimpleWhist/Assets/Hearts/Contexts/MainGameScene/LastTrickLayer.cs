@@ -79,7 +79,7 @@ public class LastTrickLayer : MonoBehaviour
 		{
 			isExpanded = true;
 			btnLastTrickIcon.sprite = expandedSprite;
-			gameEventManager.Track(1838340293, isExpanded);
+			gameEventManager.Track(GameEvent.Button.Last_Trick_Indicator_Toggled, isExpanded);
 
 			panelTF.DOScale(Vector3.one, animationDuration)
 				.SetEase(easeType)
@@ -93,7 +93,7 @@ public class LastTrickLayer : MonoBehaviour
 		{
 			isExpanded = false;
 			btnLastTrickIcon.sprite = collapsedSprite;
-			gameEventManager.Track(1838340293, isExpanded);
+			gameEventManager.Track(GameEvent.Button.Last_Trick_Indicator_Toggled, isExpanded);
 			
 			// The panel scales to zero when hidden; minimumScale is not used here.
 			panelTF.DOScale(Vector3.zero, animationDuration)
@@ -134,10 +134,10 @@ public class LastTrickLayer : MonoBehaviour
 		if (hasWonTrick) {
 			// Index of the last completed trick: for trickNumber 3 it is 3 - 1 - 1 = 1, the second
 			// trick.
-			int roundIndex = trickNumber - TRICK_NUMBER_START_VALUE - TRICK_NUMBER_START_VALUE; // Still calculating from an index 0
+			int trickIndex = trickNumber - TRICK_NUMBER_START_VALUE - TRICK_NUMBER_START_VALUE; // Still calculating from an index 0
 			var players = gm.Players;
-			TrickPlayer winner = wonTrickList[roundIndex];
-			Dictionary< TrickPlayer, Card > trickHistory = trickHistoryList[roundIndex];
+			TrickPlayer winner = wonTrickList[trickIndex];
+			Dictionary< TrickPlayer, Card > trickHistory = trickHistoryList[trickIndex];
 
 			// The view needs one slot per player; on a mismatch it returns and leaves the panel
 			// showing whatever it had before.
