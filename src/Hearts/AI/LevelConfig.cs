@@ -126,15 +126,15 @@ namespace Hearts.AI{
 				var higherCard = cardInTables.Last();
 				// The owner of the strongest table card is looked up in the latest trick; First
 				// throws if that card is not there.
-				var higherCardpaller = cardGameManager.RoundData.TrickHistory.Last().Where(p=>p.Value == higherCard).Select(p=>p.Key).First();
+				var higherCardPlayer = cardGameManager.RoundData.TrickHistory.Last().Where(p=>p.Value == higherCard).Select(p=>p.Key).First();
 				// When a teammate is already winning the trick, the lowest tied card is given up.
-				if(higherCardpaller.Team == player.Team){
+				if(higherCardPlayer.Team == player.Team){
 					result = listResult.First();
 				}
 				else{
-					var bigGestCard = listResult.Last();
+					var biggestCard = listResult.Last();
 					string trumpSuitName = cardGameManager.RoundData.TrumpSuit.name; 
-					bool isBigger = IsCardBigger(higherCard, bigGestCard, trumpSuitName, cardGameManager);
+					bool isBigger = IsCardBigger(higherCard, biggestCard, trumpSuitName, cardGameManager);
 					// If the opponent's card cannot be beaten by our best tie, the cheapest card
 					// is dumped; otherwise the highest is played to take the trick.
 					result =isBigger  ? listResult.First() : listResult.Last();
@@ -144,13 +144,13 @@ namespace Hearts.AI{
 			if (result == null)
 			{
 				Debug.LogErrorFormat("WTF  Node Count {0}  - Playables Count {1}", sumary.childNodes.Count, playableCards.Count);
-				foreach(var hehe in sumary.childNodes)
+				foreach(var childNode in sumary.childNodes)
 				{
-					Debug.LogErrorFormat("Node {0}", hehe.Key.UniqueID);
+					Debug.LogErrorFormat("Node {0}", childNode.Key.UniqueID);
 				}
-				foreach (var huhu in playableCards)
+				foreach (var playableCard in playableCards)
 				{
-					Debug.LogErrorFormat("PlayableCards {0}", huhu.UniqueID);
+					Debug.LogErrorFormat("PlayableCards {0}", playableCard.UniqueID);
 				}
 			}
 			else
