@@ -1152,8 +1152,7 @@ namespace Hearts.AI
             {
                 if (m_Player.GetHand().NumberOfCards == 13)
                 {
-                    var number = ShouldWeShootTheMoon();
-                    m_ShootingTheMoon = number;
+                    m_ShootingTheMoon = ShouldWeShootTheMoon();
                 }
             }
             else
@@ -1405,9 +1404,7 @@ namespace Hearts.AI
         /// </summary>
         private float CalculateDesireToVoidSuit(Card card)
         {
-            float desireToVoidSuit = 0f;
-            float ratioOfDesirability = 1f - (NumberOfCardsInSetOfSuit(m_Player.GetHand().GetCards(), card.Suit.name) - 1) / 13f;
-            desireToVoidSuit = ratioOfDesirability;
+            float desireToVoidSuit = 1f - (NumberOfCardsInSetOfSuit(m_Player.GetHand().GetCards(), card.Suit.name) - 1) / 13f;
             return desireToVoidSuit;
         }
 
@@ -1927,10 +1924,9 @@ namespace Hearts.AI
             numberOfLossingCards += NumberOfLosingHandsForSuit(hand, CLUBS_SUIT);
 
 
-            int trickThreshold = m_ShootTheMoonLosingTrickThreshold;
             // A total at or below the model threshold starts the attempt. For example, with
             // threshold 2, a hand losing one trick in two suits qualifies.
-            if (numberOfLossingCards <= trickThreshold)
+            if (numberOfLossingCards <= m_ShootTheMoonLosingTrickThreshold)
             {
                 if (onDecidedToShootTheMoon != null)
                 {
