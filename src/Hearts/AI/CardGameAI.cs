@@ -1588,7 +1588,7 @@ namespace Hearts.AI
             else
             {
                 // For example, 3 weaker and 1 stronger give 0.75.
-                result = (float)weakerCardsFoundInSure / (float)(strongerCardsFoundInSure + weakerCardsFoundInSure);
+                result = (float)weakerCardsFoundInSure / (strongerCardsFoundInSure + weakerCardsFoundInSure);
             }
 
             return result;
@@ -2086,7 +2086,7 @@ namespace Hearts.AI
                 {
                     // Considers the number of tricks that have already been played
                     int numberOfTricksLeft = 13 - m_Player.GetHand().GetCards().Count;
-                    chanceQueenFallsIfIDontPlay = (float)numberOfTricksLeft / 13f;
+                    chanceQueenFallsIfIDontPlay = numberOfTricksLeft / 13f;
                     chanceQueenFallsIfIDontPlay *= 1f - cardsInPlay.Count * 0.33f;
                 }
             }
@@ -2248,7 +2248,7 @@ namespace Hearts.AI
             {
                 return 1f;
             }
-            return (float)card.Rank / (float)14;
+            return (float)card.Rank / 14;
         }
 
         /// <summary>

@@ -236,7 +236,7 @@ namespace LanvaTia.TrickBasedCardGame.AI
 
                 // Short suits are cheaper to void: 1 card gives 1.0, 3 cards give 0.6, 6 cards
                 // give 0.0.
-                float suitLength   = 1.0f - (((float)CardSetUtils.NumberOfCardsInSetOfSuit(m_Player.GetHand().GetCards(), c.Suit.name) - 1) / 5.0f);
+                float suitLength   = 1.0f - ((CardSetUtils.NumberOfCardsInSetOfSuit(m_Player.GetHand().GetCards(), c.Suit.name) - 1) / 5.0f);
 
                 float valueInSuit = 0.0f;
                 if (c.Rank == 1) // 'Ace'

@@ -23,7 +23,7 @@ namespace LanvaTia.TrickBasedCardGame.AI
                 loss = 4;
             }
 
-            return ((float)ourScore / (float)loss);
+            return ((float)ourScore / loss);
         }
     }
 }

@@ -15,7 +15,7 @@ namespace LanvaTia.TrickBasedCardGame.AI
 
             // Hearts penalty points scaled against 26, the total in a round; 0 points gives 1.0
             // and 26 gives 0.0.
-            reward = 1.0f - ((float)ourTeam.GetScore() / 26.0f);
+            reward = 1.0f - (ourTeam.GetScore() / 26.0f);
 
             return reward;
         }

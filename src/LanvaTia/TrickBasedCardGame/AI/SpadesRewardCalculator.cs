@@ -78,13 +78,13 @@ namespace LanvaTia.TrickBasedCardGame.AI
 			
 			if (diff >= 0)
 			{
-				result += ((float) diff/ (float)range) * 0.5f;
+				result += ((float) diff/ range) * 0.5f;
 			}
 			else
 			{
 				// diff and negativeRange are both negative here, so their ratio is positive and
 				// lowers the result.
-				result -= ((float) diff / (float)negativeRange) * 0.5f;
+				result -= ((float) diff / negativeRange) * 0.5f;
 			}
 
 			result = Mathf.Clamp(result, 0.0f, 1.0f);
