@@ -11,13 +11,9 @@ namespace LanvaTia.TrickBasedCardGame.AI
 
         public override float GetReward(Team ourTeam, List<Team> allTeams, CardGameManager simulationGame)
         {
-            float reward = 0.0f;
-
             // Hearts penalty points scaled against 26, the total in a round; 0 points gives 1.0
             // and 26 gives 0.0.
-            reward = 1.0f - (ourTeam.GetScore() / 26.0f);
-
-            return reward;
+            return 1.0f - (ourTeam.GetScore() / 26.0f);
         }
     }
 }
