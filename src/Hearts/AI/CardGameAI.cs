@@ -1841,8 +1841,8 @@ namespace Hearts.AI
                     // For example, 5 tricks played (8 in hand) with 1 card down: 0.8 + 5/13 × 0.2
                     // ≈ 0.877, then × (1 - 0.33) ≈ 0.588. With 3 cards down the factor falls to
                     // about 0.01.
-                    int numberOfTricksLeft = 13 - m_Player.GetHand().GetCards().Count;
-                    result *= 0.8f + numberOfTricksLeft / 13f * 0.2f;
+                    int numberOfTricksPlayed = 13 - m_Player.GetHand().GetCards().Count;
+                    result *= 0.8f + numberOfTricksPlayed / 13f * 0.2f;
                     result *= 1f - cardsInPlay.Count * 0.33f;
                 }
             }
@@ -2085,8 +2085,8 @@ namespace Hearts.AI
                 if (m_Difficulty == BaseDifficulty.EASY || needsToFallBackOnDefault)
                 {
                     // Considers the number of tricks that have already been played
-                    int numberOfTricksLeft = 13 - m_Player.GetHand().GetCards().Count;
-                    chanceQueenFallsIfIDontPlay = numberOfTricksLeft / 13f;
+                    int numberOfTricksPlayed = 13 - m_Player.GetHand().GetCards().Count;
+                    chanceQueenFallsIfIDontPlay = numberOfTricksPlayed / 13f;
                     chanceQueenFallsIfIDontPlay *= 1f - cardsInPlay.Count * 0.33f;
                 }
             }
@@ -2120,9 +2120,9 @@ namespace Hearts.AI
             valueDenominator += chanceQueenFallsOnSpadesFallsOnMe * 1.2f;
             valueDenominator += chanceQueenFallsIfIDontPlay * 0.8f;
 
-            int numberOfTricksLeftNET = 13 - m_Player.GetHand().GetCards().Count;
+            int tricksAlreadyPlayed = 13 - m_Player.GetHand().GetCards().Count;
             // A full hand means the first trick, where medium and hard assume no points can fall.
-            if (numberOfTricksLeftNET == 0 && m_Difficulty != BaseDifficulty.EASY)
+            if (tricksAlreadyPlayed == 0 && m_Difficulty != BaseDifficulty.EASY)
             {
                 chanceQueenFallsOnSpadesFallsOnMe = 0f;
                 chanceQueenFallsIfIDontPlay = 0f;
