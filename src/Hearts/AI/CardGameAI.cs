@@ -1313,14 +1313,14 @@ namespace Hearts.AI
             float desirabilityForShootTheMoonPurposes = DetermineChanceOfWinningTrick(card, ledSuit);
 
             //The following code deals with all the scenarios where the AI should try to avoid a trick with hearts or the queen of spades in it
-            bool hasHeartsOrQueenOfSpades = NumberOfCardsInSetOfSuit(cardsInPlay, HEARTS_SUIT) > 0;
+            bool hasHearts = NumberOfCardsInSetOfSuit(cardsInPlay, HEARTS_SUIT) > 0;
             bool hasQueenOfSpades = DoesSetIncludeCard(cardsInPlay, QUEEN_OF_SPADES);
             bool hasJackOfDiamonds = false;
             if (m_UseSpecialLogicForJackOfDiamonds)
             {
                 hasJackOfDiamonds = DoesSetIncludeCard(cardsInPlay, JACK_OF_DIAMONDS);
             }
-            if (hasHeartsOrQueenOfSpades || hasQueenOfSpades || hasJackOfDiamonds)
+            if (hasHearts || hasQueenOfSpades || hasJackOfDiamonds)
             {
                 shouldAvoidTrick = true;
             }
