@@ -189,34 +189,34 @@ namespace Hearts.AI
             var suit = _chosenBid.SuitName.name;
             logIndex+= $" * Card In Deck: {LogList(cardsInDeck)}\n";
 
-            var order = OrderCardStrengthWithRank(gameConfig, _chosenBid.Rank, _chosenBid.SubRank, cardsInDeck, suit);
-            logIndex += $" * Before Chose Card: {LogList(order)}\n";
+            var orderedDeck = OrderCardStrengthWithRank(gameConfig, _chosenBid.Rank, _chosenBid.SubRank, cardsInDeck, suit);
+            logIndex += $" * Before Chose Card: {LogList(orderedDeck)}\n";
             var cardsInHand = new List<Card>(m_Player.GetHand().GetCards());
-            var order1 = OrderCardStrengthWithRank(gameConfig, _chosenBid.Rank, _chosenBid.SubRank, cardsInHand, suit);
+            var orderedHand = OrderCardStrengthWithRank(gameConfig, _chosenBid.Rank, _chosenBid.SubRank, cardsInHand, suit);
 
             // The count is truncated. For example, kittyCard 0.5 with 4 cards to pass gives 2, and
             // 0.3 with 4 gives 1. GetRange and RemoveRange need this count to be no larger than
             // the pile or the merged hand.
             int number = (int)(kittyCard * numberOfCardsToPass);
             logIndex += $" * Number Card Pick: {number}\n";
-            var temp = order.GetRange(0, number);
-            order.RemoveRange(0, number);
-            logIndex += $" * temp: {LogList(temp)}\n"; ;
+            var exchangedCards = orderedDeck.GetRange(0, number);
+            orderedDeck.RemoveRange(0, number);
+            logIndex += $" * temp: {LogList(exchangedCards)}\n"; ;
 
-            order1.AddRange(temp);
+            orderedHand.AddRange(exchangedCards);
             // The merged hand is re-sorted under the bid's rank and trump, so the tail holds the
             // weakest cards for this bid and not simply the cards that were added last.
-            order1 = OrderCardStrengthWithRank(gameConfig, _chosenBid.Rank, _chosenBid.SubRank, order1, suit);
-            logIndex += $" * Order Hand: {LogList(order1)}\n";
-            temp = order1.GetRange(order1.Count - number, number);
-            order1.RemoveRange(order1.Count - number, number);
+            orderedHand = OrderCardStrengthWithRank(gameConfig, _chosenBid.Rank, _chosenBid.SubRank, orderedHand, suit);
+            logIndex += $" * Order Hand: {LogList(orderedHand)}\n";
+            exchangedCards = orderedHand.GetRange(orderedHand.Count - number, number);
+            orderedHand.RemoveRange(orderedHand.Count - number, number);
 
-            order.AddRange(temp);
-            logIndex += $" * After Chose Hand: {LogList(order)}\n";
+            orderedDeck.AddRange(exchangedCards);
+            logIndex += $" * After Chose Hand: {LogList(orderedDeck)}\n";
 
             Debug.Log(logIndex);
 
-            return order;
+            return orderedDeck;
         }
 
         /// <summary>
