@@ -183,14 +183,14 @@ namespace Hearts.AI
         /// </summary>
         public List<Card> DetermineCardsToPass(GameTypeConfig gameConfig,int numberOfCardsToPass, float kittyCard)
         {
-            var logIndex = $"------ DetermineCardsToPass ------\n";
+            var log = $"------ DetermineCardsToPass ------\n";
 
             var cardsInDeck = new List<Card>(m_CardGame.Table.Deck.GetCards());
             var suit = _chosenBid.SuitName.name;
-            logIndex+= $" * Card In Deck: {LogList(cardsInDeck)}\n";
+            log+= $" * Card In Deck: {LogList(cardsInDeck)}\n";
 
             var orderedDeck = OrderCardStrengthWithRank(gameConfig, _chosenBid.Rank, _chosenBid.SubRank, cardsInDeck, suit);
-            logIndex += $" * Before Chose Card: {LogList(orderedDeck)}\n";
+            log += $" * Before Chose Card: {LogList(orderedDeck)}\n";
             var cardsInHand = new List<Card>(m_Player.GetHand().GetCards());
             var orderedHand = OrderCardStrengthWithRank(gameConfig, _chosenBid.Rank, _chosenBid.SubRank, cardsInHand, suit);
 
@@ -198,23 +198,23 @@ namespace Hearts.AI
             // 0.3 with 4 gives 1. GetRange and RemoveRange need this count to be no larger than
             // the pile or the merged hand.
             int number = (int)(kittyCard * numberOfCardsToPass);
-            logIndex += $" * Number Card Pick: {number}\n";
+            log += $" * Number Card Pick: {number}\n";
             var exchangedCards = orderedDeck.GetRange(0, number);
             orderedDeck.RemoveRange(0, number);
-            logIndex += $" * temp: {LogList(exchangedCards)}\n"; ;
+            log += $" * temp: {LogList(exchangedCards)}\n"; ;
 
             orderedHand.AddRange(exchangedCards);
             // The merged hand is re-sorted under the bid's rank and trump, so the tail holds the
             // weakest cards for this bid and not simply the cards that were added last.
             orderedHand = OrderCardStrengthWithRank(gameConfig, _chosenBid.Rank, _chosenBid.SubRank, orderedHand, suit);
-            logIndex += $" * Order Hand: {LogList(orderedHand)}\n";
+            log += $" * Order Hand: {LogList(orderedHand)}\n";
             exchangedCards = orderedHand.GetRange(orderedHand.Count - number, number);
             orderedHand.RemoveRange(orderedHand.Count - number, number);
 
             orderedDeck.AddRange(exchangedCards);
-            logIndex += $" * After Chose Hand: {LogList(orderedDeck)}\n";
+            log += $" * After Chose Hand: {LogList(orderedDeck)}\n";
 
-            Debug.Log(logIndex);
+            Debug.Log(log);
 
             return orderedDeck;
         }
