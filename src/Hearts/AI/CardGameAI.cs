@@ -496,7 +496,7 @@ namespace Hearts.AI
         /// </summary>
         private BidAIModel OrderCardStrengthWithNoTrump(
             List<Card> cardInHand,
-            List<Card> carPartnerdInHand,
+            List<Card> cardInPartnerHand,
             GameTypeConfig gameConfig,
             CardEngineConfig cardEngine,
             Bid.Rank subRank,
@@ -508,7 +508,7 @@ namespace Hearts.AI
             int assurredCard = 0;
             int potentialCard = 0;
 
-            var orderCartPartner = OrderCardStrengthWithRank(gameConfig, Bid.Rank.NO_TRUMP, subRank, carPartnerdInHand, string.Empty);
+            var orderCartPartner = OrderCardStrengthWithRank(gameConfig, Bid.Rank.NO_TRUMP, subRank, cardInPartnerHand, string.Empty);
 
             TestLogManager.AddLog($" ++++ Order Partner\n");
             TestLogManager.AddLog(LogList(orderCartPartner) + "\n");
