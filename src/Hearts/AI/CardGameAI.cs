@@ -508,12 +508,12 @@ namespace Hearts.AI
             int assurredCard = 0;
             int potentialCard = 0;
 
-            var orderCartPartner = OrderCardStrengthWithRank(gameConfig, Bid.Rank.NO_TRUMP, subRank, cardInPartnerHand, string.Empty);
+            var orderedPartnerCards = OrderCardStrengthWithRank(gameConfig, Bid.Rank.NO_TRUMP, subRank, cardInPartnerHand, string.Empty);
 
             TestLogManager.AddLog($" ++++ Order Partner\n");
-            TestLogManager.AddLog(LogList(orderCartPartner) + "\n");
+            TestLogManager.AddLog(LogList(orderedPartnerCards) + "\n");
 
-            var cardPredictFormPartner = PredictCardFormPartner(orderCartPartner, partnerInsight);
+            var cardPredictFormPartner = PredictCardFormPartner(orderedPartnerCards, partnerInsight);
 
             TestLogManager.AddLog($" **** cardPredictFormPartner\n");
             TestLogManager.AddLog(LogList(cardPredictFormPartner) + "\n");
@@ -692,11 +692,11 @@ namespace Hearts.AI
                 }
                 else
                 {
-                    var orderCartPartner = OrderCardStrengthWithRank(gameConfig, rank, subRank, splitSuitPartner[suit], suit);
+                    var orderedPartnerCards = OrderCardStrengthWithRank(gameConfig, rank, subRank, splitSuitPartner[suit], suit);
 
-                    TestLogManager.AddLog(LogList(orderCartPartner) + "\n");
+                    TestLogManager.AddLog(LogList(orderedPartnerCards) + "\n");
 
-                    var cardPredictFormPartner = PredictCardFormPartner(orderCartPartner, partnerInsight);
+                    var cardPredictFormPartner = PredictCardFormPartner(orderedPartnerCards, partnerInsight);
 
                     newSplitSuit.AddRange(cardPredictFormPartner);
 
