@@ -334,9 +334,9 @@ namespace Hearts.AI
             var listPredictCard = new List<Card>();
 
             float percent = 1f / res.Count;
-            int numer = (int)System.Math.Round(partnerInsight / percent);
+            int numberOfCards = (int)System.Math.Round(partnerInsight / percent);
 
-            listPredictCard.AddRange(res.GetRange(0, numer));
+            listPredictCard.AddRange(res.GetRange(0, numberOfCards));
 
             return listPredictCard;
         }
@@ -772,9 +772,9 @@ namespace Hearts.AI
             }
 
             float percent = 1f / listCardAvailable.Count;
-            int numer = (int)(addMoreCard / percent);
+            int numberOfCards = (int)(addMoreCard / percent);
 
-            return listCardAvailable.GetRange(0, numer);
+            return listCardAvailable.GetRange(0, numberOfCards);
         }
 
         private string LogList(List<Card> orderSuit)
