@@ -939,9 +939,9 @@ namespace Hearts.AI
             var results = new List<Card>();
             int index = 0;
             
-            foreach(var suit in assuredCard)
+            foreach(var card in assuredCard)
             {
-                index = sureWin.FindIndex(p => p == suit);
+                index = sureWin.FindIndex(p => p == card);
                 // Expects every assured card to be present in sureWin.
                 sureWin.RemoveAt(index);
             }
