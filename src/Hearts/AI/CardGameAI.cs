@@ -1072,13 +1072,13 @@ namespace Hearts.AI
             orderCard = orderCard.OrderByDescending(p => cardEvaluator.rankValues[p.Rank]).ToList();
 
             int count = allCardRank.Count < orderCard.Count ? allCardRank.Count : orderCard.Count;
-            int indexCard = 0;
-            int remainCard = 0;
+            int valueIndex = 0;
+            int valueRemain = 0;
             for (int i = 0; i < count; i++)
             {
-                indexCard = cardEvaluator.rankValues[orderCard[i].Rank];
-                remainCard = cardEvaluator.rankValues[allCardRank[i]];
-                if (indexCard >= remainCard)
+                valueIndex = cardEvaluator.rankValues[orderCard[i].Rank];
+                valueRemain = cardEvaluator.rankValues[allCardRank[i]];
+                if (valueIndex >= valueRemain)
                 {
                     result.Add(orderCard[i]);
                 }
