@@ -34,13 +34,13 @@ namespace LanvaTia.TrickBasedCardGame.AI
             Card moveToPlay = null;
 
             // The first card in the play area is the lead, and its suit decides follow rules.
-            Card playedSuit = null;
+            Card leadCard = null;
 
             if(simulationGame.Table.PlayArea.GetCards().Count != 0) {
-                playedSuit = simulationGame.Table.PlayArea.GetCards()[0];
+                leadCard = simulationGame.Table.PlayArea.GetCards()[0];
             }
 
-            if (playedSuit == null)
+            if (leadCard == null)
             {
                 // Leading: play the lowest card to avoid taking the trick.
                 for (int i = 0; i < playableCards.Count; i++)
@@ -55,7 +55,7 @@ namespace LanvaTia.TrickBasedCardGame.AI
             {
                 // Only the first playable card is checked; this assumes the playable set is all
                 // lead suit whenever the player can follow.
-                bool hasSuit = (playableCards[0].Suit == playedSuit.Suit);
+                bool hasSuit = (playableCards[0].Suit == leadCard.Suit);
                 if (!hasSuit)
                 {
                     // When void, dump the queen of spades first, then the highest heart, then the
@@ -102,11 +102,11 @@ namespace LanvaTia.TrickBasedCardGame.AI
                 {
                     // Find the highest lead-suit card played so far; off-suit cards cannot win the
                     // trick.
-                    Card currentWinningPlayedCard = playedSuit;
+                    Card currentWinningPlayedCard = leadCard;
 
                     for (int i = 0; i < simulationGame.Table.PlayArea.GetCards().Count; ++i)
                     {
-                        if(simulationGame.Table.PlayArea.GetCards()[i].Suit == playedSuit.Suit)
+                        if(simulationGame.Table.PlayArea.GetCards()[i].Suit == leadCard.Suit)
                         {
                             if(StrengthOfCard(simulationGame.Table.PlayArea.GetCards()[i]) > StrengthOfCard(currentWinningPlayedCard))
                             {
