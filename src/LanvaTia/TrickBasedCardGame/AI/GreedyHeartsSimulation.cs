@@ -115,14 +115,14 @@ namespace LanvaTia.TrickBasedCardGame.AI
                         }
                     }
 
-                    bool hasCardThatBeatsCurrentWinningPlayedCard = false;
+                    bool hasCardUnderCurrentWinningPlayedCard = false;
 
                     // Play the highest card that still stays under the current winner.
                     for (int i = 0; i < playableCards.Count; i++)
                     {
                         if (StrengthOfCard(playableCards[i]) < StrengthOfCard(currentWinningPlayedCard))
                         {
-                            hasCardThatBeatsCurrentWinningPlayedCard = true;
+                            hasCardUnderCurrentWinningPlayedCard = true;
                         }
                         else
                         {
@@ -135,7 +135,7 @@ namespace LanvaTia.TrickBasedCardGame.AI
                         }
                     }
 
-                    if (!hasCardThatBeatsCurrentWinningPlayedCard)
+                    if (!hasCardUnderCurrentWinningPlayedCard)
                     {
                         moveToPlay = null;
 
