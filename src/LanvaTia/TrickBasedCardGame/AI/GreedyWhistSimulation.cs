@@ -67,7 +67,7 @@ namespace LanvaTia.TrickBasedCardGame.AI
 					}
 				}
 
-				bool mustUseSpades = false;
+				bool mustUseTrump = false;
 				for (int i = 0; i < playableCards.Count; i++)
 				{
 					bool currentCardBeats = false;
@@ -76,7 +76,7 @@ namespace LanvaTia.TrickBasedCardGame.AI
 							
 						if (StrengthOfCard(playableCards[i], trumpSuit) > StrengthOfCard(champCard, trumpSuit))
 						{
-							mustUseSpades = true;
+							mustUseTrump = true;
 							currentCardBeats = true;
 						}
 					}
@@ -87,7 +87,7 @@ namespace LanvaTia.TrickBasedCardGame.AI
 					}
 				}
 
-				if (!mustUseSpades)
+				if (!mustUseTrump)
 				{
 					cardToPlay = null;
 					for (int i = 0; i < playableCards.Count; i++)
