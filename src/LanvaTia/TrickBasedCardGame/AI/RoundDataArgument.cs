@@ -64,34 +64,34 @@ namespace LanvaTia.TrickBasedCardGame.AI
 		/// <summary>
 		/// Player indices are turned back into this game's players through GetPlayerAtIndex.
 		/// </summary>
-		public void Fill(RoundData destPile, CardGameManager destGame)
+		public void Fill(RoundData dest, CardGameManager destGame)
 		{
-			destPile.cardBeenBroken = cardBeenBroken;
-			destPile.trickNumber = trickNumber;
-			destPile.numberOfWonTricks.Clear();
-			destPile.playersBids.Clear();
-			destPile.TrickHistory.Clear();
+			dest.cardBeenBroken = cardBeenBroken;
+			dest.trickNumber = trickNumber;
+			dest.numberOfWonTricks.Clear();
+			dest.playersBids.Clear();
+			dest.TrickHistory.Clear();
 			
-			destPile.SetDealer(destGame.GetPlayerAtIndex(m_Dealer));
-			destPile.TrumpSuit = m_TrumpSuit;
-			destPile.numberOfTimesAPlayerHasBid = numberOfTimesAPlayerHasBid;
+			dest.SetDealer(destGame.GetPlayerAtIndex(m_Dealer));
+			dest.TrumpSuit = m_TrumpSuit;
+			dest.numberOfTimesAPlayerHasBid = numberOfTimesAPlayerHasBid;
 
 			foreach (var kp in playersBids)
 			{
-				destPile.playersBids.Add(destGame.GetPlayerAtIndex(kp.Key), kp.Value);
+				dest.playersBids.Add(destGame.GetPlayerAtIndex(kp.Key), kp.Value);
 			}
 
 			foreach (var kp in numberOfWonTricks)
 			{
-				destPile.numberOfWonTricks.Add(destGame.GetPlayerAtIndex(kp.Key), kp.Value);
+				dest.numberOfWonTricks.Add(destGame.GetPlayerAtIndex(kp.Key), kp.Value);
 			}
 
 			for (int i = 0; i < m_TrickHistory.Count; i++)
 			{
-				destPile.TrickHistory.Add(new Dictionary<TrickPlayer, Card>());
+				dest.TrickHistory.Add(new Dictionary<TrickPlayer, Card>());
 				foreach (var kp in m_TrickHistory[i])
 				{
-					destPile.TrickHistory[i].Add(destGame.GetPlayerAtIndex(kp.Key), kp.Value);
+					dest.TrickHistory[i].Add(destGame.GetPlayerAtIndex(kp.Key), kp.Value);
 				}
 			}
 		}
