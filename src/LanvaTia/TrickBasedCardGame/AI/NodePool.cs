@@ -8,7 +8,7 @@ namespace LanvaTia.TrickBasedCardGame.AI
 	/// </summary>
 	public static class NodePool
 	{
-		public static List<Node> _nodesV1 = new List<Node>(10000);
+		public static List<Node> _nodes = new List<Node>(10000);
 
 		public static void Init()
 		{
@@ -18,12 +18,12 @@ namespace LanvaTia.TrickBasedCardGame.AI
 		public static void Extend(int number)
 		{
 			for (int i = 0; i < number; i++)
-				_nodesV1.Add(new Node());
+				_nodes.Add(new Node());
 		}
 
 		public static void Clear()
 		{
-			_nodesV1.Clear();
+			_nodes.Clear();
 		}
 
 		/// <summary>
@@ -32,11 +32,11 @@ namespace LanvaTia.TrickBasedCardGame.AI
 		public static Node GetNode(Card aMove, Node aParent)
 		{
 			Node result = null;
-			if (_nodesV1.Count == 0)
+			if (_nodes.Count == 0)
 				Extend(1000);
-			int last = _nodesV1.Count -1;
-			result = _nodesV1[last];
-			_nodesV1.RemoveAt(last);
+			int last = _nodes.Count -1;
+			result = _nodes[last];
+			_nodes.RemoveAt(last);
 			result.Renew(aMove, aParent);
 			return result;
 		}
@@ -51,7 +51,7 @@ namespace LanvaTia.TrickBasedCardGame.AI
 				Release(nodePair.Value);
 			
 			node.childNodes.Clear();
-			_nodesV1.Add(node);
+			_nodes.Add(node);
 		}
 	}
 }
