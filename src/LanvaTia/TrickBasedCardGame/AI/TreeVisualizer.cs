@@ -44,16 +44,16 @@ namespace LanvaTia.TrickBasedCardGame.AI
 		/// </summary>
 		private static int SizeOfNode(Node n)
 		{
-			int offset = 10;
+			int size = 10;
 			int nodeSize = 0;
 			foreach (var child in n.childNodes)
 			{
 				nodeSize += SizeOfNode(child.Value);
 			}
 		
-			if (nodeSize > offset)
-				offset = nodeSize;
-			return offset;
+			if (nodeSize > size)
+				size = nodeSize;
+			return size;
 		}
 	}
 }
