@@ -564,7 +564,7 @@ namespace Hearts.AI
             ref int numberPotential)
         {
             TestLogManager.AddLog($" **** CountCardPerRank");
-            var suitOrder = new Dictionary<int, List<Card>>();
+            var cardsPerRank = new Dictionary<int, List<Card>>();
             var newSuitOrder = new List<Card>(listCard);
             Card card = null;
 
@@ -575,15 +575,15 @@ namespace Hearts.AI
             for (int index = 0; index < newSuitOrder.Count; index++)
             {
                 card = newSuitOrder[index];
-                if (!suitOrder.ContainsKey(card.Rank))
+                if (!cardsPerRank.ContainsKey(card.Rank))
                 {
-                    suitOrder.Add(card.Rank, new List<Card>());
+                    cardsPerRank.Add(card.Rank, new List<Card>());
                 }
 
-                suitOrder[card.Rank].Add(card);
+                cardsPerRank[card.Rank].Add(card);
             }
 
-            if(suitOrder.Count == 0)
+            if(cardsPerRank.Count == 0)
             {
                 return newSuitOrder;
             }
@@ -594,7 +594,7 @@ namespace Hearts.AI
             int strength = 0;
 
             // The chain can only start assured if the strongest group is aces (rank 1).
-            var c = suitOrder.Values.First().First();
+            var c = cardsPerRank.Values.First().First();
             int preStrength = 0;
             bool isAssured = false;
             if (c.Rank == 1)
@@ -603,11 +603,11 @@ namespace Hearts.AI
                 isAssured = true;
             }
 
-            foreach (var suit in suitOrder)
+            foreach (var rankCards in cardsPerRank)
             {
-                TestLogManager.AddLog($" + {LogList(suit.Value)}");
-                strength = GetCardStrength(suit.Value.First(), string.Empty, gameConfig, Bid.Rank.NO_TRUMP, subRank);
-                count = ConvertCardToBid(suit.Value.Count);
+                TestLogManager.AddLog($" + {LogList(rankCards.Value)}");
+                strength = GetCardStrength(rankCards.Value.First(), string.Empty, gameConfig, Bid.Rank.NO_TRUMP, subRank);
+                count = ConvertCardToBid(rankCards.Value.Count);
 
                 bool addedToAssured = false;
                 if (isAssured)
