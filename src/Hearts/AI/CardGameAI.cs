@@ -1273,12 +1273,10 @@ namespace Hearts.AI
             // (0.7, 0.9). If none qualifies, the best card stays.
             if (m_FallbackThreshold != 0 && !m_ShootingTheMoon)
             {
-                float fallbackThreshold = m_FallbackThreshold;
-
                 for (int i = 0; i < desirabilities.Count; i++)
                 {
                     if (desirabilities[i] > bestFallbackDesirability && desirabilities[i] < bestDesirability && 
-                        desirabilities[i] > (bestDesirability - fallbackThreshold))
+                        desirabilities[i] > (bestDesirability - m_FallbackThreshold))
                     {
                         bestFallbackDesirability = desirabilities[i];
                         bestCard = availablePlays[i];

@@ -64,10 +64,6 @@ namespace Hearts.AI{
         {
 		
 			List<Card> playableCards = player.GetPlayableCards();
-			float firstWeight = this.firstWeight;
-			float secondWeight = this.secondWeight;
-			float thirdWeight = this.thirdWeight;
-			float fourthWeight = this.fourthWeight;
 			Card result = null;
 			float maxValue = float.MinValue;
 			// Under Cooperation every player scores against seat 0's outcomes, so all teammates
