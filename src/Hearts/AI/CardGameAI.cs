@@ -183,40 +183,40 @@ namespace Hearts.AI
         /// </summary>
         public List<Card> DetermineCardsToPass(GameTypeConfig gameConfig,int numberOfCardsToPass, float kittyCard)
         {
-            var logIndex = $"------ DetermineCardsToPass ------\n";
+            var log = $"------ DetermineCardsToPass ------\n";
 
             var cardsInDeck = new List<Card>(m_CardGame.Table.Deck.GetCards());
             var suit = _chosenBid.SuitName.name;
-            logIndex+= $" * Card In Deck: {LogList(cardsInDeck)}\n";
+            log+= $" * Card In Deck: {LogList(cardsInDeck)}\n";
 
-            var order = OrderCardStrengthWithRank(gameConfig, _chosenBid.Rank, _chosenBid.SubRank, cardsInDeck, suit);
-            logIndex += $" * Before Chose Card: {LogList(order)}\n";
+            var orderedDeck = OrderCardStrengthWithRank(gameConfig, _chosenBid.Rank, _chosenBid.SubRank, cardsInDeck, suit);
+            log += $" * Before Chose Card: {LogList(orderedDeck)}\n";
             var cardsInHand = new List<Card>(m_Player.GetHand().GetCards());
-            var order1 = OrderCardStrengthWithRank(gameConfig, _chosenBid.Rank, _chosenBid.SubRank, cardsInHand, suit);
+            var orderedHand = OrderCardStrengthWithRank(gameConfig, _chosenBid.Rank, _chosenBid.SubRank, cardsInHand, suit);
 
             // The count is truncated. For example, kittyCard 0.5 with 4 cards to pass gives 2, and
             // 0.3 with 4 gives 1. GetRange and RemoveRange need this count to be no larger than
             // the pile or the merged hand.
             int number = (int)(kittyCard * numberOfCardsToPass);
-            logIndex += $" * Number Card Pick: {number}\n";
-            var temp = order.GetRange(0, number);
-            order.RemoveRange(0, number);
-            logIndex += $" * temp: {LogList(temp)}\n"; ;
+            log += $" * Number Card Pick: {number}\n";
+            var exchangedCards = orderedDeck.GetRange(0, number);
+            orderedDeck.RemoveRange(0, number);
+            log += $" * temp: {LogList(exchangedCards)}\n"; ;
 
-            order1.AddRange(temp);
+            orderedHand.AddRange(exchangedCards);
             // The merged hand is re-sorted under the bid's rank and trump, so the tail holds the
             // weakest cards for this bid and not simply the cards that were added last.
-            order1 = OrderCardStrengthWithRank(gameConfig, _chosenBid.Rank, _chosenBid.SubRank, order1, suit);
-            logIndex += $" * Order Hand: {LogList(order1)}\n";
-            temp = order1.GetRange(order1.Count - number, number);
-            order1.RemoveRange(order1.Count - number, number);
+            orderedHand = OrderCardStrengthWithRank(gameConfig, _chosenBid.Rank, _chosenBid.SubRank, orderedHand, suit);
+            log += $" * Order Hand: {LogList(orderedHand)}\n";
+            exchangedCards = orderedHand.GetRange(orderedHand.Count - number, number);
+            orderedHand.RemoveRange(orderedHand.Count - number, number);
 
-            order.AddRange(temp);
-            logIndex += $" * After Chose Hand: {LogList(order)}\n";
+            orderedDeck.AddRange(exchangedCards);
+            log += $" * After Chose Hand: {LogList(orderedDeck)}\n";
 
-            Debug.Log(logIndex);
+            Debug.Log(log);
 
-            return order;
+            return orderedDeck;
         }
 
         /// <summary>
@@ -334,9 +334,9 @@ namespace Hearts.AI
             var listPredictCard = new List<Card>();
 
             float percent = 1f / res.Count;
-            int numer = (int)System.Math.Round(partnerInsight / percent);
+            int numberOfCards = (int)System.Math.Round(partnerInsight / percent);
 
-            listPredictCard.AddRange(res.GetRange(0, numer));
+            listPredictCard.AddRange(res.GetRange(0, numberOfCards));
 
             return listPredictCard;
         }
@@ -496,7 +496,7 @@ namespace Hearts.AI
         /// </summary>
         private BidAIModel OrderCardStrengthWithNoTrump(
             List<Card> cardInHand,
-            List<Card> carPartnerdInHand,
+            List<Card> cardInPartnerHand,
             GameTypeConfig gameConfig,
             CardEngineConfig cardEngine,
             Bid.Rank subRank,
@@ -508,12 +508,12 @@ namespace Hearts.AI
             int assurredCard = 0;
             int potentialCard = 0;
 
-            var orderCartPartner = OrderCardStrengthWithRank(gameConfig, Bid.Rank.NO_TRUMP, subRank, carPartnerdInHand, string.Empty);
+            var orderedPartnerCards = OrderCardStrengthWithRank(gameConfig, Bid.Rank.NO_TRUMP, subRank, cardInPartnerHand, string.Empty);
 
             TestLogManager.AddLog($" ++++ Order Partner\n");
-            TestLogManager.AddLog(LogList(orderCartPartner) + "\n");
+            TestLogManager.AddLog(LogList(orderedPartnerCards) + "\n");
 
-            var cardPredictFormPartner = PredictCardFormPartner(orderCartPartner, partnerInsight);
+            var cardPredictFormPartner = PredictCardFormPartner(orderedPartnerCards, partnerInsight);
 
             TestLogManager.AddLog($" **** cardPredictFormPartner\n");
             TestLogManager.AddLog(LogList(cardPredictFormPartner) + "\n");
@@ -564,7 +564,7 @@ namespace Hearts.AI
             ref int numberPotential)
         {
             TestLogManager.AddLog($" **** CountCardPerRank");
-            var suitOrder = new Dictionary<int, List<Card>>();
+            var cardsPerRank = new Dictionary<int, List<Card>>();
             var newSuitOrder = new List<Card>(listCard);
             Card card = null;
 
@@ -575,15 +575,15 @@ namespace Hearts.AI
             for (int index = 0; index < newSuitOrder.Count; index++)
             {
                 card = newSuitOrder[index];
-                if (!suitOrder.ContainsKey(card.Rank))
+                if (!cardsPerRank.ContainsKey(card.Rank))
                 {
-                    suitOrder.Add(card.Rank, new List<Card>());
+                    cardsPerRank.Add(card.Rank, new List<Card>());
                 }
 
-                suitOrder[card.Rank].Add(card);
+                cardsPerRank[card.Rank].Add(card);
             }
 
-            if(suitOrder.Count == 0)
+            if(cardsPerRank.Count == 0)
             {
                 return newSuitOrder;
             }
@@ -594,7 +594,7 @@ namespace Hearts.AI
             int strength = 0;
 
             // The chain can only start assured if the strongest group is aces (rank 1).
-            var c = suitOrder.Values.First().First();
+            var c = cardsPerRank.Values.First().First();
             int preStrength = 0;
             bool isAssured = false;
             if (c.Rank == 1)
@@ -603,11 +603,11 @@ namespace Hearts.AI
                 isAssured = true;
             }
 
-            foreach (var suit in suitOrder)
+            foreach (var rankCards in cardsPerRank)
             {
-                TestLogManager.AddLog($" + {LogList(suit.Value)}");
-                strength = GetCardStrength(suit.Value.First(), string.Empty, gameConfig, Bid.Rank.NO_TRUMP, subRank);
-                count = ConvertCardToBid(suit.Value.Count);
+                TestLogManager.AddLog($" + {LogList(rankCards.Value)}");
+                strength = GetCardStrength(rankCards.Value.First(), string.Empty, gameConfig, Bid.Rank.NO_TRUMP, subRank);
+                count = ConvertCardToBid(rankCards.Value.Count);
 
                 bool addedToAssured = false;
                 if (isAssured)
@@ -692,11 +692,11 @@ namespace Hearts.AI
                 }
                 else
                 {
-                    var orderCartPartner = OrderCardStrengthWithRank(gameConfig, rank, subRank, splitSuitPartner[suit], suit);
+                    var orderedPartnerCards = OrderCardStrengthWithRank(gameConfig, rank, subRank, splitSuitPartner[suit], suit);
 
-                    TestLogManager.AddLog(LogList(orderCartPartner) + "\n");
+                    TestLogManager.AddLog(LogList(orderedPartnerCards) + "\n");
 
-                    var cardPredictFormPartner = PredictCardFormPartner(orderCartPartner, partnerInsight);
+                    var cardPredictFormPartner = PredictCardFormPartner(orderedPartnerCards, partnerInsight);
 
                     newSplitSuit.AddRange(cardPredictFormPartner);
 
@@ -772,9 +772,9 @@ namespace Hearts.AI
             }
 
             float percent = 1f / listCardAvailable.Count;
-            int numer = (int)(addMoreCard / percent);
+            int numberOfCards = (int)(addMoreCard / percent);
 
-            return listCardAvailable.GetRange(0, numer);
+            return listCardAvailable.GetRange(0, numberOfCards);
         }
 
         private string LogList(List<Card> orderSuit)
@@ -939,9 +939,9 @@ namespace Hearts.AI
             var results = new List<Card>();
             int index = 0;
             
-            foreach(var suit in assuredCard)
+            foreach(var card in assuredCard)
             {
-                index = sureWin.FindIndex(p => p == suit);
+                index = sureWin.FindIndex(p => p == card);
                 // Expects every assured card to be present in sureWin.
                 sureWin.RemoveAt(index);
             }
@@ -1072,13 +1072,13 @@ namespace Hearts.AI
             orderCard = orderCard.OrderByDescending(p => cardEvaluator.rankValues[p.Rank]).ToList();
 
             int count = allCardRank.Count < orderCard.Count ? allCardRank.Count : orderCard.Count;
-            int indexCard = 0;
-            int remainCard = 0;
+            int valueIndex = 0;
+            int valueRemain = 0;
             for (int i = 0; i < count; i++)
             {
-                indexCard = cardEvaluator.rankValues[orderCard[i].Rank];
-                remainCard = cardEvaluator.rankValues[allCardRank[i]];
-                if (indexCard >= remainCard)
+                valueIndex = cardEvaluator.rankValues[orderCard[i].Rank];
+                valueRemain = cardEvaluator.rankValues[allCardRank[i]];
+                if (valueIndex >= valueRemain)
                 {
                     result.Add(orderCard[i]);
                 }
@@ -1152,8 +1152,7 @@ namespace Hearts.AI
             {
                 if (m_Player.GetHand().NumberOfCards == 13)
                 {
-                    var number = ShouldWeShootTheMoon();
-                    m_ShootingTheMoon = number;
+                    m_ShootingTheMoon = ShouldWeShootTheMoon();
                 }
             }
             else
@@ -1274,12 +1273,10 @@ namespace Hearts.AI
             // (0.7, 0.9). If none qualifies, the best card stays.
             if (m_FallbackThreshold != 0 && !m_ShootingTheMoon)
             {
-                float fallbackThreshold = m_FallbackThreshold;
-
                 for (int i = 0; i < desirabilities.Count; i++)
                 {
                     if (desirabilities[i] > bestFallbackDesirability && desirabilities[i] < bestDesirability && 
-                        desirabilities[i] > (bestDesirability - fallbackThreshold))
+                        desirabilities[i] > (bestDesirability - m_FallbackThreshold))
                     {
                         bestFallbackDesirability = desirabilities[i];
                         bestCard = availablePlays[i];
@@ -1314,14 +1311,14 @@ namespace Hearts.AI
             float desirabilityForShootTheMoonPurposes = DetermineChanceOfWinningTrick(card, ledSuit);
 
             //The following code deals with all the scenarios where the AI should try to avoid a trick with hearts or the queen of spades in it
-            bool hasHeartsOrQueenOfSpades = NumberOfCardsInSetOfSuit(cardsInPlay, HEARTS_SUIT) > 0;
+            bool hasHearts = NumberOfCardsInSetOfSuit(cardsInPlay, HEARTS_SUIT) > 0;
             bool hasQueenOfSpades = DoesSetIncludeCard(cardsInPlay, QUEEN_OF_SPADES);
             bool hasJackOfDiamonds = false;
             if (m_UseSpecialLogicForJackOfDiamonds)
             {
                 hasJackOfDiamonds = DoesSetIncludeCard(cardsInPlay, JACK_OF_DIAMONDS);
             }
-            if (hasHeartsOrQueenOfSpades || hasQueenOfSpades || hasJackOfDiamonds)
+            if (hasHearts || hasQueenOfSpades || hasJackOfDiamonds)
             {
                 shouldAvoidTrick = true;
             }
@@ -1405,9 +1402,7 @@ namespace Hearts.AI
         /// </summary>
         private float CalculateDesireToVoidSuit(Card card)
         {
-            float desireToVoidSuit = 0f;
-            float ratioOfDesirability = 1f - (NumberOfCardsInSetOfSuit(m_Player.GetHand().GetCards(), card.Suit.name) - 1) / 13f;
-            desireToVoidSuit = ratioOfDesirability;
+            float desireToVoidSuit = 1f - (NumberOfCardsInSetOfSuit(m_Player.GetHand().GetCards(), card.Suit.name) - 1) / 13f;
             return desireToVoidSuit;
         }
 
@@ -1591,7 +1586,7 @@ namespace Hearts.AI
             else
             {
                 // For example, 3 weaker and 1 stronger give 0.75.
-                result = (float)weakerCardsFoundInSure / (float)(strongerCardsFoundInSure + weakerCardsFoundInSure);
+                result = (float)weakerCardsFoundInSure / (strongerCardsFoundInSure + weakerCardsFoundInSure);
             }
 
             return result;
@@ -1844,8 +1839,8 @@ namespace Hearts.AI
                     // For example, 5 tricks played (8 in hand) with 1 card down: 0.8 + 5/13 × 0.2
                     // ≈ 0.877, then × (1 - 0.33) ≈ 0.588. With 3 cards down the factor falls to
                     // about 0.01.
-                    int numberOfTricksLeft = 13 - m_Player.GetHand().GetCards().Count;
-                    result *= 0.8f + numberOfTricksLeft / 13f * 0.2f;
+                    int numberOfTricksPlayed = 13 - m_Player.GetHand().GetCards().Count;
+                    result *= 0.8f + numberOfTricksPlayed / 13f * 0.2f;
                     result *= 1f - cardsInPlay.Count * 0.33f;
                 }
             }
@@ -1927,10 +1922,9 @@ namespace Hearts.AI
             numberOfLossingCards += NumberOfLosingHandsForSuit(hand, CLUBS_SUIT);
 
 
-            int trickThreshold = m_ShootTheMoonLosingTrickThreshold;
             // A total at or below the model threshold starts the attempt. For example, with
             // threshold 2, a hand losing one trick in two suits qualifies.
-            if (numberOfLossingCards <= trickThreshold)
+            if (numberOfLossingCards <= m_ShootTheMoonLosingTrickThreshold)
             {
                 if (onDecidedToShootTheMoon != null)
                 {
@@ -2089,8 +2083,8 @@ namespace Hearts.AI
                 if (m_Difficulty == BaseDifficulty.EASY || needsToFallBackOnDefault)
                 {
                     // Considers the number of tricks that have already been played
-                    int numberOfTricksLeft = 13 - m_Player.GetHand().GetCards().Count;
-                    chanceQueenFallsIfIDontPlay = (float)numberOfTricksLeft / 13f;
+                    int numberOfTricksPlayed = 13 - m_Player.GetHand().GetCards().Count;
+                    chanceQueenFallsIfIDontPlay = numberOfTricksPlayed / 13f;
                     chanceQueenFallsIfIDontPlay *= 1f - cardsInPlay.Count * 0.33f;
                 }
             }
@@ -2124,9 +2118,9 @@ namespace Hearts.AI
             valueDenominator += chanceQueenFallsOnSpadesFallsOnMe * 1.2f;
             valueDenominator += chanceQueenFallsIfIDontPlay * 0.8f;
 
-            int numberOfTricksLeftNET = 13 - m_Player.GetHand().GetCards().Count;
+            int tricksAlreadyPlayed = 13 - m_Player.GetHand().GetCards().Count;
             // A full hand means the first trick, where medium and hard assume no points can fall.
-            if (numberOfTricksLeftNET == 0 && m_Difficulty != BaseDifficulty.EASY)
+            if (tricksAlreadyPlayed == 0 && m_Difficulty != BaseDifficulty.EASY)
             {
                 chanceQueenFallsOnSpadesFallsOnMe = 0f;
                 chanceQueenFallsIfIDontPlay = 0f;
@@ -2252,7 +2246,7 @@ namespace Hearts.AI
             {
                 return 1f;
             }
-            return (float)card.Rank / (float)14;
+            return (float)card.Rank / 14;
         }
 
         /// <summary>
