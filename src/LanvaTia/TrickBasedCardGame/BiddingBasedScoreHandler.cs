@@ -52,6 +52,7 @@ namespace LanvaTia.TrickBasedCardGame
             int teamBid = 0;
             bool hasBidTricks = false;
             int numberOfTricksWonOver = 0;
+            bool bagsEnabled = m_BagConfig != null && m_BagConfig.bagsEnabled;
 
             foreach (TrickPlayer p in playerList)
             {
@@ -69,7 +70,7 @@ namespace LanvaTia.TrickBasedCardGame
                     
                     // Bags are counted per player as tricks won above that player's own bid. A
                     // player who wins fewer tricks than bid adds nothing.
-                    if(m_BagConfig != null && m_BagConfig.bagsEnabled)
+                    if(bagsEnabled)
                     {
                         int numberOfTricksBid = bid.numberOfTricks;
                         int wonTricks = manager.RoundData.GetNumberOfWonTricks(p);
@@ -120,7 +121,7 @@ namespace LanvaTia.TrickBasedCardGame
 
             // The flag is set only outside simulations, but the penalty below is applied in both;
             // neither applies without bags.
-            if(!manager.IsSimulation && m_BagConfig != null && m_BagConfig.bagsEnabled && teamBags >= m_BagConfig.bagAmountForPenalty)
+            if(!manager.IsSimulation && bagsEnabled && teamBags >= m_BagConfig.bagAmountForPenalty)
             {
                 manager.HasBagPenalty = true;
             }
@@ -128,7 +129,7 @@ namespace LanvaTia.TrickBasedCardGame
             // Each full block of bagAmountForPenalty bags costs one penalty and the remainder
             // carries over. Example: 8 held + 5 new with a limit of 10 gives one penalty and
             // leaves 3 bags.
-            while(m_BagConfig != null && m_BagConfig.bagsEnabled && teamBags >= m_BagConfig.bagAmountForPenalty)
+            while(bagsEnabled && teamBags >= m_BagConfig.bagAmountForPenalty)
             {
                 teamBags -= m_BagConfig.bagAmountForPenalty;
                 team.AddScore(m_BagConfig.scoreChangeForPenalty, Team.ScoreType.TRICK_WON);
